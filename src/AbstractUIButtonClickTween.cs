@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[AddComponentMenu("")]
+public abstract class AbstractUIButtonClickTween : AbstractUIButtonTweener 
+{
+	protected virtual void OnClick() 
+	{ 
+		StartTween();
+	}
+}

@@ -1,0 +1,13 @@
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+   public interface Stats
+   {
+       /// <summary>
+       /// Returns a pending result, and the statistics arrive later through it.
+       /// </summary>
+       PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(
+             GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+   }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+using elbeRo.Serialization;
+
+namespace PetHotel.GameLogic.Agent
+{
+    /// <summary>
+    /// Scene object for a character; the pair of links to its controller and record is cleared from
+    /// here when the object is destroyed.
+    /// </summary>
+    public abstract class AbstractAgent : CachedMonoBehaviour, IAgent, IEntity
+    {
+        public virtual IAgentController Controller { get; set; }
+
+        /// <summary>
+        /// Reached through the controller, so it is null whenever no controller is attached.
+        /// </summary>
+        public IAgentRecord Record
+        {
+            get
+            {
+                if (Controller != null)
+                {
+                    return Controller.Record;
+                }
+                return null;
+            }
+        }
+
+        public new Transform Transform
+        {
+            get
+            {
+                return cachedTransform;
+            }
+        }
+
+        /// <summary>
+        /// Record is read before Controller is cleared here? No: Controller is cleared first, so
+        /// Record is then null and the record's back link is left as is.
+        /// </summary>
+        protected virtual void OnDestroy()
+        {
+            Controller = null;
+            if(Record != null)
+            {
+                Record.Controller = null;
+            }
+        }
+
+        public virtual void MovePosition(Vector3 position)
+        {
+            cachedTransform.position = position;
+        }
+
+        public virtual void MoveRotation(Quaternion rotation)
+        {
+            cachedTransform.rotation = rotation;
+        }
+
+        public abstract void TriggerAnimation(string trigger, int index = -1);
+
+        public abstract void PlayAnimation(string name, int index = -1);
+    }
+}

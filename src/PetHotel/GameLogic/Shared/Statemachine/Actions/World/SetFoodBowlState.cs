@@ -1,0 +1,27 @@
+using elbeRo.Serialization;
+using elbeRo.Statemachine;
+using PetHotel.GameLogic.World.Buildings;
+using UnityEngine;
+
+namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
+{
+	/// <summary>
+	/// Sets the food bowl state of the enclosure parameter. The default state is Filled.
+	/// </summary>
+	[AddComponentMenu("PetHotel/Shared/World/Set Food Bowl State")]
+	public sealed class SetFoodBowlState : AbstractEnclosureAction
+	{
+		[SerializeField]
+		private BowlState state = BowlState.Filled;
+
+		public override void OnStateEnter()
+		{
+			base.OnStateEnter();
+			// A missing or invalid enclosure is skipped without any warning.
+			if ((bool)base.EnclosureRecord)
+			{
+				base.EnclosureRecord.FoodBowlState = this.state;
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no data; the event type itself is the message.
+/// </summary>
+public class ResolutionEvent : GameEvent
+{
+	
+}

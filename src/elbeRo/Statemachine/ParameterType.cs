@@ -1,0 +1,37 @@
+using System.Runtime.Serialization;
+
+namespace elbeRo.Statemachine
+{
+    /// <summary>
+    /// DataContract enum members are serialized by name, so renaming a member breaks stored data.
+    /// </summary>
+    [DataContract]
+    public enum ParameterType
+    {
+        [EnumMember]
+        Float,
+        [EnumMember]
+        Int,
+        [EnumMember]
+        Bool,
+        [EnumMember]
+        Trigger,
+        // Custom
+        [EnumMember]
+        String,
+        [EnumMember]
+        Vector2,
+        [EnumMember]
+        Vector3,
+        [EnumMember]
+        Quaternion,
+        [EnumMember]
+        Color,
+        [EnumMember]
+        Object,
+        [EnumMember]
+        GameObject,
+        [EnumMember]
+        Instance
+    }
+}

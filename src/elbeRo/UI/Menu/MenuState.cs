@@ -1,0 +1,13 @@
+namespace elbeRo.UI.Menu
+{
+  /// <summary>
+  /// Each Pending state sits between the stable ones.
+  /// </summary>
+  public enum MenuState
+  {
+    Deactivated,
+    PendingDeactivation,
+    Active,
+    PendingActivation
+  }
+}
