@@ -1,0 +1,182 @@
+// Stands in for the Unity engine: Application, whose platform, language and reachability the host or a test may set.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+		LinuxPlayer = 13,
+		LinuxEditor = 16,
+		WebGLPlayer = 17
+	}
+
+	public enum NetworkReachability
+	{
+		NotReachable = 0,
+		ReachableViaCarrierDataNetwork = 1,
+		ReachableViaLocalAreaNetwork = 2
+	}
+
+	public enum SystemLanguage
+	{
+		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+		Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+		Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
+		Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
+		Hugarian = 18
+	}
+
+	public enum LogType
+	{
+		Error = 0,
+		Assert = 1,
+		Warning = 2,
+		Log = 3,
+		Exception = 4
+	}
+
+	public static class Application
+	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		public static event LogCallback logMessageReceived;
+
+		internal static void RaiseLog(string condition, string stackTrace, LogType type)
+		{
+			logMessageReceived?.Invoke(condition, stackTrace, type);
+		}
+
+		public static bool isPlaying { get { return true; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isQuitting { get; internal set; }
+
+		/// <summary>The platform the game believes it runs on; the host or a test may set it.</summary>
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+
+		public static bool isMobilePlatform
+		{
+			get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
+		}
+
+		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+
+		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
+
+		public static string productName { get; set; } = "Game";
+		public static string companyName { get; set; } = "elbeRo";
+		public static string version { get; set; } = "1.0";
+		public static string bundleIdentifier { get; set; } = "com.elbero.game";
+		public static string identifier { get { return bundleIdentifier; } }
+		public static string unityVersion { get { return "5.4.0f3"; } }
+
+		public static int targetFrameRate { get; set; } = -1;
+		public static bool runInBackground { get; set; }
+
+		/// <summary>The folder PlayerPrefs and saves live in; the environment variable UNITY_PERSISTENT_DATA_PATH sets it.</summary>
+		public static string persistentDataPath
+		{
+			get
+			{
+				var path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+				if (string.IsNullOrEmpty(path))
+					path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity3d", companyName, productName);
+				Directory.CreateDirectory(path);
+				return path;
+			}
+		}
+
+		public static string dataPath { get { return AppContext.BaseDirectory; } }
+		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
+
+		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+
+		public static void CaptureScreenshot(string filename, int superSize = 0)
+		{
+			Debug.Log("Application.CaptureScreenshot: " + filename + " (no renderer here, nothing written)");
+		}
+
+		/// <summary>Asks the host to end the game after this frame.</summary>
+		public static void Quit() { quitRequested = true; }
+
+		public static bool quitRequested { get; internal set; }
+	}
+
+	public enum ScreenOrientation
+	{
+		Unknown = 0,
+		Portrait = 1,
+		PortraitUpsideDown = 2,
+		LandscapeLeft = 3,
+		LandscapeRight = 4,
+		AutoRotation = 5,
+		Landscape = 3
+	}
+
+	public struct Resolution
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+		public int refreshRate { get; set; }
+	}
+
+	public static class Screen
+	{
+		public static int width { get; set; } = 1920;
+		public static int height { get; set; } = 1080;
+		public static float dpi { get; set; } = 160f;
+		public static bool fullScreen { get; set; } = true;
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+		public static int sleepTimeout { get; set; } = -2;
+		public static bool autorotateToPortrait { get; set; }
+		public static bool autorotateToPortraitUpsideDown { get; set; }
+		public static bool autorotateToLandscapeLeft { get; set; } = true;
+		public static bool autorotateToLandscapeRight { get; set; } = true;
+
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
+
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			Screen.width = width;
+			Screen.height = height;
+			fullScreen = fullscreen;
+		}
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public enum DeviceType
+	{
+		Unknown = 0,
+		Handheld = 1,
+		Console = 2,
+		Desktop = 3
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceUniqueIdentifier { get { return Environment.MachineName.GetHashCode().ToString("x8"); } }
+		public static string deviceModel { get { return "Stand-in"; } }
+		public static string deviceName { get { return Environment.MachineName; } }
+		public static DeviceType deviceType { get { return Application.isMobilePlatform ? DeviceType.Handheld : DeviceType.Desktop; } }
+		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+		public static int processorCount { get { return Environment.ProcessorCount; } }
+		public static int systemMemorySize { get { return 2048; } }
+		public static int graphicsMemorySize { get { return 512; } }
+		public static string graphicsDeviceName { get { return "None"; } }
+		public static bool supportsRenderTextures { get { return true; } }
+		public static bool supportsImageEffects { get { return true; } }
+	}
+}

@@ -1,0 +1,128 @@
+// Stands in for the Unity engine: Input, whose keys, mouse and touches the host or a test sets.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum TouchPhase
+	{
+		Began = 0,
+		Moved = 1,
+		Stationary = 2,
+		Ended = 3,
+		Canceled = 4
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 rawPosition { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public static class Input
+	{
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> pressQueue = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> releaseQueue = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> tapped = new HashSet<KeyCode>();
+		static Touch[] touchList = new Touch[0];
+		static Touch[] nextTouches;
+
+		public static Vector3 mousePosition { get; set; }
+		public static Vector2 mouseScrollDelta { get; set; }
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static bool simulateMouseWithTouches { get; set; } = true;
+		public static bool touchSupported { get; set; } = true;
+		public static bool mousePresent { get; set; } = true;
+		public static Vector3 acceleration { get; set; }
+
+		#region Set by the host or a test
+
+		/// <summary>The key goes down at the next frame and stays held until ReleaseKey.</summary>
+		public static void PressKey(KeyCode key) { pressQueue.Add(key); }
+
+		public static void ReleaseKey(KeyCode key) { releaseQueue.Add(key); }
+
+		/// <summary>The key goes down at the next frame and up at the frame after.</summary>
+		public static void TapKey(KeyCode key)
+		{
+			pressQueue.Add(key);
+			tapped.Add(key);
+		}
+
+		/// <summary>The touches the next frame reports (until set again).</summary>
+		public static void SetTouches(params Touch[] touches) { nextTouches = touches; }
+
+		#endregion
+
+		internal static void BeginFrame()
+		{
+			down.Clear();
+			up.Clear();
+			foreach (var key in releaseQueue)
+				if (held.Remove(key))
+					up.Add(key);
+			releaseQueue.Clear();
+			foreach (var key in pressQueue)
+				if (held.Add(key))
+					down.Add(key);
+			pressQueue.Clear();
+			foreach (var key in tapped)
+				releaseQueue.Add(key);
+			tapped.Clear();
+			if (nextTouches != null)
+			{
+				touchList = nextTouches;
+				nextTouches = null;
+			}
+		}
+
+		internal static void Reset()
+		{
+			held.Clear(); down.Clear(); up.Clear(); pressQueue.Clear(); releaseQueue.Clear(); tapped.Clear();
+			touchList = new Touch[0];
+			nextTouches = null;
+			mousePosition = Vector3.zero;
+			mouseScrollDelta = Vector2.zero;
+		}
+
+		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
+		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
+		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
+
+		static KeyCode KeyFromName(string name)
+		{
+			foreach (KeyCode key in System.Enum.GetValues(typeof(KeyCode)))
+				if (string.Equals(key.ToString(), name.Replace(" ", ""), System.StringComparison.OrdinalIgnoreCase))
+					return key;
+			return KeyCode.None;
+		}
+
+		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+
+		public static bool anyKey { get { return held.Count > 0; } }
+		public static bool anyKeyDown { get { return down.Count > 0; } }
+
+		public static float GetAxis(string axisName) { return 0f; }
+		public static float GetAxisRaw(string axisName) { return 0f; }
+		public static bool GetButton(string buttonName) { return false; }
+		public static bool GetButtonDown(string buttonName) { return false; }
+		public static bool GetButtonUp(string buttonName) { return false; }
+
+		public static int touchCount { get { return touchList.Length; } }
+		public static Touch[] touches { get { return touchList.ToArray(); } }
+		public static Touch GetTouch(int index) { return touchList[index]; }
+	}
+}

@@ -1,0 +1,86 @@
+// Stands in for the Unity engine: Bounds.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	// Axis-aligned box stored as center and half-size (extents).
+	[Serializable]
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 extents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			extents = size * 0.5f;
+		}
+
+		public Vector3 size
+		{
+			get => extents * 2f;
+			set => extents = value * 0.5f;
+		}
+
+		public Vector3 min
+		{
+			get => center - extents;
+			set => SetMinMax(value, max);
+		}
+
+		public Vector3 max
+		{
+			get => center + extents;
+			set => SetMinMax(min, value);
+		}
+
+		public void SetMinMax(Vector3 min, Vector3 max)
+		{
+			extents = (max - min) * 0.5f;
+			center = min + extents;
+		}
+
+		// Grows the box to include the point; the box starts from its current extent, even if empty.
+		public void Encapsulate(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			SetMinMax(
+				new Vector3(Math.Min(lo.x, point.x), Math.Min(lo.y, point.y), Math.Min(lo.z, point.z)),
+				new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
+		}
+
+		public void Encapsulate(Bounds bounds)
+		{
+			Encapsulate(bounds.center - bounds.extents);
+			Encapsulate(bounds.center + bounds.extents);
+		}
+
+		// Points on the surface count as inside.
+		public bool Contains(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+		}
+
+		public bool Intersects(Bounds bounds)
+		{
+			Vector3 lo = min, hi = max, olo = bounds.min, ohi = bounds.max;
+			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
+		}
+
+		public static bool operator ==(Bounds lhs, Bounds rhs) => lhs.center == rhs.center && lhs.extents == rhs.extents;
+		public static bool operator !=(Bounds lhs, Bounds rhs) => !(lhs == rhs);
+
+		public override bool Equals(object other)
+		{
+			if (!(other is Bounds)) return false;
+			Bounds b = (Bounds)other;
+			return center.Equals(b.center) && extents.Equals(b.extents);
+		}
+
+		public override int GetHashCode() => center.GetHashCode() ^ (extents.GetHashCode() << 2);
+
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", center, extents);
+	}
+}

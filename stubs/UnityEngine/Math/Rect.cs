@@ -1,0 +1,111 @@
+// Stands in for the Unity engine: Rect.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	// x/y is the minimum corner; width and height may be negative, as in Unity.
+	[Serializable]
+	public struct Rect
+	{
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+
+		public Rect(Vector2 position, Vector2 size)
+		{
+			x = position.x;
+			y = position.y;
+			width = size.x;
+			height = size.y;
+		}
+
+		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
+
+		public Vector2 position
+		{
+			get => new Vector2(x, y);
+			set { x = value.x; y = value.y; }
+		}
+
+		public Vector2 size
+		{
+			get => new Vector2(width, height);
+			set { width = value.x; height = value.y; }
+		}
+
+		// Setting the center moves x and y and keeps the size.
+		public Vector2 center
+		{
+			get => new Vector2(x + width / 2f, y + height / 2f);
+			set { x = value.x - width / 2f; y = value.y - height / 2f; }
+		}
+
+		public Vector2 min
+		{
+			get => new Vector2(xMin, yMin);
+			set { xMin = value.x; yMin = value.y; }
+		}
+
+		public Vector2 max
+		{
+			get => new Vector2(xMax, yMax);
+			set { xMax = value.x; yMax = value.y; }
+		}
+
+		// Setting an edge moves only that edge; the opposite edge stays.
+		public float xMin
+		{
+			get => x;
+			set { float oldMax = xMax; x = value; width = oldMax - x; }
+		}
+
+		public float yMin
+		{
+			get => y;
+			set { float oldMax = yMax; y = value; height = oldMax - y; }
+		}
+
+		public float xMax
+		{
+			get => width + x;
+			set => width = value - x;
+		}
+
+		public float yMax
+		{
+			get => height + y;
+			set => height = value - y;
+		}
+
+		// Includes the min edges and excludes the max edges.
+		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+
+		public bool Contains(Vector3 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+
+		public bool Overlaps(Rect other) => other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
+
+		public static bool operator ==(Rect lhs, Rect rhs) => lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
+		public static bool operator !=(Rect lhs, Rect rhs) => !(lhs == rhs);
+
+		public override bool Equals(object other)
+		{
+			if (!(other is Rect)) return false;
+			Rect r = (Rect)other;
+			return x.Equals(r.x) && y.Equals(r.y) && width.Equals(r.width) && height.Equals(r.height);
+		}
+
+		public override int GetHashCode() => x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1);
+
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+	}
+}
