@@ -226,7 +226,7 @@ namespace UnityEngine
 				so.DestroyNow();
 		}
 
-		/// <summary>Starts over with an empty scene and time at zero (for tests).</summary>
+		/// <summary>Starts over as a new run would: an empty scene, time at zero, prefs read again (for tests).</summary>
 		public static void Reset()
 		{
 			DestroyAll();
@@ -239,6 +239,7 @@ namespace UnityEngine
 			Invokes.Clear();
 			Time.Reset();
 			Input.Reset();
+			PlayerPrefs.Reload();
 			Application.isQuitting = false;
 		}
 

@@ -73,6 +73,9 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Forgets what is in memory, so the next read comes from the file, as at a new start.</summary>
+		internal static void Reload() { values = null; }
+
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }

@@ -1,0 +1,6 @@
+/// <summary>
+/// An event that EventSystem dispatches by its runtime type.
+/// </summary>
+public interface IEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a UI element of the studio library (UIBase, PerformanceDisplay).
+/// </summary>
+public interface IUIBase
+{
+}

@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+namespace elbeRo
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class VerifyLocalizationAvailableAttribute : PropertyAttribute
+    {
+    }
+}
