@@ -39,9 +39,4 @@ public struct MinMaxFloat
 	{
 		return Mathf.Clamp(value, min, max);
 	}
-
-	public override string ToString()
-	{
-		return string.Format("[{0}, {1}]", min, max);
-	}
 }

@@ -22,19 +22,24 @@ namespace UnityEngine
 				return fields;
 			var list = new List<FieldInfo>();
 			var names = new HashSet<string>();
-			for (var t = type; t != null && t != typeof(object) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+			for (var t = type; t != null && t != typeof(object); t = t.BaseType)
+			{
+				// Engine data types (Vector3, AnimationCurve...) keep every field; engine objects' own
+				// bookkeeping (a component's game object...) is no serialized data.
+				bool engine = t.Assembly == typeof(Object).Assembly;
+				if (engine && typeof(Object).IsAssignableFrom(t))
+					break;
 				foreach (var f in t.GetFields(Declared))
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || f.IsDefined(typeof(CompilerGeneratedAttribute)))
 						continue;
-					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))
+					if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true))
 						continue;
 					if (!IsSerializable(f.FieldType) || !names.Add(f.Name))
 						continue;
 					list.Add(f);
 				}
-			if (type.Assembly == typeof(Object).Assembly && type.IsValueType)
-				list.AddRange(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic));
+			}
 			fields = list.ToArray();
 			cache[type] = fields;
 			return fields;

@@ -64,7 +64,7 @@ namespace elbeRo.UI.Menu
         /// Lifecycle is Deactivated -&gt; PendingActivation -&gt; Active -&gt; PendingDeactivation
         /// -&gt; Deactivated; the Is* properties below only read this value.
         /// </summary>
-        private Menu.MenuState State { get; set; }
+        private MenuState State { get; set; }
 
         /// <summary>
         /// Wether the menu is active.
