@@ -13,7 +13,7 @@ namespace Host
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 			FirstScene.Build();
 			FrameLoop.Step();
-			Console.WriteLine("started; commands: wait SECONDS, screen, quit");
+			Console.WriteLine("started; commands: wait SECONDS, click PATH, key KEYCODE, screen, quit");
 			string line;
 			while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 			{
@@ -26,6 +26,21 @@ namespace Host
 			FrameLoop.Quit();
 			Console.WriteLine("quit");
 			return 0;
+		}
+
+		/// <summary>
+		/// A click as both UI systems deliver it: NGUI's press, release and click messages, and uGUI's pointer
+		/// events through the scene's input module.
+		/// </summary>
+		static void Click(GameObject target)
+		{
+			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			var events = UnityEngine.EventSystems.EventSystem.current;
+			var module = events != null ? events.GetComponent<UnityEngine.EventSystems.PointerInputModule>() : null;
+			if (module != null && target.activeInHierarchy)
+				module.Click(target);
 		}
 
 		/// <summary>Runs one command; false ends the game.</summary>
@@ -44,6 +59,28 @@ namespace Host
 					}
 					FrameLoop.Run(seconds);
 					Console.WriteLine("time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
+					return true;
+				case "click":
+					var target = GameObject.Find(argument);
+					if (target == null)
+					{
+						Console.WriteLine("no active object at " + argument);
+						return true;
+					}
+					Click(target);
+					FrameLoop.Step();
+					Console.WriteLine("clicked " + argument);
+					return true;
+				case "key":
+					KeyCode key;
+					if (!Enum.TryParse(argument, true, out key))
+					{
+						Console.WriteLine("no key " + argument);
+						return true;
+					}
+					Input.TapKey(key);
+					FrameLoop.RunFrames(2);
+					Console.WriteLine("pressed " + key);
 					return true;
 				case "screen":
 					ScreenPrinter.Print(Console.Out);

@@ -1,6 +1,13 @@
-// Prints what the screen shows: the active objects of the scene, as a tree.
+// Prints what the screen shows: the active menus and dialogs, the texts the active objects show (NGUI labels,
+// uGUI texts) and the objects that take a click, each with the path a `click` command takes.
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using elbeRo.UI;
+using elbeRo.UI.Menu;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Host
 {
@@ -8,19 +15,49 @@ namespace Host
 	{
 		public static void Print(TextWriter output)
 		{
-			output.WriteLine("screen at " + Time.time.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "s, frame " + Time.frameCount);
+			output.WriteLine("screen at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s");
+			var lines = new List<string>();
 			foreach (var root in FrameLoop.RootObjects())
-				PrintObject(output, root.transform, 1);
+				Collect(root.transform, root.name, lines);
+			foreach (var line in lines)
+				output.WriteLine("  " + line);
 		}
 
-		static void PrintObject(TextWriter output, Transform t, int depth)
+		static void Collect(Transform t, string path, List<string> lines)
 		{
 			var go = t.gameObject;
 			if (!go.activeInHierarchy || (go.hideFlags & HideFlags.HideInHierarchy) != 0)
 				return;
-			output.WriteLine(new string(' ', depth * 2) + go.name);
+			if (go.GetComponent<Menu>() != null)
+				lines.Add("menu " + path);
+			if (go.GetComponent<IModalDialog>() != null)
+				lines.Add("dialog " + path);
+			var label = go.GetComponent<UILabel>();
+			if (label != null && label.enabled)
+				lines.Add("text " + path + " \"" + label.text + "\"");
+			var text = go.GetComponent<UnityEngine.UI.Text>();
+			if (text != null && text.enabled)
+				lines.Add("text " + path + " \"" + text.text + "\"");
+			if (TakesClicks(go))
+				lines.Add("button " + path);
 			foreach (Transform child in t)
-				PrintObject(output, child, depth + 1);
+				Collect(child, path + "/" + child.name, lines);
+		}
+
+		/// <summary>An object with an NGUI click or press message, or a uGUI pointer click or down handler.</summary>
+		static bool TakesClicks(GameObject go)
+		{
+			return go.GetComponents<MonoBehaviour>().Any(b => b is IPointerClickHandler || b is IPointerDownHandler
+				|| HasMessage(b, "OnClick") || HasMessage(b, "OnPress"));
+		}
+
+		static bool HasMessage(MonoBehaviour behaviour, string name)
+		{
+			for (var type = behaviour.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+				if (type.GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+					| System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null)
+					return true;
+			return false;
 		}
 	}
 }
