@@ -131,8 +131,10 @@ public class DetectNetworkReachability : MonoBehaviourSingleton<DetectNetworkRea
 			InternetAvailable = reply.Status == IPStatus.Success;
 		}
 
-		ping.Dispose();
-		ping = null;
+		// The field may already hold a newer ping that ExecuteAfterPing started; only the finished one ends.
+		((System.Net.NetworkInformation.Ping)sender).Dispose();
+		if (ping == sender)
+			ping = null;
 	}
 
 	IEnumerator DetectReachability()

@@ -46,4 +46,21 @@ public class DetectNetworkReachabilityTests
 		Assert.Equal(new[] { false, false, true }, results);
 		Assert.True(detector.InternetAvailable);
 	}
+
+	[Fact]
+	public void APingStartedWhileOneIsInFlightEndsCleanly()
+	{
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		var detector = new GameObject("Network").AddComponent<DetectNetworkReachability>();
+		var results = new List<bool>();
+		detector.StartCoroutine(detector.ExecuteAfterPing("127.0.0.1", results.Add));
+		detector.StartCoroutine(detector.ExecuteAfterPing("127.0.0.1", results.Add));
+		for (int i = 0; i < 500 && (results.Count < 2 || detector.IsPending); i++)
+		{
+			System.Threading.Thread.Sleep(5);
+			FrameLoop.Step();
+		}
+		Assert.Equal(new[] { true, true }, results);
+		Assert.False(detector.IsPending);
+	}
 }
