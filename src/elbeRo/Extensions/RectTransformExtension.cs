@@ -6,12 +6,12 @@ namespace elbeRo.Extensions
 	{
 		/// <summary>
 		/// Where the screen point lies on the rect transform's plane, seen through the first camera that renders the
-		/// rect transform's layer (as elbeRo.UI.GUIUtility.FindCameraForLayer picks it). Without such a camera (an
+		/// rect transform's layer (GUIUtility.FindCameraForLayer). Without such a camera (an
 		/// overlay canvas) screen and world coordinates are the same, and the point is moved onto the plane along z.
 		/// </summary>
 		public static Vector3 ScreenPointToWorldPoint(this RectTransform rectTransform, Vector2 screenPoint)
 		{
-			Camera camera = FindCameraForLayer(rectTransform.gameObject.layer);
+			Camera camera = elbeRo.UI.GUIUtility.FindCameraForLayer(rectTransform.gameObject.layer);
 			Ray ray = camera != null
 				? camera.ScreenPointToRay(screenPoint)
 				: new Ray(new Vector3(screenPoint.x, screenPoint.y, -100f), Vector3.forward);
@@ -32,27 +32,12 @@ namespace elbeRo.Extensions
 		/// </summary>
 		public static Vector3 ViewportPointToWorldPoint(this RectTransform rectTransform, Vector2 viewportPoint)
 		{
-			Camera camera = FindCameraForLayer(rectTransform.gameObject.layer);
+			Camera camera = elbeRo.UI.GUIUtility.FindCameraForLayer(rectTransform.gameObject.layer);
 			Vector2 screenPoint = camera != null
 				? (Vector2)camera.ViewportToScreenPoint(viewportPoint)
 				: new Vector2(viewportPoint.x * Screen.width, viewportPoint.y * Screen.height);
 
 			return rectTransform.ScreenPointToWorldPoint(screenPoint);
-		}
-
-		static Camera FindCameraForLayer(int layer)
-		{
-			int layerMask = 1 << layer;
-			Camera[] cameras = Camera.allCameras;
-			for (int i = 0; i < cameras.Length; i++)
-			{
-				if ((cameras[i].cullingMask & layerMask) != 0)
-				{
-					return cameras[i];
-				}
-			}
-
-			return null;
 		}
 	}
 }
