@@ -1,5 +1,6 @@
 // The host's part of opening the game's first scene: it creates the objects the scene holds, from the game's own
 // classes, and fills their references as the scene would.
+using elbeRo.UI.Localization;
 using elbeRo.UI.Menu;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -10,6 +11,10 @@ namespace Host
 	{
 		public static void Build()
 		{
+			// The Localizer with the game's texts, first, so every text of the scene finds it with its asset.
+			var localizer = Scene.Root("Localizer");
+			Scene.Add<Localizer>(localizer, "localizationAsset", Resources.Load<LocalizationAsset>("Localization"));
+
 			// Reachability is pinged on this machine, never on the address the component names.
 			var network = Scene.Root("DetectNetworkReachability");
 			Scene.Add<DetectNetworkReachability>(network, "pingAddress", "127.0.0.1");
@@ -24,13 +29,21 @@ namespace Host
 			Scene.Add<UILabel>(fps);
 			Scene.Add<PerformanceDisplay>(fps);
 
-			// The menus: the splash screen first, then the main menu.
+			// The menus, under a UI root so a language change reaches them: the splash screen first, then the main
+			// menu with its buttons' labels; each plays its music.
 			var menus = Scene.Root("MenuManager");
+			Scene.Add<UIRoot>(menus);
 			Scene.Add<MenuManager>(menus, "startMenu", "Splash");
-			var mainMenu = Scene.Add<Menu>(Scene.Child(menus, "MainMenu"));
-			Scene.Add<UISplashScreen>(Scene.Child(menus, "Splash"), "nextMenu", mainMenu);
+			var mainMenu = Scene.Add<Menu>(Scene.Child(menus, "MainMenu"), "music", Resources.Load<AudioObject>("Audio/Music/MainMenu"));
+			foreach (var button in new[] { "Play", "Options", "Achievements" })
+			{
+				var label = Scene.Child(mainMenu.gameObject, button + "Button");
+				Scene.Add<UnityEngine.UI.Text>(label);
+				Scene.Add<UGUILocalizeLabel>(label, "key", "MainMenu." + button);
+			}
+			Scene.Add<UISplashScreen>(Scene.Child(menus, "Splash"), "nextMenu", mainMenu, "music", Resources.Load<AudioObject>("Audio/Music/Splash"));
 
-			Scene.Activate(network, input, uiRoot, menus);
+			Scene.Activate(localizer, network, input, uiRoot, menus);
 		}
 	}
 }

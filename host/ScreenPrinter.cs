@@ -1,5 +1,5 @@
 // Prints what the screen shows: the active menus and dialogs, the texts the active objects show (NGUI labels,
-// uGUI texts) and the objects that take a click, each with the path a `click` command takes.
+// uGUI texts), the sounds playing and the objects that take a click, each with the path a `click` command takes.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -38,6 +38,9 @@ namespace Host
 			var text = go.GetComponent<UnityEngine.UI.Text>();
 			if (text != null && text.enabled)
 				lines.Add("text " + path + " \"" + text.text + "\"");
+			var source = go.GetComponent<AudioSource>();
+			if (source != null && source.isPlaying)
+				lines.Add("sound " + path + " \"" + source.clip.name + "\" volume " + source.volume.ToString("0.00", CultureInfo.InvariantCulture));
 			if (TakesClicks(go))
 				lines.Add("button " + path);
 			foreach (Transform child in t)
