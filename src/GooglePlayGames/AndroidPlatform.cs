@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.OurUtils;
 using GooglePlayGames.Native.PInvoke;
-using GooglePlayGames.Native.Cwrapper;
 using GooglePlayGames.Native;
 
 namespace GooglePlayGames

@@ -1,4 +1,3 @@
-using GooglePlayGames.BasicApi.Quests;
 
 namespace GooglePlayGames.BasicApi
 {

@@ -146,6 +146,7 @@ namespace PetHotel.Platform.Ads
 			string key = string.Empty;
 #if UNITY_ANDROID
 			key = appKeyGoogle;
+#endif
 			if (useRewardedVideos)
 			{
 				IronSourceEvents.onRewardedVideoAdOpenedEvent += HandleRewardedVideoAdOpenedEvent;
@@ -177,7 +178,6 @@ namespace PetHotel.Platform.Ads
 				IronSourceEvents.onGetOfferwallCreditsFailedEvent += HandleGetOfferwallCreditsFailEvent;
 				IronSourceEvents.onOfferwallAvailableEvent += HandleOfferwallAvailableEvent;
 			}
-#endif
 
 			Debug.Log(string.Format("Calling IronSource Init (appKey: {0}, videos: {1}, interstitials: {2}, offerwall: {3})", key, useRewardedVideos, useInterstitials, useOfferwall));
 		    IronSource.Agent.init(key,
@@ -314,9 +314,10 @@ namespace PetHotel.Platform.Ads
 		{
 			Debug.Log("IronSource.HandleRewardedVideoAdClosedEvent ()");
 
+			// Closed before the rewarded event: the video was not watched to the end.
 			if (OnCustomReward != null)
 			{
-				OnCustomReward(true);
+				OnCustomReward(false);
 				OnCustomReward = null;
 			}
 
@@ -332,6 +333,12 @@ namespace PetHotel.Platform.Ads
 			}
 
 			GoogleAnalytics.LogEvent("Rewarded Video", "IronSource Rewarded Video Ad Rewarded", null, 0);
+
+			if (OnCustomReward != null)
+			{
+				OnCustomReward(true);
+				OnCustomReward = null;
+			}
 		}
 
 		void HandleVideoAvailabilityChangedEvent(bool available)

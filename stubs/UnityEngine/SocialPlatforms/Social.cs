@@ -1,0 +1,39 @@
+// Stands in for the Unity engine: Social, the front of the active social platform (sign-in, achievements,
+// leaderboards). Every call goes to Social.Active, which a platform plugin sets when it is activated.
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine
+{
+	public static class Social
+	{
+		public static ISocialPlatform Active { get; set; }
+
+		public static ILocalUser localUser { get { return Active.localUser; } }
+
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			Active.ReportProgress(achievementID, progress, callback);
+		}
+
+		public static void ReportScore(long score, string board, Action<bool> callback)
+		{
+			Active.ReportScore(score, board, callback);
+		}
+
+		public static void LoadAchievements(Action<IAchievement[]> callback)
+		{
+			Active.LoadAchievements(callback);
+		}
+
+		public static void ShowAchievementsUI()
+		{
+			Active.ShowAchievementsUI();
+		}
+
+		public static void ShowLeaderboardUI()
+		{
+			Active.ShowLeaderboardUI();
+		}
+	}
+}
