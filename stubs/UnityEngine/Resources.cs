@@ -234,7 +234,7 @@ namespace UnityEngine
 						list.Add(ReadValue(v, type.GetGenericArguments()[0]));
 					return list;
 				}
-				var instance = Activator.CreateInstance(type, true);
+				var instance = SerializationRules.New(type);
 				foreach (var field in SerializationRules.Fields(type))
 				{
 					JsonElement member;

@@ -25,15 +25,15 @@ namespace UnityEngine
 			for (var t = type; t != null && t != typeof(object); t = t.BaseType)
 			{
 				// Engine data types (Vector3, AnimationCurve...) keep every field; engine objects' own
-				// bookkeeping (a component's game object...) is no serialized data.
+				// bookkeeping (a component's game object...) is no serialized data, only what a stand-in marks
+				// [SerializeField] (an animator controller's states).
 				bool engine = t.Assembly == typeof(Object).Assembly;
-				if (engine && typeof(Object).IsAssignableFrom(t))
-					break;
+				bool engineObject = engine && typeof(Object).IsAssignableFrom(t);
 				foreach (var f in t.GetFields(Declared))
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || f.IsDefined(typeof(CompilerGeneratedAttribute)))
 						continue;
-					if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true))
+					if (engineObject ? !f.IsDefined(typeof(SerializeField), true) : !engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true))
 						continue;
 					if (!IsSerializable(f.FieldType) || !names.Add(f.Name))
 						continue;
@@ -86,10 +86,17 @@ namespace UnityEngine
 						list.Add(Copy(item, element, remap, depth + 1));
 				return list;
 			}
-			var copy = Activator.CreateInstance(type, true);
+			var copy = New(type);
 			if (value != null)
 				CopyFields(value, copy, type, remap, depth + 1);
 			return copy;
+		}
+
+		/// <summary>A new serializable value: by its parameterless constructor, else with no constructor run, as Unity makes it.</summary>
+		internal static object New(Type type)
+		{
+			return type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
 		}
 
 		internal static void CopyFields(object source, object target, Type type, Func<Object, Object> remap, int depth = 0)
