@@ -31,7 +31,7 @@ public class UIStretchSlicedSprite : AbstractStretchComponent
     protected override void Apply()
     {
         Rect rect = new Rect();
-        if (!GetTargetRect(out rect))
+        if (!GetTargetRect(out rect, this.transform.parent))
         {
             return;
         }

@@ -43,13 +43,13 @@ public class UIStretchWidget : AbstractStretchComponent
         originalRect.height = widget.height;
         // Center is set after width and height because setting a Rect's center moves x and y using
         // the current size.
-        originalRect.center = widget.localCenter;
+        originalRect.center = widget.cachedTransform.localPosition + widget.localCenter;
 
 
         //中央の幅・高さを計算する。
         //rectは目標のサイズ、originalRectはスクリプトをつけた時の大きさ
 
-        Vector2 vec = rect.center;
+        Vector2 vec = originalRect.center;
 
         if (Style == UIStretch.Style.BasedOnHeight)
         {

@@ -15,7 +15,7 @@ namespace UnityEngine
 		Nothing = 4
 	}
 
-	public sealed class Camera : Behaviour
+	public sealed partial class Camera : Behaviour
 	{
 		float? aspectValue;
 
@@ -89,6 +89,9 @@ namespace UnityEngine
 			backgroundColor = other.backgroundColor;
 			rect = other.rect;
 			aspectValue = other.aspectValue;
+			targetTexture = other.targetTexture;
+			depthTextureMode = other.depthTextureMode;
+			renderingPath = other.renderingPath;
 			transform.position = other.transform.position;
 			transform.rotation = other.transform.rotation;
 		}

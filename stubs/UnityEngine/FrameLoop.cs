@@ -149,6 +149,7 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameTime);
 			Input.BeginFrame();
+			Graphics.passes.Clear();
 			foreach (var b in behaviours.ToArray())
 				if (!b.started && b.awoken && b.isActiveAndEnabled)
 				{
@@ -161,6 +162,7 @@ namespace UnityEngine
 			Call("Update");
 			Coroutines.Run(Coroutines.Phase.Update);
 			Call("LateUpdate");
+			Camera.RenderFrame();
 			Call("OnGUI");
 			Coroutines.Run(Coroutines.Phase.EndOfFrame);
 			ProcessDestroyQueue();

@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static void SetGlobalVector(string propertyName, Vector4 value) { globals[propertyName] = value; }
 	}
 
-	public class Material : Object
+	public partial class Material : Object
 	{
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
@@ -79,7 +79,7 @@ namespace UnityEngine
 		public Vector2 GetTextureScale(string propertyName) { return Get(propertyName + "_ST.scale", Vector2.one); }
 	}
 
-	public sealed class Mesh : Object
+	public sealed partial class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public Vector3[] normals { get; set; } = new Vector3[0];
@@ -136,7 +136,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Renderer : Component
+	public partial class Renderer : Component
 	{
 		Material[] shared = new Material[0];
 		bool instanced;

@@ -36,6 +36,16 @@ public class UIPanel : UIRect
 		get { return mClipRegion; }
 	}
 
+	/// <summary>The clip rect's corners in world space: bottom-left, top-left, top-right, bottom-right.</summary>
+	public Vector3[] worldCorners
+	{
+		get
+		{
+			Vector4 c = mClipRegion;
+			return UIWidget.Corners(cachedTransform, new Rect(c.x - c.z * 0.5f, c.y - c.w * 0.5f, c.z, c.w));
+		}
+	}
+
 	public int sortingOrder
 	{
 		get { return mSortingOrder; }

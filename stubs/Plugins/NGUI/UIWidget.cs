@@ -198,6 +198,18 @@ public class UIWidget : UIRect
 		}
 	}
 
+	/// <summary>The rect's corners in world space: bottom-left, top-left, top-right, bottom-right.</summary>
+	public Vector3[] worldCorners
+	{
+		get { return Corners(cachedTransform, LocalRect()); }
+	}
+
+	internal static Vector3[] Corners(Transform t, Rect r)
+	{
+		return new[] { t.TransformPoint(new Vector3(r.xMin, r.yMin)), t.TransformPoint(new Vector3(r.xMin, r.yMax)),
+			t.TransformPoint(new Vector3(r.xMax, r.yMax)), t.TransformPoint(new Vector3(r.xMax, r.yMin)) };
+	}
+
 	/// <summary>The rect in the widget's own space (the pivot is the origin).</summary>
 	internal Rect LocalRect()
 	{
