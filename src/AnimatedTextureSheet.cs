@@ -136,8 +136,9 @@ public class AnimatedTextureSheet : CachedMonoBehaviour
     private void UpdateUVs(bool force)
     {
         Vector2 offset = frame;
-        // The row is flipped against the V axis: a frame.y of 0.25 becomes an offset of 0.75.
-        offset.y = 1.0f - frame.y;
+        // The row is flipped against the V axis: a frame.y of 0.25 in a sheet 4 high becomes an
+        // offset of 0.5, the bottom of that row.
+        offset.y = 1.0f - frame.y - size.y;
 
         // This writes the shared material, so every renderer using it shows the same frame.
         cachedRenderer.sharedMaterial.mainTextureScale = size;

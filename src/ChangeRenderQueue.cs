@@ -36,10 +36,10 @@ public class ChangeRenderQueue : CachedMonoBehaviour
     var renderers = GetComponentsInChildren<Renderer>(true); 
     for (int i = 0, count = renderers.Length; i < count; ++i)
     {
+      initialMaterials[renderers[i]] = renderers[i].sharedMaterials;
       // With useSharedMaterial false, .materials gives per-renderer instances, so changes do not
       // reach other objects using the same asset.
       materials.AddRange(useSharedMaterial ? renderers[i].sharedMaterials : renderers[i].materials);
-      initialMaterials[renderers[i]] = renderers[i].sharedMaterials;
     }
 
     for (int i = 0, count = materials.Count; i < count; ++i)

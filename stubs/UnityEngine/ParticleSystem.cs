@@ -54,6 +54,7 @@ namespace UnityEngine
 			}
 		}
 
+		Particle[] kept = new Particle[0];
 		bool emissionEnabled = true;
 		MinMaxCurve emissionRate = new MinMaxCurve(10f);
 		bool playing;
@@ -196,6 +197,7 @@ namespace UnityEngine
 			{
 				system.aliveUntil = float.NegativeInfinity;
 				system.emittingSince = Time.time;
+				system.kept = new Particle[0];
 			}
 		}
 
@@ -228,9 +230,18 @@ namespace UnityEngine
 				aliveUntil = Mathf.Max(aliveUntil, Time.time + startLifetime);
 		}
 
-		/// <summary>No particle is simulated here, so none is returned.</summary>
-		public int GetParticles(Particle[] particles) { return 0; }
+		/// <summary>The particles last set (none is simulated here), as many as the array holds.</summary>
+		public int GetParticles(Particle[] particles)
+		{
+			int count = Mathf.Min(kept.Length, particles.Length);
+			System.Array.Copy(kept, particles, count);
+			return count;
+		}
 
-		public void SetParticles(Particle[] particles, int size) { }
+		public void SetParticles(Particle[] particles, int size)
+		{
+			kept = new Particle[size];
+			System.Array.Copy(particles, kept, size);
+		}
 	}
 }

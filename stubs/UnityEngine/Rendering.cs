@@ -151,7 +151,8 @@ namespace UnityEngine
 			get
 			{
 				var filter = GetComponent<MeshFilter>();
-				var local = filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : new Bounds();
+				var mesh = this is SkinnedMeshRenderer ? ((SkinnedMeshRenderer)this).sharedMesh : filter != null ? filter.sharedMesh : null;
+				var local = mesh != null ? mesh.bounds : new Bounds();
 				return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(local.size, transform.lossyScale));
 			}
 		}
