@@ -55,7 +55,7 @@ public class InverseKinematicLimb : CachedMonoBehaviour
         Quaternion rotB = Quaternion.identity;
 
         // rotation of upper arm looking at wrist with elbow weights
-        rotB.SetLookRotation(target.position - upperArm.position, elbowWeight.position - upperArm.position);
+        rotB.SetLookRotation(targetPosition - upperArm.position, elbowWeight.position - upperArm.position);
 
         // upper arm is too short
         if (Mathf.Abs(upperArmLength - foreArmLength) > length)

@@ -56,10 +56,9 @@ public class ScreenshotCreator : CachedMonoBehaviour {
 	/// </summary>
 	public static void PerformScreenshot(bool useProductName = true, string prefix = "Screenshot", int superSize = 1) {
 		var prod = elbeRo.RuntimePlayerSettings.ProductName;
-		// The path is built with a backslash separator, so it ends in a separator whichever branch
-		// is taken.
-		var path = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) + "\\" 
-			+ (string.IsNullOrEmpty(prod) || !useProductName ? string.Empty : prod + "\\");
+		// The path ends in a separator whichever branch is taken.
+		var path = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) + Path.DirectorySeparatorChar 
+			+ (string.IsNullOrEmpty(prod) || !useProductName ? string.Empty : prod + Path.DirectorySeparatorChar);
 		
 		if (!Directory.Exists(path))
 			Directory.CreateDirectory(path);

@@ -63,7 +63,7 @@ public abstract class UIAbstractAnimatedSprite : UISprite
 		base.Awake();
 		initialDirection = direction;
 		invertedFrameRate = 1f / fps;
-		currentFrame = 0;
+		currentFrame = FirstFrame;
 		time = 0f;
 		play = autoStart;
 		UpdateSprite();

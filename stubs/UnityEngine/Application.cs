@@ -98,9 +98,11 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 
+		/// <summary>At the end of the frame, writes the screen (blank: nothing is drawn) as a PNG, superSize times as large.</summary>
 		public static void CaptureScreenshot(string filename, int superSize = 0)
 		{
-			Debug.Log("Application.CaptureScreenshot: " + filename + " (no renderer here, nothing written)");
+			int scale = Mathf.Max(1, superSize);
+			FrameLoop.AtEndOfFrame(() => BlankPng.Write(filename, Screen.width * scale, Screen.height * scale));
 		}
 
 		/// <summary>Asks the host to end the game after this frame.</summary>
