@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static void SetGlobalVector(string propertyName, Vector4 value) { globals[propertyName] = value; }
 	}
 
-	public class Material : Object
+	public partial class Material : Object
 	{
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
@@ -79,7 +79,7 @@ namespace UnityEngine
 		public Vector2 GetTextureScale(string propertyName) { return Get(propertyName + "_ST.scale", Vector2.one); }
 	}
 
-	public sealed class Mesh : Object
+	public sealed partial class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public Vector3[] normals { get; set; } = new Vector3[0];
@@ -136,7 +136,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Renderer : Component
+	public partial class Renderer : Component
 	{
 		Material[] shared = new Material[0];
 		bool instanced;
@@ -151,7 +151,8 @@ namespace UnityEngine
 			get
 			{
 				var filter = GetComponent<MeshFilter>();
-				var local = filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : new Bounds();
+				var mesh = this is SkinnedMeshRenderer ? ((SkinnedMeshRenderer)this).sharedMesh : filter != null ? filter.sharedMesh : null;
+				var local = mesh != null ? mesh.bounds : new Bounds();
 				return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(local.size, transform.lossyScale));
 			}
 		}
