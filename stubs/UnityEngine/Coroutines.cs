@@ -163,7 +163,7 @@ namespace UnityEngine
 				}
 				var current = top.Current;
 				c.phase = Phase.Update;
-				c.readyFrame = Time.frameCount + 1;
+				c.readyFrame = FrameLoop.Stepping ? Time.frameCount + 1 : Time.frameCount;
 				if (current is WaitForSeconds)
 					c.resumeTime = Time.time + ((WaitForSeconds)current).seconds;
 				else if (current is WaitForEndOfFrame)

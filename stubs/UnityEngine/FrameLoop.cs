@@ -147,6 +147,7 @@ namespace UnityEngine
 		/// <summary>Runs one frame.</summary>
 		public static void Step()
 		{
+			Stepping = true;
 			Time.Advance(FrameTime);
 			Input.BeginFrame();
 			Graphics.passes.Clear();
@@ -171,10 +172,14 @@ namespace UnityEngine
 			foreach (var action in actions)
 				action();
 			Time.EndFrame();
+			Stepping = false;
 		}
 
 		/// <summary>Runs the action at the end of the current frame (a scene load, say).</summary>
 		internal static void AtEndOfFrame(Action action) { endOfFrame.Add(action); }
+
+		/// <summary>True while a frame runs; between frames (the host's or a test's calls) the next frame is Time.frameCount.</summary>
+		internal static bool Stepping { get; private set; }
 
 		/// <summary>Runs frames until the given game time has passed.</summary>
 		public static void Run(float seconds)
@@ -236,6 +241,7 @@ namespace UnityEngine
 			behaviours.Clear();
 			destroyQueue.Clear();
 			endOfFrame.Clear();
+			Stepping = false;
 			Resources.Clear();
 			Coroutines.Clear();
 			Invokes.Clear();
