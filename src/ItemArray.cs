@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Plugins.Boss.DataStructures.Collection;
 using System.Runtime.Serialization;
 
 [Serializable]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PetHotel.GameLogic.Items;
-using PetHotel.Monetization;
 using UnityEngine;
 using elbeRo.Database;
 

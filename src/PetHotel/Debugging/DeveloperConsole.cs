@@ -4,28 +4,16 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
-using elbeRo.Core;
 using elbeRo.Database;
-using elbeRo.IO;
 using elbeRo.Serialization;
 using elbeRo.Statemachine;
 using PetHotel.Database;
-using PetHotel.GameLogic.Ads;
 using PetHotel.GameLogic.Animals;
-using PetHotel.GameLogic.Busyness;
-using PetHotel.GameLogic.DailyBonus;
 using PetHotel.GameLogic.Items;
-using PetHotel.GameLogic.Megagame;
 using PetHotel.GameLogic.Missions;
-using PetHotel.GameLogic.Missions.Statemachine;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.Quests;
 using PetHotel.GameLogic.Quests.Records;
-using PetHotel.GameLogic.Quests.Statemachine;
-using PetHotel.GameLogic.Quests.Statemachine.ActionsModule;
-using PetHotel.GameLogic.Rating;
-using PetHotel.GameLogic.Ratings.Statemachine;
-using PetHotel.GameLogic.Report.Statemachine;
 using PetHotel.GameLogic.Tutorial;
 using PetHotel.GameLogic.World.Buildings;
 using PetHotel.GameLogic.World.Buildings.Statemachine;
@@ -34,13 +22,11 @@ using PetHotel.Platform.Ads;
 using PetHotel.Platform.Social.Achievements;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Profiling;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace PetHotel.Debugging
 {
-	using GameLogic.Dogs;
 	using GameLogic.World;
 
 	[AddComponentMenu("PetHotel/Debugging/Developer Console")]

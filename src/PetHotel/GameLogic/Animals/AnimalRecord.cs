@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using elbeRo.Database;
-using elbeRo.P31;
 using elbeRo.Serialization;
 using PetHotel.Database;
 using PetHotel.Events.Animals;

@@ -9,6 +9,11 @@ namespace PetHotel.GameLogic.Animals
 	public enum AnimalType
 	{
 		/// <summary>
+		/// No animal.
+		/// </summary>
+		None			= 0,
+
+		/// <summary>
 		/// Animal hamster.
 		/// </summary>
 		Hamster		= 1 << 0,
@@ -37,5 +42,10 @@ namespace PetHotel.GameLogic.Animals
 		/// Animal Pony.
 		/// </summary>
 		Pony			= 1 << 5,
+
+		/// <summary>
+		/// Every animal.
+		/// </summary>
+		All				= Hamster | Rat | Chinchilla | Cat | Dog | Pony,
 	}
 }

@@ -6,8 +6,6 @@ namespace PetHotel.GameLogic.Missions {
     using UnityEngine;
     using Animals;
     using Owner;
-    using UnityEngine.Assertions;
-    using Utils;
     using Player;
 
     /// <summary>

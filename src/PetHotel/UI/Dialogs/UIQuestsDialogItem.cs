@@ -1,5 +1,4 @@
 using elbeRo;
-using PetHotel.Assets;
 using PetHotel.Events.Quests;
 using PetHotel.Extensions;
 using PetHotel.GameLogic.Player;

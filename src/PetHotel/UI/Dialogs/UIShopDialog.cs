@@ -1,5 +1,4 @@
 using elbeRo;
-using PetHotel.Assets;
 using PetHotel.Extensions;
 using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Player;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using elbeRo.AssetPipeline;
 using elbeRo.Extensions;
 using elbeRo.Attributes;
 

@@ -1,6 +1,5 @@
 using elbeRo;
 using PetHotel.GameLogic.Items;
-using PetHotel.Visuals;
 using UnityEngine;
 using UnityEngine.UI;
 using PetHotel.Extensions;

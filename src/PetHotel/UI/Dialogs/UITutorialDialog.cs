@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using elbeRo.Extensions;
 using elbeRo.UI;
 using elbeRo.UI.UGUI;
+using elbeRo;
 
 namespace PetHotel.UI.Dialogs
 {

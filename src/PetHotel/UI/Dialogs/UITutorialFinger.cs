@@ -1,6 +1,5 @@
 using System.Collections;
 
-using PetHotel.Loading;
 
 using UnityEngine;
 

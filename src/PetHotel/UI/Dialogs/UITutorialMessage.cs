@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 
 using PetHotel.Extensions;
-using PetHotel.GameLogic.StateMachine;
-using PetHotel.GameLogic.StateMachine.PetHotel;
 
 using UnityEngine;
 using UnityEngine.UI;

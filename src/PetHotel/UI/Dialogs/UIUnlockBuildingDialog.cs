@@ -1,5 +1,4 @@
 using PetHotel.Extensions;
-using PetHotel.GameLogic.World.Animals;
 using PetHotel.GameLogic.World.Buildings;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.World;
@@ -14,7 +13,6 @@ using elbeRo.UI.UGUI;
 using elbeRo.Extensions;
 using PetHotel.GameLogic.World.Buildings.Statemachine;
 using elbeRo.Statemachine;
-using PetHotel.Graphics.Materials;
 using elbeRo.Database;
 
 namespace PetHotel.UI.Dialogs

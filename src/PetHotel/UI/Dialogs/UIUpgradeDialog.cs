@@ -1,11 +1,9 @@
 using PetHotel.Events.World;
 using PetHotel.GameLogic;
-using PetHotel.GameLogic.World.Animals;
 using PetHotel.GameLogic.World.Buildings;
 using PetHotel.GameLogic.World.Buildings.Statemachine;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.World;
-using PetHotel.Settings.Localization;
 
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +11,6 @@ using UnityEngine.UI;
 using elbeRo;
 using elbeRo.UI;
 using elbeRo.UI.UGUI;
-using elbeRo.Events;
 using elbeRo.Extensions;
 using System;
 using System.Collections.Generic;

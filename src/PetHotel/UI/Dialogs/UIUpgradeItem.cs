@@ -9,6 +9,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using elbeRo.Extensions;
 using elbeRo.UI.UGUI;
+using elbeRo;
 
 namespace PetHotel.UI.Dialogs
 {  

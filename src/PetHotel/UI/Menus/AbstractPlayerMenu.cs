@@ -11,7 +11,9 @@ using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Quests;
 using PetHotel.GameLogic.World.Buildings;
 using elbeRo.Extensions;
+using elbeRo.UI.Menu;
 using elbeRo.UI.UGUI;
+using elbeRo;
 
 namespace PetHotel.UI.Menus
 {

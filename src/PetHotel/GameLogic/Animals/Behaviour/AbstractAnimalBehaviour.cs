@@ -1,4 +1,3 @@
-using Beardy.Tween;
 using elbeRo.Attributes;
 using UnityEngine;
 

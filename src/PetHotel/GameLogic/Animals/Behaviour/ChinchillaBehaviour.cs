@@ -1,4 +1,3 @@
-using Beardy.Tween;
 using UnityEngine;
 using elbeRo.Attributes;
 

@@ -2,10 +2,8 @@
 
 using elbeRo;
 using elbeRo.Attributes;
-using elbeRo.Collections;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.World.Buildings.Statemachine;
-using PetHotel.GameLogic.World.Enclosures;
 using UnityEngine;
 
 #endregion

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using PetHotel.Events.World;
-using PetHotel.GameLogic.Amenities;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.World.Buildings.Statemachine;
 using UnityEngine;

@@ -5,7 +5,6 @@ using elbeRo.Attributes;
 using elbeRo.Database;
 using elbeRo.Graphs;
 using elbeRo.Statemachine;
-using PetHotel.GameLogic.Amenities;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.World.Buildings.Statemachine;
@@ -80,7 +79,7 @@ namespace PetHotel.GameLogic.World.Buildings
 		private List<INode>					visited = new List<INode>();
 		private Queue<INode>				queue = new Queue<INode>();
 		
-		private IList<ITransition>			cachedTransitions = new List<ITransition>();
+		private IList<elbeRo.Graphs.ITransition>			cachedTransitions = new List<elbeRo.Graphs.ITransition>();
 		#endregion
 
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using PetHotel.GameLogic.Audio;
 using PetHotel.GameLogic.Missions;
 using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Player;
@@ -12,12 +11,10 @@ using PetHotel.Platform.IAP;
 using PetHotel.UI.Dialogs;
 using PetHotel.GameLogic.World.Buildings;
 using PetHotel.GameLogic.Animals;
-using PetHotel.GameLogic.Animals.Controller.State;
-using PetHotel.GameLogic.Billing;
-using PetHotel.GameLogic.World.Fx;
 using elbeRo.Extensions;
 using elbeRo.UI.UGUI;
 using elbeRo.UI.Menu;
+using elbeRo;
 
 
 namespace PetHotel.UI.Menus.HUD 

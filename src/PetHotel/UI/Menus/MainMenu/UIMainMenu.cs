@@ -3,25 +3,16 @@ using UnityEngine.UI;
 
 using PetHotel.UI.Dialogs;
 using PetHotel.GameLogic;
-using PetHotel.GameLogic.Modifiers;
-using PetHotel.GameLogic.Needs;
-using PetHotel.GameLogic.Pets;
 using PetHotel.GameLogic.Player;
-using PetHotel.GameLogic.Services;
-using PetHotel.GameLogic.Visitors;
 using PetHotel.Platform;
-using PetHotel.Platform.AdsSystem;
 using PetHotel.Platform.Social.Achievements;
 
-using elbeRo.Tweening;
-using elbeRo.Patterns;
 using elbeRo.UI.Menu;
 using elbeRo.UI.UGUI;
 
 using elbeRo;
-using elbeRo.UserData.UserSettings;
+using elbeRo.Attributes;
 using elbeRo.Extensions;
-using elbeRo.Cryptography.Hashing.Algorithms;
 
 namespace PetHotel.UI.Menus.MainMenu
 {

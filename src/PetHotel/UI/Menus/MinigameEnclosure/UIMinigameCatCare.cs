@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using System;
 using System.Collections.Generic;
 using PetHotel.GameLogic.Minigames;
-using PetHotel.GameLogic.GameSettings;
 using elbeRo.Extensions;
 using elbeRo.UI.UGUI;
 using elbeRo.UI.Transition;

@@ -1,13 +1,11 @@
 using UnityEngine;
 using System;
 using PetHotel.GameLogic.Minigames;
-using PetHotel.GameLogic.GameSettings;
 using PetHotel.GameLogic.World.Buildings;
 using elbeRo.UI.UGUI;
 using elbeRo.UI.Transition;
 using elbeRo.Extensions;
 using elbeRo.Statemachine;
-using PetHotel.Data;
 using elbeRo.UI.Menu;
 
 namespace PetHotel.UI.Menus.MinigamePet

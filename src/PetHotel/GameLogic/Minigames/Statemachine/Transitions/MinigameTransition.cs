@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using elbeRo.Database;
-using elbeRo.Graphs;
+using elbeRo.Statemachine;
 using elbeRo.Statemachine.Conditions;
 using PetHotel.GameLogic.Minigames.Statemachine.Conditions;
 using PetHotel.GameLogic.Shared.Statemachine.Conditions;

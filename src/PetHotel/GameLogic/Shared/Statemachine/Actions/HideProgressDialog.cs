@@ -1,7 +1,6 @@
 using System;
 using elbeRo.Attributes;
 using elbeRo.Statemachine;
-using elbeRo.UI.Dialogs;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using elbeRo.Serialization;
 using elbeRo.Statemachine;
 using PetHotel.GameLogic.Missions;
-using PetHotel.GameLogic.Missions.Records;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.World.Buildings;
 using PetHotel.UI.Dialogs;

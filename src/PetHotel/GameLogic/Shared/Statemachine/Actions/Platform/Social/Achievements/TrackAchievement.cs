@@ -1,4 +1,3 @@
-using elbeRo.Json;
 using elbeRo.Serialization;
 using elbeRo.Statemachine;
 using PetHotel.Platform.Social.Achievements;
