@@ -159,6 +159,7 @@ namespace UnityEngine
 				}
 			Call("FixedUpdate");
 			Coroutines.Run(Coroutines.Phase.FixedUpdate);
+			Rigidbody2D.Simulate(Time.fixedDeltaTime);
 			Invokes.Run();
 			Call("Update");
 			Coroutines.Run(Coroutines.Phase.Update);
