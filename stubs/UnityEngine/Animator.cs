@@ -106,6 +106,9 @@ namespace UnityEngine
 			Play(stateName, layer, normalizedTimeOffset);
 		}
 
+		/// <summary>Never: states switch at once.</summary>
+		public bool IsInTransition(int layerIndex) { return false; }
+
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			Layers();

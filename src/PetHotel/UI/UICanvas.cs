@@ -55,7 +55,7 @@ namespace PetHotel.UI {
                 Instance.collectMessagePrefab,
                 Instance.cachedTransform,
                 from,
-                scale: Instance.collectMessagePrefab.transform.localScale);
+                localScale: Instance.collectMessagePrefab.transform.localScale);
 
             // make sure the instance is enabled
             instance.SetActive(true);
@@ -91,7 +91,7 @@ namespace PetHotel.UI {
 
         public static void ShowSatisfactionMessage(Sprite sprite, string text, Vector3 position) {
             var instance = GameObjectPool.Instantiate(Instance.satisfactionPrefab, Instance.cachedTransform, position,
-                scale: Instance.satisfactionPrefab.transform.localScale);
+                localScale: Instance.satisfactionPrefab.transform.localScale);
 
             // make sure the instance is enabled
             instance.SetActive(true);

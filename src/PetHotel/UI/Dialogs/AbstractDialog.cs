@@ -31,7 +31,7 @@ namespace PetHotel.UI.Dialogs
 
 		protected override void Update()
 		{
-			if (Input.GetKeyDown(KeyCode.Escape) && UseBackButton)
+			if (UnityEngine.Input.GetKeyDown(KeyCode.Escape) && UseBackButton)
 				HandleEscapeEvent();
 		}
 

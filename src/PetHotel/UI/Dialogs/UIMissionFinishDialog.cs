@@ -15,6 +15,7 @@ namespace PetHotel.UI.Dialogs
     using UI.Menus;
     using UnityEngine;
     using UGUI = elbeRo.UI.UGUI;
+    using Coroutine = global::Coroutine;
 
     /// <summary>
     /// Mission-end tally: counts the reward up, pops in one satisfaction icon per point, and can

@@ -83,7 +83,7 @@ namespace PetHotel.UI.Dialogs {
 		/// "Idle" resets the animator for the next time it is shown.
 		/// </summary>
 		private void OnDisable() {
-			if (waitCoroutine) {
+			if (waitCoroutine != null) {
 				waitCoroutine.KillCoroutine();
 				waitCoroutine = null;
 			}
@@ -97,7 +97,7 @@ namespace PetHotel.UI.Dialogs {
 		/// is applied.
 		/// </summary>
 		public void UpdateData(QuestRecord questRecord) {
-			if (waitCoroutine) {
+			if (waitCoroutine != null) {
 				waitCoroutine.KillCoroutine();
 			}
 			waitCoroutine = Coroutine.WaitWhile(() => cachedAnimator.GetCurrentAnimatorStateInfo(0).IsName("QuestItemIn") || cachedAnimator.IsInTransition(0) || cachedAnimator.GetBool("Out") || cachedAnimator.GetBool("In"),

@@ -182,7 +182,7 @@ namespace PetHotel.UI.Menus.HUD
 						BuildingController building;
 
 						if(BuildingManager.TryGetBuilding(newAnimalTypes.Dequeue(), out building))
-                            destination.Add(building.Record.FindFirst<EnclosureRecord>(e => e.IsEmpty && e.IsUnlocked));
+                            destination.Add(building.Record.FindFirst(e => e.IsEmpty && e.IsUnlocked));
 					}
 
                     // Missions start only when at least one destination was found.

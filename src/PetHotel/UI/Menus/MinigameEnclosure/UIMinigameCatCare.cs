@@ -121,7 +121,7 @@ namespace PetHotel.UI.Menus.MinigameEnclosure
 
             if(MinigameRuntimeManager.Current)
             {
-                MinigameRuntimeManager.Current.Controller.SetFloat("CareTargetTime", MinigameCatCareSettings.Time);
+                MinigameRuntimeManager.Current.Controller.SetFloat("CareTargetTime", GameLogic.GameSettings.MinigameCatCareSettings.Time);
                 // Gives the state machine the glass tool object under the key "Glass".
                 MinigameRuntimeManager.Current.Controller.SetObject("Glass", glassDragAndDrop.gameObject);
                 // Subscribed on enable and removed in OnDisable, so a menu enabled again does not

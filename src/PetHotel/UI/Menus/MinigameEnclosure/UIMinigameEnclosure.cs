@@ -194,7 +194,7 @@ namespace PetHotel.UI.Menus.MinigameEnclosure
 		
 		private void Update()
 		{
-			if (Input.GetKeyDown(KeyCode.Escape))
+			if (UnityEngine.Input.GetKeyDown(KeyCode.Escape))
 			{
 				if (!MenuManager.Instance.IsAnyDialogActive && !UGUIDragDropItem.IsAnyDrag)
 				{

@@ -77,7 +77,7 @@ namespace PetHotel.UI.Menus.MinigamePet
             if(MinigameRuntimeManager.Current)
             {
                 // Hands the configured petting duration to the minigame state machine.
-                MinigameRuntimeManager.Current.Controller.SetFloat("PetTargetTime", MinigamePetSettings.Time);
+                MinigameRuntimeManager.Current.Controller.SetFloat("PetTargetTime", GameLogic.GameSettings.MinigamePetSettings.Time);
             }
         }
 
