@@ -30,5 +30,10 @@ namespace PetHotel.Camera
 		/// Restricts user camera movement (eg zoom)
 		/// </summary>
 		Restrict = 1 << 3,		// 8
+
+		/// <summary>
+		/// Set while an animal is in view.
+		/// </summary>
+		AnimalVisible = 1 << 4,	// 16
 	}
 }

@@ -1,5 +1,8 @@
+using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using elbeRo.Serialization;
+using PetHotel.GameLogic.Animals;
 
 namespace PetHotel.GameLogic.Agent
 {
@@ -10,6 +13,9 @@ namespace PetHotel.GameLogic.Agent
     public abstract class AbstractAgent : CachedMonoBehaviour, IAgent, IEntity
     {
         public virtual IAgentController Controller { get; set; }
+
+        public abstract event Action<AbstractAnimalAgent, PointerEventData> OnPointerClick;
+        public abstract event Action<AbstractAnimalAgent, PointerEventData> OnPointerMove;
 
         /// <summary>
         /// Reached through the controller, so it is null whenever no controller is attached.

@@ -1,4 +1,7 @@
+using System;
+using PetHotel.GameLogic.Animals;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace PetHotel.GameLogic.Agent
 {
@@ -16,6 +19,16 @@ namespace PetHotel.GameLogic.Agent
 		/// Returns the record for the agent.
 		/// </summary>
 		IAgentRecord Record { get; }
+
+		/// <summary>
+		/// Raised when the agent is clicked.
+		/// </summary>
+		event Action<AbstractAnimalAgent, PointerEventData> OnPointerClick;
+
+		/// <summary>
+		/// Raised when the pointer moves over the agent.
+		/// </summary>
+		event Action<AbstractAnimalAgent, PointerEventData> OnPointerMove;
 
 		/// <summary>
 		/// Gets the transform of the agent.

@@ -60,8 +60,8 @@ namespace PetHotel.GameLogic.Animals
         public event Action<AbstractAnimalAgent, PointerEventData> OnPointerUp;
         public event Action<AbstractAnimalAgent, PointerEventData> OnPointerEnter;
         public event Action<AbstractAnimalAgent, PointerEventData> OnPointerExit;
-        public event Action<AbstractAnimalAgent, PointerEventData> OnPointerClick;
-        public event Action<AbstractAnimalAgent, PointerEventData> OnPointerMove;
+        public override event Action<AbstractAnimalAgent, PointerEventData> OnPointerClick;
+        public override event Action<AbstractAnimalAgent, PointerEventData> OnPointerMove;
         public event Action<AbstractAnimalAgent, PointerEventData> OnDrop;
         #endregion
 

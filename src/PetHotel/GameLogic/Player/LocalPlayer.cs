@@ -175,7 +175,7 @@ namespace PetHotel.GameLogic.Player
         public override MissionAcceptResult AcceptMission(MissionRecord missionRecord)
         {
             MissionAcceptResult result = base.AcceptMission(missionRecord);
-            if (result == MissionAcceptResult.Ok)
+            if (result == MissionAcceptResult.Accepted)
             {
                 if ((bool)missionRecord.Enclosure && (bool)missionRecord.Enclosure.Controller)
                 {
@@ -191,7 +191,7 @@ namespace PetHotel.GameLogic.Player
                         }
                     });
                 }
-                // Saves on every Ok result, whether or not any animal was spawned.
+                // Saves on every Accepted result, whether or not any animal was spawned.
                 Save();
             }
             return result;
@@ -200,7 +200,7 @@ namespace PetHotel.GameLogic.Player
         public override MissionFinishError FinishMission(MissionRecord missionRecord)
         {
             MissionFinishError result = base.FinishMission(missionRecord);
-            if (result == MissionFinishError.Ok)
+            if (result == MissionFinishError.None)
             {
                 missionRecord.ForEachAnimal(delegate (AnimalRecord animalRecord)
                 {
