@@ -17,18 +17,6 @@ public class StatemachineTests
 {
 	const string Asset = "GameObjectStateMachines/Animated";
 
-	/// <summary>
-	/// The first commit holds no condition that reads a parameter, so this one of the test's own, put on a
-	/// transition as the editor would, holds while its trigger is set.
-	/// </summary>
-	sealed class TriggerSet : elbeRo.GameObjectStateMachine.Conditions.AbstractCondition
-	{
-		[SerializeField]
-		TriggerParameter trigger = new TriggerParameter();
-
-		public override bool Validate() { return base.Validate() && trigger; }
-	}
-
 	public StatemachineTests()
 	{
 		FrameLoop.Reset();
