@@ -56,7 +56,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The slab test: where the ray enters the box, and the face's outward normal.</summary>
-		static bool IntersectBounds(Bounds box, Ray ray, out float distance, out Vector3 normal)
+		internal static bool IntersectBounds(Bounds box, Ray ray, out float distance, out Vector3 normal)
 		{
 			distance = 0f;
 			normal = Vector3.zero;
@@ -166,6 +166,23 @@ namespace UnityEngine
 					hits.Add(hit);
 			}
 			return hits.ToArray();
+		}
+
+		/// <summary>The nearest collider a sphere swept along the ray touches: the ray against each collider's bounds grown by the radius.</summary>
+		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = default(RaycastHit);
+			foreach (var collider in Object.FindObjectsOfType<Collider>())
+			{
+				var bounds = collider.bounds;
+				bounds.extents += Vector3.one * radius;
+				float distance;
+				Vector3 normal;
+				if (collider.enabled && (layerMask & (1 << collider.gameObject.layer)) != 0 && Collider.IntersectBounds(bounds, ray, out distance, out normal)
+					&& distance <= maxDistance && (hitInfo.collider == null || distance < hitInfo.distance))
+					hitInfo = new RaycastHit { colliderValue = collider, distance = distance, point = ray.GetPoint(distance) - normal * radius, normal = normal };
+			}
+			return hitInfo.collider != null;
 		}
 
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)

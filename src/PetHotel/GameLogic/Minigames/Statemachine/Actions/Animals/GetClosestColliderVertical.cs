@@ -35,7 +35,7 @@ using GameLogic.Animals;
     /// </summary>
     private void GetClosestCollider() {
       var agent = this.AnimalController.Agent as AbstractAnimalAgent;
-      var camera = Camera.main;
+      var camera = UnityEngine.Camera.main;
       // The pointer is projected to the depth of the animal, so the world point lies roughly in
       // its plane.
       var distance = Vector3.Distance(camera.transform.position, agent.cachedTransform.position);

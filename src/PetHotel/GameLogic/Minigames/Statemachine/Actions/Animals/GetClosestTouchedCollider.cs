@@ -44,7 +44,7 @@ namespace PetHotel.GameLogic.Minigames.Statemachine.Actions.Animals {
     }
 
     private void GetClosestCollider(Collider[] colliders) {
-      var ray = Camera.main.ScreenPointToRay(InputHelper.GetInputScreenPosition());
+      var ray = UnityEngine.Camera.main.ScreenPointToRay(InputHelper.GetInputScreenPosition());
       this.result.Value = this.RaycastTarget(ray, colliders);
     }
 

@@ -1,6 +1,7 @@
 using elbeRo.Statemachine;
 
 using PetHotel.GameLogic.World.Buildings;
+using PetHotel.GameLogic.Animals;
 
 namespace PetHotel.GameLogic.Minigames.Statemachine.Actions.Minigames {
   [UnityEngine.AddComponentMenu("PetHotel/Minigame/Get Building")]
