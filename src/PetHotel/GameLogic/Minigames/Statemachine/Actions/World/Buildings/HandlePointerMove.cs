@@ -58,7 +58,7 @@ namespace PetHotel.GameLogic.Minigames.Statemachine.Actions.World.Buildings
 				{
 					// Only animals that have an agent at entry are subscribed; animals that gain
 					// an agent later are not heard.
-					((AbstractAnimalAgent)animalRecord.Agent).OnPointerMove += HandleAnimalMoveEvent;
+					animalRecord.Agent.OnPointerMove += HandleAnimalMoveEvent;
 				}
 			} );
 		}
@@ -76,7 +76,7 @@ namespace PetHotel.GameLogic.Minigames.Statemachine.Actions.World.Buildings
 			{
 				if ( animalRecord.Agent != null )
 				{
-					((AbstractAnimalAgent)animalRecord.Agent).OnPointerMove -= HandleAnimalMoveEvent;
+					animalRecord.Agent.OnPointerMove -= HandleAnimalMoveEvent;
 				}
 			} );
 		}

@@ -65,7 +65,7 @@ namespace PetHotel.GameLogic.Minigames.Statemachine.Conditions.World.Buildings
 					{
 						// Subscribes only animals that have an agent at entry; animals added
 						// afterwards cannot trigger the condition.
-						((AbstractAnimalAgent)animalRecord.Agent).OnPointerClick += HandlePointerClickEvent;
+						animalRecord.Agent.OnPointerClick += HandlePointerClickEvent;
 					}
 				} );
 			}
@@ -88,7 +88,7 @@ namespace PetHotel.GameLogic.Minigames.Statemachine.Conditions.World.Buildings
 				                     {
 					if ( animalRecord.Agent != null )
 					{
-						((AbstractAnimalAgent)animalRecord.Agent).OnPointerClick -= HandlePointerClickEvent;
+						animalRecord.Agent.OnPointerClick -= HandlePointerClickEvent;
 					}
 				} );
 			}
