@@ -187,7 +187,7 @@ namespace PetHotel.UI.Menus.HUD
 
                     // Missions start only when at least one destination was found.
                     if(destination.Count > 0)
-                        Coroutine.Create(MissionManager.Instance.StartMissions(LocalPlayer.Instance, destination), true, null);
+                        Coroutine.Create(MissionManager.Instance.StartMissions(LocalPlayer.Instance, destination, null), true, null);
                 });
             }
             else
