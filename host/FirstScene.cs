@@ -44,6 +44,7 @@ namespace Host
 			Scene.Add<UISplashScreen>(Scene.Child(menus, "Splash"), "nextMenu", mainMenu, "music", Resources.Load<AudioObject>("Audio/Music/Splash"));
 
 			Scene.Activate(localizer, network, input, uiRoot, menus);
+			WorldScene.Build();
 		}
 	}
 }

@@ -130,7 +130,7 @@ namespace PetHotel.GameLogic.Missions
 			briefing = briefing.Substitute("OWNERNAME", Localizer.Get(this.Owner.Name));
 			// A duration of 0 or 1 uses the singular word.
 			briefing = briefing.Substitute("DURATION", duration + " " + Localizer.Get(duration <= 1 ? "Day" : "Days"));
-			briefing = briefing.Substitute("NEWOWNER", Localizer.Get(this.NewOwner.Name));
+			briefing = briefing.Substitute("NEWOWNERNAME", Localizer.Get(this.NewOwner.Name));
 			return briefing;
 		}
 

@@ -293,7 +293,7 @@ namespace PetHotel.GameLogic.Player
                 AchievementsManager.TrackAchievement("Collect", 1f);
                 // Quest progress is reported before the collectible is removed from
                 // CollectiblesManager.
-                QuestManager.ReportQuestProgress(QuestProgress.Create<CollectibleGoal>(1).AddParameter("player", Instance).AddParameter("record", collectibleRecord));
+                QuestManager.ReportQuestProgress(QuestProgress.Create<CollectibleGoal>(1).AddParameter("player", Instance).AddParameter("item", collectibleRecord));
                 MonoBehaviourSingleton<CollectiblesManager>.Instance.RemoveCollectible(collectibleRecord);
                 Save();
             }
@@ -664,6 +664,7 @@ namespace PetHotel.GameLogic.Player
             // Uses the local clock. For example, a spin at 09:00 with a 24-hour interval allows
             // the next spin at 09:00 the following day.
             Record.NextSpinTime = DateTime.Now + GameSettings.DailySpinInterval;
+            QuestManager.ReportQuestProgress(QuestProgress.Create<PlayerGoal>(1).AddParameter("player", Instance).AddParameter("trigger", PlayerGoal.TriggerType.DailySpin));
             Save();
         }
     }

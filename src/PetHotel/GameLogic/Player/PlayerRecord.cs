@@ -295,7 +295,10 @@ namespace PetHotel.GameLogic.Player
 
         public bool OnCollectedItem(CollectibleRecord collectible)
         {
-            return RemoveCollectible(collectible) && AddItem(collectible.ItemRecord);
+            bool success = RemoveCollectible(collectible) && AddItem(collectible.ItemRecord);
+            if (success)
+                numCollectedItems++;
+            return success;
         }
 
 		public bool TryGetCollectible(ItemRecord itemRecord, out CollectibleRecord collectibleRecord)
