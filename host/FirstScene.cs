@@ -21,7 +21,7 @@ namespace Host
 
 			var input = Scene.Root("EventSystem");
 			Scene.Add<UnityEngine.EventSystems.EventSystem>(input);
-			Scene.Add<StandaloneInputModule>(input);
+			Scene.Add<PetHotel.Input.CustomInputModule>(input);
 
 			var uiRoot = Scene.Root("UI Root");
 			Scene.Add<UIRoot>(uiRoot);
@@ -34,7 +34,7 @@ namespace Host
 			var menus = Scene.Root("MenuManager");
 			Scene.Add<UIRoot>(menus);
 			Scene.Add<MenuManager>(menus, "startMenu", "Splash");
-			var mainMenu = Scene.Add<Menu>(Scene.Child(menus, "MainMenu"), "music", Resources.Load<AudioObject>("Audio/Music/MainMenu"));
+			var mainMenu = Scene.Add<PetHotel.UI.Menus.MainMenu.UIMainMenu>(Scene.Child(menus, "MainMenu"), "music", Resources.Load<AudioObject>("Audio/Music/MainMenu"));
 			foreach (var button in new[] { "Play", "Options", "Achievements" })
 			{
 				var label = Scene.Child(mainMenu.gameObject, button + "Button");
@@ -43,8 +43,11 @@ namespace Host
 			}
 			Scene.Add<UISplashScreen>(Scene.Child(menus, "Splash"), "nextMenu", mainMenu, "music", Resources.Load<AudioObject>("Audio/Music/Splash"));
 
-			Scene.Activate(localizer, network, input, uiRoot, menus);
+			var canvas = UIScene.Build(menus);
+
+			Scene.Activate(localizer, network, input, uiRoot);
 			WorldScene.Build();
+			Scene.Activate(menus, canvas);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stands in for the Unity engine: Animator. Nothing is played. It keeps the parameters the code sets, by name or
-// by hash (a trigger stays set until ResetTrigger, as no transition of the controller runs here), and the state
-// each layer of its controller is in: a layer starts in its first state, Play and CrossFade switch it at once.
+// by hash (a trigger stays set until ResetTrigger or until a transition of the controller takes it), and the state
+// each layer of its controller is in: a layer starts in its first state, Play, CrossFade and a transition switch it
+// at once.
 // Leaving and entering a state, it calls OnStateExit and OnStateEnter of that state's StateMachineBehaviours (its
 // own copies of them, as Unity's). The root and the IK goals stand where the object stands.
 using System.Collections.Generic;
@@ -71,8 +72,8 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { bools[StringToHash(name)] = value; }
 		public void SetBool(int id, bool value) { bools[id] = value; }
 
-		public void SetTrigger(string name) { SetBool(name, true); }
-		public void SetTrigger(int id) { SetBool(id, true); }
+		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+		public void SetTrigger(int id) { SetBool(id, true); Transit(); }
 		public void ResetTrigger(string name) { SetBool(name, false); }
 		public void ResetTrigger(int id) { SetBool(id, false); }
 
@@ -148,6 +149,26 @@ namespace UnityEngine
 			var layers = controller.layers;
 			var name = layers[layer].states[state].name;
 			return new AnimatorStateInfo { fullPathHash = StringToHash(layers[layer].name + "." + name), shortNameHash = StringToHash(name) };
+		}
+
+		/// <summary>
+		/// Takes the transitions out of the current states: one on a set trigger (which it consumes) or one with no
+		/// trigger (nothing is played, so the state's exit time has passed at once).
+		/// </summary>
+		void Transit()
+		{
+			var layers = Layers();
+			for (int l = 0; l < layers.Length; l++)
+				for (int hops = 0; hops < layers[l].states.Length && states[l] >= 0; hops++)
+				{
+					var transitions = layers[l].states[states[l]].transitions ?? new RuntimeAnimatorController.Transition[0];
+					var next = System.Array.Find(transitions, t => string.IsNullOrEmpty(t.trigger) || GetBool(t.trigger));
+					if (next == null)
+						break;
+					if (!string.IsNullOrEmpty(next.trigger))
+						ResetTrigger(next.trigger);
+					Play(next.to, l);
+				}
 		}
 
 		void Switch(int layer, int state)

@@ -1,0 +1,200 @@
+// The screens' part of the first scene: under the MenuManager the game's menus (the main menu, the HUD, the four
+// minigame menus) and every dialog, listed in MenuManager.modalDialogs; UICanvas beside them. Each gets the children
+// its serialized fields name, as its prefab holds them: a [VerifyNotNull] field left unset gets a child named after
+// it (a child of that name already there is kept) with the component the field asks for, art a blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using elbeRo.Database;
+using elbeRo.UI.Menu;
+using PetHotel.GameLogic.Items;
+using PetHotel.GameLogic.World.Buildings;
+using PetHotel.UI;
+using PetHotel.UI.Dialogs;
+using PetHotel.UI.Menus.HUD;
+using PetHotel.UI.Menus.MainMenu;
+using PetHotel.UI.Menus.MinigameEnclosure;
+using PetHotel.UI.Menus.MinigamePet;
+using PetHotel.UI.Shared;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class UIScene
+	{
+		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+		/// <summary>The dialogs, each a child of the MenuManager named after its class without "UI".</summary>
+		static readonly Type[] Dialogs =
+		{
+			typeof(UIShutterMask), typeof(UIOptionsDialog), typeof(UIMessageBoxDialog), typeof(UIMessageBoxYesNoDialog),
+			typeof(UIMissionStartDialog), typeof(UIMissionFinishDialog), typeof(UIUnlockBuildingDialog), typeof(UIUpgradeDialog),
+			typeof(UILevelUpDialog), typeof(UIShopDialog), typeof(UIIAPShopDialog), typeof(UIQuestsDialog), typeof(UIRewardDialog),
+			typeof(UIDailySpinDialog), typeof(UIDayCycleDialog), typeof(UIProgressDialog), typeof(UITutorialDialog),
+			typeof(UITutorialFinger), typeof(UITutorialMessage),
+		};
+
+		/// <summary>Dialogs a player closes with their close button.</summary>
+		static readonly Type[] Closable =
+		{
+			typeof(UIOptionsDialog), typeof(UIUnlockBuildingDialog), typeof(UIUpgradeDialog), typeof(UILevelUpDialog),
+			typeof(UIShopDialog), typeof(UIIAPShopDialog), typeof(UIQuestsDialog), typeof(UIDailySpinDialog), typeof(UIProgressDialog),
+		};
+
+		/// <summary>Builds the screens into the MenuManager and its main menu (made by FirstScene), and the UICanvas root.</summary>
+		public static GameObject Build(GameObject menus)
+		{
+			Scene.Add<Canvas>(menus);
+			var mainMenu = menus.GetComponentInChildren<UIMainMenu>(true);
+			Fill(mainMenu);
+			foreach (var share in new[] { typeof(UIShareFacebookButton), typeof(UIShareTwitterButton) })
+				Add(Child(mainMenu.gameObject, share.Name.Substring(2)), share);
+			Fill(Scene.Add<UIHUDMenu>(Child(menus, "HUD")));
+
+			var enclosure = Scene.Add<UIMinigameEnclosure>(Child(menus, "MinigameEnclosure"));
+			var targets = new object[] { "food", DragTargetType.Food, "water", DragTargetType.Water, "clean", DragTargetType.Enclosure,
+				"treat", DragTargetType.Animal, "customMinigame", DragTargetType.Animal, "pet", DragTargetType.Animal };
+			for (int i = 0; i < targets.Length; i += 2)
+				Scene.Set(enclosure, targets[i] + "DragDrop", Fill(Scene.Add<UIMinigameEnclosureDragDropItem>(
+					Child(enclosure.gameObject, Capital((string)targets[i]) + "DragDrop"), "dragTarget", targets[i + 1])));
+			Fill(enclosure);
+			Fill(Scene.Add<UIMinigameShower>(Child(menus, "MinigameShower")));
+			Fill(Scene.Add<UIMinigameCatCare>(Child(menus, "MinigameCatCare")));
+			Fill(Scene.Add<UIMinigamePet>(Child(menus, "MinigamePet")));
+
+			var dialogs = new List<GameObject>();
+			foreach (var type in Dialogs)
+			{
+				var dialog = Child(menus, type.Name.Substring(2));
+				Scene.Add<CanvasGroup>(dialog);
+				var component = Add(dialog, type);
+				if (Closable.Contains(type))
+					Scene.Set(component, "closeButton", Button(dialog, "CloseButton"));
+				Fill(component);
+				// Saved inactive: the MenuManager switches each on and off once, so it wakes.
+				dialog.SetActive(false);
+				dialogs.Add(dialog);
+			}
+			Scene.Set(menus.GetComponent<MenuManager>(), "modalDialogs", dialogs.ToArray());
+
+			var canvas = Scene.Root("UICanvas");
+			canvas.AddComponent<RectTransform>();
+			Scene.Add<Canvas>(canvas);
+			Fill(Scene.Add<UICanvas>(canvas));
+			canvas.transform.Find("SatisfactionPrefab").gameObject.SetActive(false);
+			return canvas;
+		}
+
+		/// <summary>The prefabs and lists the fields name that a plain child does not make.</summary>
+		static void FillSpecial(Component component)
+		{
+			var go = component.gameObject;
+			if (component is UIMessageBoxDialog || component is UIIAPShopDialog)
+			{
+				var prefab = Button(go, component is UIMessageBoxDialog ? "ButtonPrefab" : "ItemPrefab");
+				Scene.Add<Text>(Child(prefab, "Label"));
+			}
+			else if (component is UIUpgradeDialog)
+			{
+				var scroll = Child(go, "ScrollView");
+				Scene.Add<ScrollRect>(scroll);
+				Scene.Set(component, "layoutGroup", Scene.Add<GridLayoutGroup>(Child(scroll, "LayoutGroup")));
+				Scene.Set(component, "upgradeItemPrefab", Fill(Scene.Add<UIUpgradeItem>(Child(go, "UpgradeItemPrefab"))).gameObject);
+			}
+			else if (component is UIUpgradeItem)
+				Scene.Set(component, "rewardItemPrefab", Fill(Scene.Add<UIUpgradeRewardItem>(Child(go, "RewardItemPrefab"))).gameObject);
+			else if (component is UISpinningWheel)
+			{
+				Scene.Add<Rigidbody2D>(go).angularDrag = 1f;
+				Scene.Set(component, "itemPrefab", Fill(Scene.Add<UISpinningWheelItem>(Child(go, "ItemPrefab"))).gameObject);
+			}
+			else if (component is UIDailySpinDialog)
+			{
+				// The prizes: every item of the game's item database, each with its slice's colour.
+				var items = Resources.Load<AbstractDatabase>("Data/Items") as IEnumerable<ItemSettings>;
+				var prizes = items != null ? items.ToList() : new List<ItemSettings>();
+				Scene.Set(component, "items", prizes);
+				Scene.Set(component, "colors", prizes.Select((p, i) => (Color32)Color.Lerp(Color.yellow, Color.cyan, (float)i / prizes.Count)).ToArray());
+			}
+			else if (component is UIQuestsDialog)
+				Scene.Set(component, "items", Enumerable.Range(0, 3).Select(i =>
+				{
+					var item = Child(go, "Item" + i);
+					Scene.Add<Animator>(item).runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("UI/QuestItem");
+					return Fill(Scene.Add<UIQuestsDialogItem>(item));
+				}).ToArray());
+			else if (component is UIMissionFinishDialog)
+				Scene.Set(component, "satisfactionIcons", Enumerable.Range(1, 4).Select(i => Child(go, "SatisfactionIcon" + i)).ToArray());
+			else if (component is UICanvas)
+			{
+				Scene.Set(component, "collectMessagePrefab", Fill(Scene.Add<UIItemCollectMessage>(Child(go, "CollectMessagePrefab"))).gameObject);
+				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(Child(go, "SatisfactionPrefab"))).gameObject);
+			}
+		}
+
+		/// <summary>Fills the component's unset [VerifyNotNull] fields with children and placeholders.</summary>
+		static T Fill<T>(T component) where T : Component
+		{
+			FillSpecial(component);
+			for (var type = component.GetType(); type != null && type.Assembly == typeof(UICanvas).Assembly; type = type.BaseType)
+				foreach (var field in type.GetFields(Fields))
+				{
+					if (field.GetValue(component) != null || !field.GetCustomAttributes(true).Any(a => a.GetType().Name.StartsWith("VerifyNotNull")))
+						continue;
+					object value;
+					var fieldType = field.FieldType;
+					var name = Capital(field.Name);
+					if (fieldType == typeof(GameObject))
+						value = name.EndsWith("Button") ? Button(component.gameObject, name) : Child(component.gameObject, name);
+					else if (typeof(Component).IsAssignableFrom(fieldType))
+					{
+						var child = Child(component.gameObject, name);
+						var added = Add(child, fieldType == typeof(LayoutGroup) ? typeof(GridLayoutGroup) : fieldType);
+						if (added is MonoBehaviour && fieldType.Assembly == typeof(UICanvas).Assembly)
+							Fill(added);
+						value = added;
+					}
+					else if (fieldType == typeof(Sprite) || fieldType == typeof(Font))
+						value = Resources.Load("UI/" + name, fieldType);
+					else
+						continue;
+					field.SetValue(component, value);
+				}
+			return component;
+		}
+
+		static Component Add(GameObject go, Type type)
+		{
+			return (Component)typeof(Scene).GetMethod("Add").MakeGenericMethod(type).Invoke(null, new object[] { go, new object[0] });
+		}
+
+		/// <summary>A UI object: the child of that name, else a new one with a RectTransform.</summary>
+		static GameObject Child(GameObject parent, string name)
+		{
+			var existing = parent.transform.Find(name);
+			if (existing != null)
+				return existing.gameObject;
+			var go = Scene.Child(parent, name);
+			go.AddComponent<RectTransform>();
+			return go;
+		}
+
+		/// <summary>A button: its image takes the pointer (a child of that name already there is kept as it is).</summary>
+		static GameObject Button(GameObject parent, string name)
+		{
+			var existing = parent.transform.Find(name);
+			if (existing != null)
+				return existing.gameObject;
+			var go = Child(parent, name);
+			Scene.Add<Image>(go);
+			return go;
+		}
+
+		static string Capital(string name)
+		{
+			return char.ToUpperInvariant(name[0]) + name.Substring(1);
+		}
+	}
+}
