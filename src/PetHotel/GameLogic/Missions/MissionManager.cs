@@ -120,7 +120,7 @@ namespace PetHotel.GameLogic.Missions
             });
         }
 
-        public IEnumerator StartMissions(IPlayer player, List<EnclosureRecord> enclosures, Action onCompleted)
+        public IEnumerator StartMissions(IPlayer player, List<EnclosureRecord> enclosures, Action onCompleted = null)
         {
             // Enclosures are handled one at a time, waiting a frame at a time until each
             // acceptance callback runs. Entries are removed from the passed list, so it ends up
