@@ -13,7 +13,7 @@ namespace Host
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 			FirstScene.Build();
 			FrameLoop.Step();
-			Console.WriteLine("started; commands: wait SECONDS, click PATH, key KEYCODE, screen, quit");
+			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH, key KEYCODE, screen, quit");
 			string line;
 			while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 			{
@@ -70,6 +70,21 @@ namespace Host
 					Click(target);
 					FrameLoop.Step();
 					Console.WriteLine("clicked " + argument);
+					return true;
+				case "drag":
+					var ends = argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					var from = ends.Length == 2 ? GameObject.Find(ends[0]) : null;
+					var to = ends.Length == 2 ? GameObject.Find(ends[1]) : null;
+					var input = UnityEngine.EventSystems.EventSystem.current;
+					if (from == null || to == null || input == null)
+					{
+						Console.WriteLine("drag needs two active objects: PATH PATH");
+						return true;
+					}
+					// Pressed on the first, moved over the second in five frames, released there.
+					input.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Drag(from, to);
+					FrameLoop.Step();
+					Console.WriteLine("dragged " + ends[0] + " onto " + ends[1]);
 					return true;
 				case "key":
 					KeyCode key;

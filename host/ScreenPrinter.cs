@@ -1,5 +1,6 @@
 // Prints what the screen shows: the active menus and dialogs, the texts the active objects show (NGUI labels,
-// uGUI texts), the sounds playing and the objects that take a click, each with the path a `click` command takes.
+// uGUI texts), sliders and filled bars, the sounds playing, the objects that take a click and those that can be
+// dragged, each with the path a `click` or `drag` command takes.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -38,20 +39,31 @@ namespace Host
 			var text = go.GetComponent<UnityEngine.UI.Text>();
 			if (text != null && text.enabled)
 				lines.Add("text " + path + " \"" + text.text + "\"");
+			var slider = go.GetComponent<UnityEngine.UI.Slider>();
+			if (slider != null)
+				lines.Add("slider " + path + " " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+			var image = go.GetComponent<UnityEngine.UI.Image>();
+			if (image != null && image.type == UnityEngine.UI.Image.Type.Filled)
+				lines.Add("bar " + path + " " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
 			var source = go.GetComponent<AudioSource>();
 			if (source != null && source.isPlaying)
 				lines.Add("sound " + path + " \"" + source.clip.name + "\" volume " + source.volume.ToString("0.00", CultureInfo.InvariantCulture));
 			if (TakesClicks(go))
 				lines.Add("button " + path);
+			var item = go.GetComponent<elbeRo.UI.UGUI.UGUIDragDropItem>();
+			if (item != null && item.IsDraggable)
+				lines.Add("draggable " + path);
 			foreach (Transform child in t)
 				Collect(child, path + "/" + child.name, lines);
 		}
 
-		/// <summary>An object with an NGUI click or press message, or a uGUI pointer click or down handler.</summary>
+		/// <summary>An object with an NGUI click or press message, or a uGUI pointer click or down handler (a studio
+		/// event listener only while interactable).</summary>
 		static bool TakesClicks(GameObject go)
 		{
-			return go.GetComponents<MonoBehaviour>().Any(b => b is IPointerClickHandler || b is IPointerDownHandler
-				|| HasMessage(b, "OnClick") || HasMessage(b, "OnPress"));
+			return go.GetComponents<MonoBehaviour>().Any(b => b is elbeRo.UI.UGUI.UGUIEventListener
+				? ((elbeRo.UI.UGUI.UGUIEventListener)b).IsInteractable()
+				: b is IPointerClickHandler || b is IPointerDownHandler || HasMessage(b, "OnClick") || HasMessage(b, "OnPress"));
 		}
 
 		static bool HasMessage(MonoBehaviour behaviour, string name)

@@ -125,6 +125,8 @@ namespace Host
 					Scene.Add<Animator>(item).runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("UI/QuestItem");
 					return Fill(Scene.Add<UIQuestsDialogItem>(item));
 				}).ToArray());
+			else if (component is UIProgressDialog)
+				Scene.Add<Image>(Child(go, "ProgressBar")).type = Image.Type.Filled;
 			else if (component is UIMissionFinishDialog)
 				Scene.Set(component, "satisfactionIcons", Enumerable.Range(1, 4).Select(i => Child(go, "SatisfactionIcon" + i)).ToArray());
 			else if (component is UICanvas)

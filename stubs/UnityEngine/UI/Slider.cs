@@ -1,10 +1,12 @@
 // Stands in for the Unity engine: uGUI's Slider, a value between 0 and 1 (a new Slider's range in Unity). Setting
-// the value clamps it and, if it changed, calls onValueChanged with it. No handle is dragged.
+// the value clamps it and, if it changed, calls onValueChanged with it. A press or drag sets it from where the pointer
+// is across the slider's width, as Unity's horizontal slider: 0 at its left edge, 1 at its right.
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Slider : Selectable
+	public class Slider : Selectable, IPointerDownHandler, IDragHandler
 	{
 		public class SliderEvent : UnityEvent<float> { }
 
@@ -22,6 +24,20 @@ namespace UnityEngine.UI
 		{
 			get { return m_Value; }
 			set { Set(value, true); }
+		}
+
+		public virtual void OnPointerDown(PointerEventData eventData) { UpdateDrag(eventData); }
+
+		public virtual void OnDrag(PointerEventData eventData) { UpdateDrag(eventData); }
+
+		void UpdateDrag(PointerEventData eventData)
+		{
+			var rt = transform as RectTransform;
+			Vector3 world;
+			if (!IsInteractable() || rt == null || rt.rect.width <= 0f
+				|| !RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, eventData.position, eventData.pressEventCamera, out world))
+				return;
+			value = (rt.InverseTransformPoint(world).x - rt.rect.xMin) / rt.rect.width;
 		}
 
 		protected virtual void Set(float input, bool sendCallback)

@@ -56,6 +56,7 @@ namespace PetHotel.UI.Menus.HUD
             base.Awake();
 
             UGUIEventListener.Get(homeButton).onPointerClick += HandleHomeButtonClickEvent;
+            UGUIEventListener.Get(optionsButton).onPointerClick += HandleOptionsButtonClickEvent;
             UGUIEventListener.Get(cycleDayButton).onPointerClick += HandleCycleDayButtonClickEvent;
             UGUIEventListener.Get(dailySpinButton).onPointerClick += HandleDailySpinButtonClickEvent;
             UGUIEventListener.Get(iapButton).onPointerClick += HandleIAPButtonClickEvent;
