@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using elbeRo.UI.Menu;
+using Host;
+using PetHotel.UI.Dialogs;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The game's screens in the first scene as the start builds it, driven by clicks, drags and keys.
+/// </summary>
+public class ScreensTests : IDisposable
+{
+	readonly string folder = Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N"));
+
+	public ScreensTests()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
+		FrameLoop.Reset();
+		FirstScene.Build();
+		FrameLoop.Run(3.5f);
+	}
+
+	public void Dispose()
+	{
+		FrameLoop.Reset();
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+		if (Directory.Exists(folder))
+			Directory.Delete(folder, true);
+	}
+
+	static PointerInputModule Module { get { return UnityEngine.EventSystems.EventSystem.current.GetComponent<PointerInputModule>(); } }
+
+	static void Click(string path)
+	{
+		Module.Click(GameObject.Find(path));
+		FrameLoop.Step();
+	}
+
+	static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<Text>().text;
+	}
+
+	[Fact]
+	public void OptionsSliderSetsTheMusicVolumeAndCloseHidesTheDialog()
+	{
+		Click("MenuManager/MainMenu/OptionsButton");
+		Assert.True(UIOptionsDialog.Instance.IsActive);
+		Assert.Equal(1f, GameObject.Find("MenuManager/OptionsDialog/MusicSlider").GetComponent<Slider>().value);
+
+		// The pointer goes down in the slider's middle.
+		Click("MenuManager/OptionsDialog/MusicSlider");
+		Assert.Equal(0.5f, AudioManager.GetVolume(AudioManager.musicCategoryId), 3);
+		Assert.Equal(1f, AudioManager.GetVolume(AudioManager.sfxCategoryId), 3);
+
+		Click("MenuManager/OptionsDialog/CloseButton");
+		FrameLoop.Run(1f);
+		Assert.False(UIOptionsDialog.Instance.IsActive);
+		Assert.True(MenuManager.Instance.CurrentMenu.IsActive);
+	}
+
+	[Fact]
+	public void MessageBoxButtonsHideItAndRunTheirCallback()
+	{
+		string pressed = null;
+		UIMessageBoxDialog.Instance.Show("MessageBox.Headline.Review", "MessageBox.Text.Review",
+			new UIMessageBoxDialog.ButtonCallback("MessageBox.No", () => pressed = "No"),
+			new UIMessageBoxDialog.ButtonCallback("MessageBox.Yes", () => pressed = "Yes"));
+		FrameLoop.Step();
+		var layout = GameObject.Find("MenuManager/MessageBoxDialog/ButtonLayoutGroup").transform;
+		Assert.Equal(Localizer.Get("MessageBox.Headline.Review"), Text("MenuManager/MessageBoxDialog/HeadlineText"));
+		Assert.Equal(new[] { Localizer.Get("MessageBox.No"), Localizer.Get("MessageBox.Yes") },
+			new[] { layout.GetChild(0).GetComponentInChildren<Text>().text, layout.GetChild(1).GetComponentInChildren<Text>().text });
+
+		Assert.NotNull(Module.Click(layout.GetChild(1).gameObject));
+		FrameLoop.Run(0.5f);
+		Assert.Equal("Yes", pressed);
+		Assert.False(UIMessageBoxDialog.Instance.IsActive);
+	}
+
+	[Fact]
+	public void EscapeOnTheYesNoDialogDeclines()
+	{
+		bool? accepted = null;
+		UIMessageBoxYesNoDialog.Instance.Show("NoConnection.TitleIAP", "NoConnection.Message",
+			UIMessageBoxYesNoDialog.MessageBoxButtons.Yes | UIMessageBoxYesNoDialog.MessageBoxButtons.No, () => accepted = true, () => accepted = false);
+		FrameLoop.Step();
+		Assert.True(GameObject.Find("MenuManager/MessageBoxYesNoDialog/DeclineButton").activeSelf);
+
+		UnityEngine.Input.TapKey(KeyCode.Escape);
+		FrameLoop.Run(0.5f);
+		Assert.Equal(false, accepted);
+		Assert.False(UIMessageBoxYesNoDialog.Instance.IsActive);
+	}
+
+	[Fact]
+	public void ProgressDialogFillsItsBarEachFrameAndOnlyItsBackButtonCloses()
+	{
+		float progress = 0.25f;
+		bool back = false;
+		UIProgressDialog.Instance.Show(null, () => progress, false, true, () => back = true);
+		FrameLoop.Step();
+		var bar = GameObject.Find("MenuManager/ProgressDialog/ProgressBar").GetComponent<Image>();
+		Assert.Equal(0.25f, bar.fillAmount);
+		progress = 0.75f;
+		FrameLoop.Step();
+		Assert.Equal(0.75f, bar.fillAmount);
+
+		UnityEngine.Input.TapKey(KeyCode.Escape);
+		FrameLoop.Run(0.5f);
+		Assert.True(UIProgressDialog.Instance.IsActive);
+
+		Click("MenuManager/ProgressDialog/CloseButton");
+		FrameLoop.Run(0.5f);
+		Assert.True(back);
+		Assert.False(UIProgressDialog.Instance.IsActive);
+	}
+}
