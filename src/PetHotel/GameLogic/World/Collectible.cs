@@ -10,6 +10,7 @@ namespace PetHotel.GameLogic.World
     using elbeRo;
     using UnityEngine;
     using UnityEngine.EventSystems;
+    using Coroutine = global::Coroutine;
 
     /// <summary>
     /// A world pickup that can be tapped, or auto-collected three seconds after UpdateData.

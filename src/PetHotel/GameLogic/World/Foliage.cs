@@ -60,7 +60,7 @@ namespace PetHotel.GameLogic.World
             // collider's surface spawn nothing.
             if (cachedCollider.Raycast(ray, out hit, Mathf.Infinity))
             {
-               var goEffect = GameObjectPool.Instantiate(effect, worldPosition: hit.point);
+               var goEffect = GameObjectPool.Instantiate(effect, position: hit.point);
             }
          }
       }

@@ -221,9 +221,9 @@ namespace PetHotel.GameLogic.World.Buildings
             var animalRecord = Record.Animals[i].Record;
             // Guests whose controller is not spawned are skipped, so null is returned even when a
             // matching record exists.
-            if (animalRecord.Controller != null && predicate(animalRecord.Controller))
+            if (animalRecord.Controller != null && predicate(animalRecord.AnimalController))
             {
-               return animalRecord.Controller;
+               return animalRecord.AnimalController;
             }
          }
          return null;

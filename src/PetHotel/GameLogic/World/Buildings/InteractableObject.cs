@@ -138,7 +138,7 @@ namespace PetHotel.GameLogic.World.Buildings
          }
          if (modelPrefab)
          {
-            Instance = GameObjectPool.Instantiate(modelPrefab, parent: cachedTransform, worldPosition: cachedTransform.position, worldRotation: cachedTransform.rotation);
+            Instance = GameObjectPool.Instantiate(modelPrefab, parent: cachedTransform, position: cachedTransform.position, rotation: cachedTransform.rotation);
          }
       }
       
