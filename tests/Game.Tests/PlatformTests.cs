@@ -25,6 +25,8 @@ public class PlatformTests : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
 		FrameLoop.Reset();
 		PlayGamesPlatform.InitializeInstance(new PlayGamesClientConfiguration.Builder().Build());
+		// The game's IAP manager, once made by an earlier scene, reads the Data object on every purchase.
+		Scene.Activate(Scene.Add<elbeRo.Database.Data>(Scene.Root("Data")).gameObject);
 	}
 
 	public void Dispose()
