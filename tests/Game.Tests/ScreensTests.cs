@@ -118,4 +118,28 @@ public class ScreensTests : IDisposable
 		Assert.True(back);
 		Assert.False(UIProgressDialog.Instance.IsActive);
 	}
+
+	[Fact]
+	public void AFlickSpinsTheWheelUntilItStopsAndTheRewardShowsItsPrize()
+	{
+		UIDailySpinDialog.Instance.Show();
+		FrameLoop.Step();
+		var wheel = GameObject.Find("MenuManager/DailySpinDialog/Wheel").transform;
+		var slices = wheel.GetComponentsInChildren<UISpinningWheelItem>();
+		Assert.Equal(6, slices.Length);
+
+		// Dragged from one slice over the next in five frames: faster than a turn a second.
+		Module.Drag(slices[0].gameObject, slices[1].gameObject);
+		FrameLoop.Run(1f);
+		var body = wheel.GetComponent<Rigidbody2D>();
+		Assert.False(body.isKinematic);
+		Assert.True(Mathf.Abs(body.angularVelocity) > 1f);
+
+		FrameLoop.Run(10f);
+		Assert.True(body.isKinematic);
+		Assert.False(UIDailySpinDialog.Instance.IsActive);
+		Assert.True(UIRewardDialog.Instance.IsActive);
+		int prize = Mathf.RoundToInt(wheel.eulerAngles.z * slices.Length / 360f) % slices.Length;
+		Assert.Equal(Localizer.Get(slices[prize].Item.Name), Text("MenuManager/RewardDialog/NameText"));
+	}
 }
