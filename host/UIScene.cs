@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using elbeRo.Database;
+using elbeRo.UI.Localization;
 using elbeRo.UI.Menu;
 using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.World.Buildings;
@@ -43,6 +44,13 @@ namespace Host
 			typeof(UIShopDialog), typeof(UIIAPShopDialog), typeof(UIQuestsDialog), typeof(UIDailySpinDialog), typeof(UIProgressDialog),
 		};
 
+		/// <summary>The dialogs' localized headlines.</summary>
+		static readonly Dictionary<Type, string> Headlines = new Dictionary<Type, string>
+		{
+			{ typeof(UIOptionsDialog), "Options.Headline" }, { typeof(UIQuestsDialog), "Quests.Headline" },
+			{ typeof(UIUnlockBuildingDialog), "Unlock.Headline" }, { typeof(UIUpgradeDialog), "Upgrade.Headline" },
+		};
+
 		/// <summary>Builds the screens into the MenuManager and its main menu (made by FirstScene), and the UICanvas root.</summary>
 		public static GameObject Build(GameObject menus)
 		{
@@ -72,6 +80,12 @@ namespace Host
 				var component = Add(dialog, type);
 				if (Closable.Contains(type))
 					Scene.Set(component, "closeButton", Button(dialog, "CloseButton"));
+				if (Headlines.ContainsKey(type))
+				{
+					var headline = Child(dialog, "Headline");
+					Scene.Add<Text>(headline);
+					Scene.Add<UGUILocalizeLabel>(headline, "key", Headlines[type]);
+				}
 				Fill(component);
 				// Saved inactive: the MenuManager switches each on and off once, so it wakes.
 				dialog.SetActive(false);
