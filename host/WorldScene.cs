@@ -12,7 +12,7 @@ namespace Host
 	public static class WorldScene
 	{
 		/// <summary>The databases the Data object holds, as Resources paths.</summary>
-		static readonly string[] Databases = { "Data/Items", "Data/Animals", "Data/Owners", "Data/Missions" };
+		static readonly string[] Databases = { "Data/Items", "Data/Animals", "Data/Owners", "Data/Missions", "Data/IAP" };
 
 		public static void Build()
 		{
