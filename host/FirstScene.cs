@@ -47,6 +47,7 @@ namespace Host
 
 			Scene.Activate(localizer, network, input, uiRoot);
 			WorldScene.Build();
+			WorldScene.BuildHotel();
 			Scene.Activate(menus, canvas);
 		}
 	}

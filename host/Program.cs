@@ -13,7 +13,7 @@ namespace Host
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 			FirstScene.Build();
 			FrameLoop.Step();
-			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH, key KEYCODE, screen, quit");
+			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH, tap NAME, key KEYCODE, screen, quit");
 			string line;
 			while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 			{
@@ -41,6 +41,46 @@ namespace Host
 			var module = events != null ? events.GetComponent<UnityEngine.EventSystems.PointerInputModule>() : null;
 			if (module != null && target.activeInHierarchy)
 				module.Click(target);
+		}
+
+		/// <summary>
+		/// A touch on the world object of that name or path, as a finger gives it: aimed at its collider through the
+		/// main camera, the screen ray finds the nearest collider there, the touch begins and ends over it in two
+		/// frames and the input module sends that object the pointer's press, release and click. Returns the object
+		/// the ray hit, or null.
+		/// </summary>
+		public static GameObject Tap(string name)
+		{
+			var target = GameObject.Find(name);
+			var camera = Camera.main;
+			if (target == null || camera == null)
+				return null;
+			var collider = target.GetComponentInChildren<Collider>();
+			Vector2 point = camera.WorldToScreenPoint(collider != null ? collider.bounds.center : target.transform.position);
+			GameObject hit = null;
+			float nearest = float.MaxValue;
+			foreach (var candidate in Physics.RaycastAll(camera.ScreenPointToRay(point)))
+				if (candidate.distance < nearest)
+				{
+					nearest = candidate.distance;
+					hit = candidate.collider.gameObject;
+				}
+			if (hit == null)
+				return null;
+			var module = UnityEngine.EventSystems.EventSystem.current.GetComponent<UnityEngine.EventSystems.PointerInputModule>();
+			Input.SetTouches(new Touch { fingerId = 0, position = point, rawPosition = point, phase = TouchPhase.Began, tapCount = 1 });
+			module.PressPointer(hit, UnityEngine.EventSystems.PointerInputModule.DefaultPointerId);
+			FrameLoop.Step();
+			Input.SetTouches(new Touch { fingerId = 0, position = point, rawPosition = point, phase = TouchPhase.Ended, tapCount = 1 });
+			module.ReleasePointer(hit, UnityEngine.EventSystems.PointerInputModule.DefaultPointerId);
+			FrameLoop.Step();
+			Input.SetTouches();
+			return hit;
+		}
+
+		static string PathOf(Transform transform)
+		{
+			return transform.parent == null ? transform.name : PathOf(transform.parent) + "/" + transform.name;
 		}
 
 		/// <summary>Runs one command; false ends the game.</summary>
@@ -85,6 +125,10 @@ namespace Host
 					input.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Drag(from, to);
 					FrameLoop.Step();
 					Console.WriteLine("dragged " + ends[0] + " onto " + ends[1]);
+					return true;
+				case "tap":
+					var tapped = Tap(argument);
+					Console.WriteLine(tapped == null ? "nothing to tap at " + argument : "tapped " + PathOf(tapped.transform));
 					return true;
 				case "key":
 					KeyCode key;

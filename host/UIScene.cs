@@ -186,7 +186,7 @@ namespace Host
 			return (Component)typeof(Scene).GetMethod("Add").MakeGenericMethod(type).Invoke(null, new object[] { go, new object[0] });
 		}
 
-		/// <summary>A UI object: the child of that name, else a new one with a RectTransform.</summary>
+		/// <summary>A UI object: the child of that name, else a new one with a RectTransform on the UI layer.</summary>
 		static GameObject Child(GameObject parent, string name)
 		{
 			var existing = parent.transform.Find(name);
@@ -194,6 +194,7 @@ namespace Host
 				return existing.gameObject;
 			var go = Scene.Child(parent, name);
 			go.AddComponent<RectTransform>();
+			go.layer = 5;
 			return go;
 		}
 

@@ -17,7 +17,7 @@ namespace UnityEngine
 		/// <summary>Per layer: the index of its current state, and the behaviours of each of its states.</summary>
 		readonly List<int> states = new List<int>();
 		readonly List<StateMachineBehaviour[][]> behaviours = new List<StateMachineBehaviour[][]>();
-		RuntimeAnimatorController controller;
+		[SerializeField] RuntimeAnimatorController controller;
 
 		public RuntimeAnimatorController runtimeAnimatorController
 		{
