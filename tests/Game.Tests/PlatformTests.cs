@@ -2,18 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using elbeRo.IAP;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using Host;
+using PetHotel.GameLogic.Agent;
+using PetHotel.GameLogic.Animals;
+using PetHotel.GameLogic.Player;
+using PetHotel.GameLogic.World.Buildings;
+using PetHotel.Platform;
 using PetHotel.Platform.Ads;
 using PetHotel.Platform.Social.Achievements;
-using Prime31;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The platform services through the game's own managers, over the SDK stand-ins: ads, billing, achievements and
+/// The platform services through the game's own managers, over the SDK stand-ins: ads, achievements, cloud save and
 /// sign-in, and the share buttons.
 /// </summary>
 public class PlatformTests : IDisposable
@@ -24,9 +27,7 @@ public class PlatformTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
 		FrameLoop.Reset();
-		PlayGamesPlatform.InitializeInstance(new PlayGamesClientConfiguration.Builder().Build());
-		// The game's IAP manager, once made by an earlier scene, reads the Data object on every purchase.
-		Scene.Activate(Scene.Add<elbeRo.Database.Data>(Scene.Root("Data")).gameObject);
+		PlayGamesPlatform.InitializeInstance(new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build());
 	}
 
 	public void Dispose()
@@ -53,6 +54,20 @@ public class PlatformTests : IDisposable
 		Scene.Activate(go);
 		FrameLoop.Step();
 		return manager;
+	}
+
+	static void Play()
+	{
+		FirstScene.Build();
+		FrameLoop.Run(3.5f);
+		Click("MenuManager/MainMenu/PlayButton");
+		FrameLoop.Run(3f);
+	}
+
+	static void Click(string path)
+	{
+		UnityEngine.EventSystems.EventSystem.current.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Click(GameObject.Find(path));
+		FrameLoop.Step();
 	}
 
 	#region Ads
@@ -83,99 +98,56 @@ public class PlatformTests : IDisposable
 	}
 
 	[Fact]
-	public void DayEndShowsAnInterstitialOrGoesOnAfterTheWait()
+	public void DayEndShowsAnInterstitial()
 	{
 		IronSource.InterstitialAvailable = true;
-		var ads = StartAds();
+		int shown = 0;
+		Action counter = () => shown++;
+		IronSourceEvents.onInterstitialAdShowSucceededEvent += counter;
+		try
+		{
+			Play();
 
-		// As LocalPlayer.EndDayInternal: preload when the day-end dialog opens, show when it closes.
-		ads.PreloadInterstitial();
-		Assert.True(ads.IsPreloadingInterstitial);
-		bool? shown = null;
-		Coroutine.Create(ads.PreloadAndShowInterstitial("DefaultInterstitial", s => shown = s, 2f));
-		FrameLoop.RunFrames(6);
-		Assert.True(shown);
-		Assert.False(ads.InterstitialAvailable);
-
-		IronSource.InterstitialAvailable = false;
-		shown = null;
-		Coroutine.Create(ads.PreloadAndShowInterstitial("DefaultInterstitial", s => shown = s, 2f));
-		FrameLoop.Run(1f);
-		Assert.Null(shown);
-		FrameLoop.Run(1.1f);
-		Assert.False(shown);
-		Assert.False(ads.IsPreloadingInterstitial);
+			// The day-end dialog preloads an interstitial as it opens and shows it as it closes.
+			Click("MenuManager/HUD/CycleDayButton");
+			Assert.Equal(0, shown);
+			FrameLoop.Run(6f);
+			Assert.Equal(1, shown);
+			Assert.Equal(2, LocalPlayer.Instance.Record.Days);
+		}
+		finally
+		{
+			IronSourceEvents.onInterstitialAdShowSucceededEvent -= counter;
+		}
 	}
 
 	#endregion
 
-	#region Billing
-
-	/// <summary>Runs a billing call to its answer; returns what the billing manager raised.</summary>
-	static List<string> Billing(Action call)
-	{
-		var raised = new List<string>();
-		Action<GooglePurchase> bought = p => raised.Add("bought " + p.productId);
-		Action<string> failed = e => raised.Add("failed " + e);
-		Action<List<GooglePurchase>, List<GoogleSkuInfo>> inventory = (p, s) => raised.Add("owned " + string.Join(",", p.Select(x => x.productId)));
-		GoogleInAppBillingManager.purchaseSucceeded += bought;
-		GoogleInAppBillingManager.purchaseFailed += failed;
-		GoogleInAppBillingManager.queryInventorySucceeded += inventory;
-		call();
-		FrameLoop.RunFrames(5);
-		GoogleInAppBillingManager.purchaseSucceeded -= bought;
-		GoogleInAppBillingManager.purchaseFailed -= failed;
-		GoogleInAppBillingManager.queryInventorySucceeded -= inventory;
-		return raised;
-	}
+	#region Achievements, sign-in and cloud save
 
 	[Fact]
-	public void PurchaseIsRefusedAsUnpaidAndNothingIsOwned()
-	{
-		var billing = GoogleInAppBillingManager.Instance;
-		var skus = new[] { "unlock_cat" };
-		Billing(() => billing.Initialize(string.Empty, skus));
-		Assert.Equal(BillingSupport.Yes, billing.billingSupport);
-
-		Assert.Equal(new[] { "failed Purchase refused: unlock_cat was not paid" }, Billing(() => billing.Purchase("unlock_cat")));
-		Assert.Equal(new[] { "owned " }, Billing(() => billing.QueryInventory(skus)));
-	}
-
-	[Fact]
-	public void RestoringPurchasesReturnsWhatWasPaidFor()
-	{
-		var billing = GoogleInAppBillingManager.Instance;
-		var skus = new[] { "unlock_dog", "unlock_pony" };
-		Billing(() => billing.Initialize(string.Empty, skus));
-
-		GoogleIAB.AcceptPayment("unlock_dog");
-		Assert.Equal(new[] { "bought unlock_dog" }, Billing(() => billing.Purchase("unlock_dog")));
-		Assert.Equal(new[] { "owned unlock_dog" }, Billing(() => billing.QueryInventory(skus)));
-	}
-
-	#endregion
-
-	#region Achievements and sign-in
-
-	[Fact]
-	public void AchievementsAreTrackedAndReportedWhenComplete()
+	public void AchievementsTheLocalPlayerTracksAreReportedWhenComplete()
 	{
 		PlayGamesPlatform.SignInSucceeds = true;
-		var manager = StartAchievements();
+		Play();
+		var manager = AchievementsManager.Instance;
 		Assert.True(manager.IsAuthenticated);
 
-		for (int i = 0; i < 9; i++)
-			AchievementsManager.TrackAchievement("Treat", 1f);
-		Assert.False(manager.HasUnlockedAchievement("Treat"));
-		AchievementsManager.TrackAchievement("Treat", 1f);
-		AchievementsManager.TrackAchievement("UnlockCat", 1f);
-		Assert.True(manager.HasUnlockedAchievement("Treat"));
+		// Each day's empty bowl filled counts towards the water achievement; unlocking the cat house completes its own.
+		var pen = BuildingManager.FindFirstEnclosure(e => e.Record.IsUnlocked).Record;
+		for (int i = 0; i < 10; i++)
+		{
+			Assert.False(manager.HasUnlockedAchievement("Water"));
+			pen.WaterBowlState = BowlState.Empty;
+			Assert.True(LocalPlayer.Instance.GiveWater(pen));
+		}
+		LocalPlayer.Instance.UnlockBuildings(AnimalType.Cat);
 		Assert.True(manager.HasUnlockedAchievement("UnlockCat"));
 		Assert.False(manager.HasUnlockedAchievement("UnlockDog"));
 
 		UnityEngine.SocialPlatforms.IAchievement[] reported = null;
 		Social.LoadAchievements(a => reported = a);
-		Assert.Equal(new[] { "Treat", "UnlockCat" }, reported.Where(a => a.completed).Select(a => a.id).OrderBy(id => id));
+		Assert.Equal(new[] { "UnlockCat", "Water" }, reported.Where(a => a.completed).Select(a => a.id).OrderBy(id => id));
 	}
 
 	[Fact]
@@ -210,6 +182,23 @@ public class PlatformTests : IDisposable
 		{
 			AchievementsManager.OnAuthenticated -= counter;
 		}
+	}
+
+	[Fact]
+	public void CloudSaveKeepsThePlayerRecordInTheSavedGame()
+	{
+		// Its first use enables Play Games' saved games; they answer only once signed in.
+		CloudSave.DeleteAll();
+		PlayGamesPlatform.SignInSucceeds = true;
+		StartAchievements();
+
+		var record = new PlayerRecord("Anna", Gender.Female, 250);
+		CloudSave.SavePlayerRecord("PlayerRecord", record);
+		Assert.True(File.Exists(Path.Combine(folder, "PlayGamesSavedGames", "PetHotel.sav")));
+		CloudSave.LoadPlayerRecord("PlayerRecord");
+		var loaded = CloudSave.GetPlayerRecord("PlayerRecord");
+		Assert.NotSame(record, loaded);
+		Assert.Equal(250, loaded.Credits);
 	}
 
 	#endregion

@@ -416,6 +416,11 @@ namespace elbeRo.IAP
 			}
 
             OnPurchaseCanceled(error);
+
+            if(OnPurchaseFinished != null)
+            {
+                OnPurchaseFinished(false, lastClickedSKU, false);
+            }
         }
 
         #endregion event handler

@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Host;
+using PetHotel.GameLogic.Animals;
+using PetHotel.GameLogic.Player;
+using PetHotel.GameLogic.World.Buildings;
+using PetHotel.Platform.IAP;
+using PetHotel.Platform.Social.Achievements;
+using PetHotel.UI.Dialogs;
+using Prime31;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+/// <summary>
+/// The game's store from the start, online, over the billing stand-in: the locked cat house's unlock dialog offers its
+/// item; a purchase is refused as unpaid unless the test pays, and a new install restores what was paid for.
+/// </summary>
+public class IAPTests : IDisposable
+{
+	readonly string folder = Path.Combine(Path.GetTempPath(), "iap-" + Guid.NewGuid().ToString("N"));
+	readonly List<string> finished = new List<string>();
+
+	public IAPTests()
+	{
+		IAPManager.Instance.OnPurchaseFinished += Finished;
+	}
+
+	void Finished(bool success, string sku, bool restored)
+	{
+		finished.Add((success ? "bought " : "failed ") + sku + (restored ? " restored" : ""));
+	}
+
+	public void Dispose()
+	{
+		IAPManager.Instance.OnPurchaseFinished -= Finished;
+		FrameLoop.Reset();
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+		foreach (var install in new[] { folder, folder + "-new" })
+			if (Directory.Exists(install))
+				Directory.Delete(install, true);
+	}
+
+	/// <summary>The game installed in that folder, started and played, then online: the HUD connects the store.</summary>
+	static void Play(string install)
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", install);
+		Application.internetReachability = NetworkReachability.NotReachable;
+		FrameLoop.Reset();
+		FirstScene.Build();
+		FrameLoop.Run(3.5f);
+		Click("MenuManager/MainMenu/PlayButton");
+		FrameLoop.Run(3f);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		FrameLoop.RunFrames(5);
+	}
+
+	static void Click(string path)
+	{
+		UnityEngine.EventSystems.EventSystem.current.GetComponent<PointerInputModule>().Click(GameObject.Find(path));
+		FrameLoop.RunFrames(5);
+	}
+
+	/// <summary>Taps the locked cat house and buys its item in the unlock dialog.</summary>
+	static void BuyCatHouse()
+	{
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(1f);
+		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
+		Click("MenuManager/UnlockBuildingDialog/IapBuyButton");
+	}
+
+	static bool CatHouseUnlocked
+	{
+		get
+		{
+			BuildingController cat;
+			return BuildingManager.TryGetBuilding(AnimalType.Cat, out cat) && cat.Record.IsUnlocked;
+		}
+	}
+
+	[Fact]
+	public void UnpaidPurchaseIsRefusedAndLeavesTheGameAsItWas()
+	{
+		Play(folder);
+		int credits = LocalPlayer.Instance.Record.Credits;
+		BuyCatHouse();
+
+		Assert.Equal(new[] { "failed unlock_cat" }, finished);
+		Assert.False(IAPItemDatabase.GetIAPItemBySku("unlock_cat").IsPurchased);
+		Assert.False(CatHouseUnlocked);
+		Assert.Equal(credits, LocalPlayer.Instance.Record.Credits);
+		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
+	}
+
+	[Fact]
+	public void PaidPurchaseUnlocksTheCatHouseAndANewInstallRestoresIt()
+	{
+		Play(folder);
+		GoogleIAB.AcceptPayment("unlock_cat");
+		BuyCatHouse();
+
+		Assert.Equal(new[] { "bought unlock_cat" }, finished);
+		Assert.True(IAPItemDatabase.GetIAPItemBySku("unlock_cat").IsPurchased);
+		Assert.True(CatHouseUnlocked);
+		Assert.False(UIUnlockBuildingDialog.Instance.IsActive);
+		Assert.True(AchievementsManager.Instance.HasUnlockedAchievement("UnlockCat"));
+
+		// A new install knows nothing of it until the options' restore (shown on the iPhone) asks the store.
+		Play(folder + "-new");
+		Assert.False(CatHouseUnlocked);
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Click("MenuManager/HUD/OptionsButton");
+		Application.platform = RuntimePlatform.LinuxPlayer;
+		Click("MenuManager/OptionsDialog/RestoreButton");
+		Assert.Equal("bought unlock_cat restored", finished[finished.Count - 1]);
+		Assert.True(IAPItemDatabase.GetIAPItemBySku("unlock_cat").IsPurchased);
+		Assert.True(CatHouseUnlocked);
+	}
+}
