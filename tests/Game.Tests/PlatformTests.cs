@@ -118,6 +118,7 @@ public class PlatformTests : IDisposable
 		finally
 		{
 			IronSourceEvents.onInterstitialAdShowSucceededEvent -= counter;
+			IronSource.InterstitialAvailable = false;
 		}
 	}
 
