@@ -40,7 +40,7 @@ namespace Host
 		public static void BuildHotel()
 		{
 			var world = Scene.Root("World");
-			Scene.Add<WorldBounds>(world, "bounds", new Rect(-20f, -20f, 40f, 40f));
+			Scene.Add<WorldBounds>(world, "bounds", new Rect(-45f, -35f, 90f, 70f));
 			var buildings = Resources.Load<AbstractDatabase>("Data/Buildings") as IEnumerable<BuildingSettings>;
 			int index = 0;
 			foreach (var settings in buildings)
@@ -56,8 +56,8 @@ namespace Host
 
 			var camera = Scene.Root("Main Camera");
 			camera.tag = "MainCamera";
-			camera.transform.position = new Vector3(0f, 13f, -13f);
-			camera.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
+			camera.transform.position = new Vector3(0f, 16f, -9.25f);
+			camera.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
 			// Everything but the UI layer (5), which the screens' canvas draws.
 			Scene.Add<Camera>(camera).cullingMask = ~(1 << 5);
 			Scene.Add<PhysicsRaycaster>(camera);

@@ -556,7 +556,7 @@ namespace PetHotel.Camera
 
 			// The camera is posed temporarily at the focus distance to measure where the point
 			// falls on screen, then restored.
-			Vector3 originalFocusedPosition = worldPosition - cachedTransform.forward * (zoom == null ? dampedZoom : minMaxZoom.Lerp(zoom.Value)) ;
+			Vector3 originalFocusedPosition = worldPosition - cachedTransform.forward * minMaxZoom.Lerp(zoom == null ? dampedZoom : zoom.Value) ;
 
 			Vector3 originalPosition = cachedTransform.position ;
 			cachedTransform.position = originalFocusedPosition ;

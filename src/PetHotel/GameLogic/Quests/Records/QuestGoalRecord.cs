@@ -10,6 +10,7 @@ namespace PetHotel.GameLogic.Quests.Records
 {
 	[Serializable]
 	[DataContract]
+	[KnownType(typeof(SatisfactionGoalRecord)), KnownType(typeof(UpgradeGoalRecord))]
 	public class QuestGoalRecord : SerializedUnique
 	{
 		[SerializeField]

@@ -36,9 +36,7 @@ namespace PetHotel.GameLogic.Quests.Records
 
         public bool ContainsEnclosure(EnclosureRecord enclosure)
         {
-            // Compares EnclosureRecordRef entries against an EnclosureRecord, so a match depends
-            // on how the ref type defines equality.
-            return enclosures.Contains(enclosure);
+            return enclosures.Exists(e => e.Record == enclosure);
         }
     }
 }

@@ -36,9 +36,7 @@ namespace PetHotel.GameLogic.Quests.Records
 
         public bool ContainsBuilding(BuildingRecord building)
         {
-            // Compares BuildingRecordRef entries against a BuildingRecord, so a match depends on
-            // how the ref type defines equality.
-            return buildings.Contains(building);
+            return buildings.Exists(b => b.Record == building);
         }
     }
 }
