@@ -101,7 +101,7 @@ namespace Host
 					Console.WriteLine("time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
 					return true;
 				case "click":
-					var target = GameObject.Find(argument);
+					var target = ScreenPrinter.Find(argument);
 					if (target == null)
 					{
 						Console.WriteLine("no active object at " + argument);
@@ -113,8 +113,8 @@ namespace Host
 					return true;
 				case "drag":
 					var ends = argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-					var from = ends.Length == 2 ? GameObject.Find(ends[0]) : null;
-					var to = ends.Length == 2 ? GameObject.Find(ends[1]) : null;
+					var from = ends.Length == 2 ? ScreenPrinter.Find(ends[0]) : null;
+					var to = ends.Length == 2 ? ScreenPrinter.Find(ends[1]) : null;
 					var input = UnityEngine.EventSystems.EventSystem.current;
 					if (from == null || to == null || input == null)
 					{

@@ -1,5 +1,5 @@
 // Prints what the screen shows: the active menus and dialogs, the texts the active objects show (NGUI labels,
-// uGUI texts), sliders and filled bars, the sounds playing, the objects that take a click and those that can be
+// uGUI texts), images' sprites, sliders and filled bars, the sounds playing, the objects that take a click and those that can be
 // dragged, each with the path a `click` or `drag` command takes.
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,8 +18,9 @@ namespace Host
 		{
 			output.WriteLine("screen at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s");
 			var lines = new List<string>();
+			var seen = new Dictionary<string, int>();
 			foreach (var root in FrameLoop.RootObjects())
-				Collect(root.transform, root.name, lines);
+				Collect(root.transform, Named(root.transform, seen), lines);
 			foreach (var line in lines)
 				output.WriteLine("  " + line);
 		}
@@ -45,6 +46,8 @@ namespace Host
 			var image = go.GetComponent<UnityEngine.UI.Image>();
 			if (image != null && image.type == UnityEngine.UI.Image.Type.Filled)
 				lines.Add("bar " + path + " " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+			else if (image != null && image.sprite != null)
+				lines.Add("image " + path + " \"" + image.sprite.name + "\"");
 			var source = go.GetComponent<AudioSource>();
 			if (source != null && source.isPlaying)
 				lines.Add("sound " + path + " \"" + source.clip.name + "\" volume " + source.volume.ToString("0.00", CultureInfo.InvariantCulture));
@@ -53,8 +56,39 @@ namespace Host
 			var item = go.GetComponent<elbeRo.UI.UGUI.UGUIDragDropItem>();
 			if (item != null && item.IsDraggable)
 				lines.Add("draggable " + path);
+			var siblings = new Dictionary<string, int>();
 			foreach (Transform child in t)
-				Collect(child, path + "/" + child.name, lines);
+				Collect(child, path + "/" + Named(child, siblings), lines);
+		}
+
+		/// <summary>The object's name, with [n] for the n-th active one (from 0) among active siblings of that name.</summary>
+		static string Named(Transform t, Dictionary<string, int> seen)
+		{
+			if (!t.gameObject.activeInHierarchy)
+				return t.name;
+			int n;
+			seen.TryGetValue(t.name, out n);
+			seen[t.name] = n + 1;
+			return n > 0 ? t.name + "[" + n + "]" : t.name;
+		}
+
+		/// <summary>The active object at a path as this prints it ("Menu/Item[1]/Button"), or by its bare name; or null.</summary>
+		public static GameObject Find(string path)
+		{
+			if (!path.Contains("/") && !path.Contains("["))
+				return GameObject.Find(path);
+			IEnumerable<Transform> level = FrameLoop.RootObjects().Select(g => g.transform);
+			Transform found = null;
+			foreach (var part in path.Split('/'))
+			{
+				int open = part.IndexOf('['), n = 0;
+				var name = open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n) ? part.Substring(0, open) : part;
+				found = level.Where(c => c.name == name && c.gameObject.activeInHierarchy).Skip(n).FirstOrDefault();
+				if (found == null)
+					return null;
+				level = found.Cast<Transform>();
+			}
+			return found != null ? found.gameObject : null;
 		}
 
 		/// <summary>An object with an NGUI click or press message, or a uGUI pointer click or down handler (a studio

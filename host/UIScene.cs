@@ -79,7 +79,12 @@ namespace Host
 				Scene.Add<CanvasGroup>(dialog);
 				var component = Add(dialog, type);
 				if (Closable.Contains(type))
-					Scene.Set(component, "closeButton", Button(dialog, "CloseButton"));
+				{
+					// In the top right corner.
+					var close = Button(dialog, "CloseButton");
+					close.transform.localPosition = new Vector3(200f, 200f);
+					Scene.Set(component, "closeButton", close);
+				}
 				if (Headlines.ContainsKey(type))
 				{
 					var headline = Child(dialog, "Headline");
@@ -97,7 +102,7 @@ namespace Host
 			canvas.AddComponent<RectTransform>();
 			Scene.Add<Canvas>(canvas);
 			Fill(Scene.Add<UICanvas>(canvas));
-			canvas.transform.Find("SatisfactionPrefab").gameObject.SetActive(false);
+			canvas.transform.Find("SatisfactionMessage").gameObject.SetActive(false);
 			return canvas;
 		}
 
@@ -107,22 +112,23 @@ namespace Host
 			var go = component.gameObject;
 			if (component is UIMessageBoxDialog || component is UIIAPShopDialog)
 			{
-				var prefab = Button(go, component is UIMessageBoxDialog ? "ButtonPrefab" : "ItemPrefab");
+				var prefab = Button(go, component is UIMessageBoxDialog ? "Button" : "Item");
 				Scene.Add<Text>(Child(prefab, "Label"));
+				Scene.Set(component, component is UIMessageBoxDialog ? "buttonPrefab" : "itemPrefab", prefab);
 			}
 			else if (component is UIUpgradeDialog)
 			{
 				var scroll = Child(go, "ScrollView");
 				Scene.Add<ScrollRect>(scroll);
 				Scene.Set(component, "layoutGroup", Scene.Add<GridLayoutGroup>(Child(scroll, "LayoutGroup")));
-				Scene.Set(component, "upgradeItemPrefab", Fill(Scene.Add<UIUpgradeItem>(Child(go, "UpgradeItemPrefab"))).gameObject);
+				Scene.Set(component, "upgradeItemPrefab", Fill(Scene.Add<UIUpgradeItem>(Child(go, "UpgradeItem"))).gameObject);
 			}
 			else if (component is UIUpgradeItem)
-				Scene.Set(component, "rewardItemPrefab", Fill(Scene.Add<UIUpgradeRewardItem>(Child(go, "RewardItemPrefab"))).gameObject);
+				Scene.Set(component, "rewardItemPrefab", Fill(Scene.Add<UIUpgradeRewardItem>(Child(go, "RewardItem"))).gameObject);
 			else if (component is UISpinningWheel)
 			{
 				Scene.Add<Rigidbody2D>(go).angularDrag = 1f;
-				Scene.Set(component, "itemPrefab", Fill(Scene.Add<UISpinningWheelItem>(Child(go, "ItemPrefab"))).gameObject);
+				Scene.Set(component, "itemPrefab", Fill(Scene.Add<UISpinningWheelItem>(Child(go, "Slice"))).gameObject);
 			}
 			else if (component is UIDailySpinDialog)
 			{
@@ -145,8 +151,8 @@ namespace Host
 				Scene.Set(component, "satisfactionIcons", Enumerable.Range(1, 4).Select(i => Child(go, "SatisfactionIcon" + i)).ToArray());
 			else if (component is UICanvas)
 			{
-				Scene.Set(component, "collectMessagePrefab", Fill(Scene.Add<UIItemCollectMessage>(Child(go, "CollectMessagePrefab"))).gameObject);
-				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(Child(go, "SatisfactionPrefab"))).gameObject);
+				Scene.Set(component, "collectMessagePrefab", Fill(Scene.Add<UIItemCollectMessage>(Child(go, "CollectMessage"))).gameObject);
+				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(Child(go, "SatisfactionMessage"))).gameObject);
 			}
 		}
 
