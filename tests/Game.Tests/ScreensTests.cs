@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using elbeRo.UI.Menu;
 using Host;
+using PetHotel.Extensions;
+using PetHotel.GameLogic.Animals;
+using PetHotel.GameLogic.Player;
+using PetHotel.GameLogic.World.Buildings;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -37,6 +41,13 @@ public class ScreensTests : IDisposable
 	{
 		Module.Click(GameObject.Find(path));
 		FrameLoop.Step();
+	}
+
+	/// <summary>Play on the main menu: the HUD comes under the shutter and the player loads.</summary>
+	static void Play()
+	{
+		Click("MenuManager/MainMenu/PlayButton");
+		FrameLoop.Run(3f);
 	}
 
 	static string Text(string path)
@@ -141,5 +152,80 @@ public class ScreensTests : IDisposable
 		Assert.True(UIRewardDialog.Instance.IsActive);
 		int prize = Mathf.RoundToInt(wheel.eulerAngles.z * slices.Length / 360f) % slices.Length;
 		Assert.Equal(Localizer.Get(slices[prize].Item.Name), Text("MenuManager/RewardDialog/NameText"));
+	}
+
+	[Fact]
+	public void PlayShowsTheHUDWithThePlayersDayAndCountedCreditsAndHomeGoesBack()
+	{
+		Play();
+		Assert.Equal("HUD", MenuManager.Instance.CurrentMenu.name);
+		Assert.Equal("1", Text("MenuManager/HUD/DaysText"));
+		int credits = LocalPlayer.Instance.Record.Credits;
+		Assert.Equal(credits.ToCredits(), Text("MenuManager/HUD/CreditsText"));
+
+		LocalPlayer.Instance.AddCredits(250);
+		FrameLoop.Run(1f);
+		Assert.NotEqual((credits + 250).ToCredits(), Text("MenuManager/HUD/CreditsText"));
+		FrameLoop.Run(1.1f);
+		Assert.Equal((credits + 250).ToCredits(), Text("MenuManager/HUD/CreditsText"));
+
+		Click("MenuManager/HUD/HomeButton");
+		FrameLoop.Run(3f);
+		Assert.Equal("MainMenu", MenuManager.Instance.CurrentMenu.name);
+		Assert.False(LocalPlayer.Instance.IsInitialized);
+	}
+
+	[Fact]
+	public void CycleDayCoversTheHotelWithTheDayUntilTheNextBegins()
+	{
+		Play();
+		Click("MenuManager/HUD/CycleDayButton");
+		FrameLoop.Run(0.5f);
+		Assert.True(UIDayCycleDialog.Instance.IsActive);
+		Assert.Equal("Day 1", Text("MenuManager/DayCycleDialog/DayText"));
+
+		FrameLoop.Run(3f);
+		Assert.False(UIDayCycleDialog.Instance.IsActive);
+		Assert.Equal("2", Text("MenuManager/HUD/DaysText"));
+	}
+
+	[Fact]
+	public void AcceptingTheMissionOfTheNewDayBringsTheGuest()
+	{
+		Play();
+		Click("MenuManager/HUD/CycleDayButton");
+		FrameLoop.Run(5f);
+		Assert.True(UIMissionStartDialog.Instance.IsActive);
+		Assert.NotEqual(string.Empty, Text("MenuManager/MissionStartDialog/BriefingTextLabel"));
+
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		FrameLoop.Run(1f);
+		Assert.False(UIMissionStartDialog.Instance.IsActive);
+		var mission = LocalPlayer.Instance.Record.Missions.FindFirst(m => true);
+		Assert.True(mission && !mission.Enclosure.IsEmpty);
+	}
+
+	[Fact]
+	public void UnlockingABuildingTakesItsCostOnlyWhenThePlayerHasIt()
+	{
+		Play();
+		BuildingController cats;
+		Assert.True(BuildingManager.TryGetBuilding(AnimalType.Cat, out cats));
+		Program.Tap("World/CatHouse/Enclosure1");
+		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
+		int cost = cats.Record.Settings.UnlockCosts;
+		Assert.Equal(cost.ToCredits(), Text("MenuManager/UnlockBuildingDialog/SoftCurrencyText"));
+		Assert.Equal("DisabledBackground", GameObject.Find("MenuManager/UnlockBuildingDialog/UnlockButton").GetComponent<Image>().sprite.name);
+
+		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
+		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
+		Assert.False(cats.Record.IsUnlocked);
+
+		LocalPlayer.Instance.AddCredits(cost);
+		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
+		FrameLoop.Run(1f);
+		Assert.False(UIUnlockBuildingDialog.Instance.IsActive);
+		Assert.True(cats.Record.IsUnlocked);
+		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
 	}
 }
