@@ -139,7 +139,6 @@ namespace PetHotel.GameLogic.Missions
 			string debriefing = Localizer.Get(Settings.GetDebriefingLocaId(AverageSatisfaction));
 			debriefing = debriefing.Substitute("PETNAME", GetLocalizedAnimalNames());
 			debriefing = debriefing.Substitute("OWNERNAME", Localizer.Get(this.Owner.Name));
-			debriefing = debriefing.Substitute("DURATION", duration);
 			debriefing = debriefing.Substitute("DURATION", duration + " " + Localizer.Get(duration <= 1 ? "Day" : "Days"));
 			debriefing = debriefing.Substitute("NEWOWNERNAME", Localizer.Get(this.NewOwner.Name));
 			return debriefing;
@@ -164,9 +163,9 @@ namespace PetHotel.GameLogic.Missions
 			MissionFinishError returnCode = MissionFinishError.None;
 
 			// A mission may finish only once no days are left; any other case sets the
-			// AlreadyFinished flag.
+			// StillDaysLeft flag.
 			if (DaysLeft > 0)
-				returnCode |= MissionFinishError.AlreadyFinished;
+				returnCode |= MissionFinishError.StillDaysLeft;
 
 			return returnCode;
 		}

@@ -75,8 +75,8 @@ namespace PetHotel.GameLogic.Missions {
         private bool useDefaultDebriefing = true;
 
         /// <summary>
-        /// Entries are indexed by satisfaction; the last entry also covers any higher satisfaction
-        /// value.
+        /// Entries are indexed by satisfaction - 1, as the default table; the last entry also covers
+        /// any higher satisfaction value.
         /// </summary>
         [VerifyContiguous]
         [HideIf("useDefaultDebriefing", true)]
@@ -191,11 +191,11 @@ namespace PetHotel.GameLogic.Missions {
         }
 
         /// <summary>
-        /// With a custom list, satisfaction 6 and a length of 4 picks index 3; a negative
-        /// satisfaction is not clamped.
+        /// With a custom list, satisfaction 6 and a length of 4 picks index 3; a satisfaction below
+        /// 1 is not clamped.
         /// </summary>
         public string GetDebriefingLocaId(int satisfaction) {
-            return !useDefaultDebriefing ? debriefing[Mathf.Min(satisfaction, debriefing.Length - 1)] : GameSettings.GetDebriefing(satisfaction);
+            return !useDefaultDebriefing ? debriefing[Mathf.Min(satisfaction - 1, debriefing.Length - 1)] : GameSettings.GetDebriefing(satisfaction);
         }
 
         /// <summary>

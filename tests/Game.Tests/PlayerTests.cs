@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using elbeRo.Database;
+using Host;
+using PetHotel.Events.Player;
+using PetHotel.Events.Player.Inventory;
+using PetHotel.GameLogic.Animals;
+using PetHotel.GameLogic.Items;
+using PetHotel.GameLogic.Missions;
+using PetHotel.GameLogic.Player;
+using PetHotel.GameLogic.World.Buildings;
+using PetHotel.Platform.Ads;
+using PetHotel.Platform.Social.Achievements;
+using PetHotel.UI.Dialogs;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+/// <summary>
+/// The player's jobs in the first scene as the start builds it, after the main menu's Play: the saved record,
+/// credits, inventory, care, missions and the day, through the player's calls and the dialogs' buttons.
+/// </summary>
+public class PlayerTests : IDisposable
+{
+	readonly string folder = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
+
+	public PlayerTests()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
+		StartGame();
+	}
+
+	public void Dispose()
+	{
+		Player.Shutdown();
+		FrameLoop.Reset();
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+		if (Directory.Exists(folder))
+			Directory.Delete(folder, true);
+	}
+
+	static LocalPlayer Player { get { return LocalPlayer.Instance; } }
+
+	/// <summary>The hamster house's first pen, unlocked for a new player.</summary>
+	static EnclosureRecord Pen { get { return Player.Record.Buildings.FindFirstEnclosure(e => e.Settings.Id == "Hamster.Enclosure1"); } }
+
+	/// <summary>The start up to the world: the splash screen, then Play.</summary>
+	static void StartGame()
+	{
+		FrameLoop.Reset();
+		FirstScene.Build();
+		FrameLoop.Run(3.5f);
+		Click("MenuManager/MainMenu/PlayButton");
+		FrameLoop.Run(2f);
+	}
+
+	static void Click(string path)
+	{
+		UnityEngine.EventSystems.EventSystem.current.GetComponent<PointerInputModule>().Click(GameObject.Find(path));
+		FrameLoop.Run(1f);
+	}
+
+	static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+	}
+
+	static ItemSettings Item(string id)
+	{
+		ItemSettings item;
+		Data.TryGetAsset(id, out item);
+		return item;
+	}
+
+	/// <summary>The first mission's guest, a hamster for two days, as the tutorial starts it; accepted on its dialog.</summary>
+	static AnimalRecord Guest()
+	{
+		AbstractDatabase<MissionSettings> missions;
+		Data.TryGetDatabase(out missions);
+		Assert.True(MissionManager.Instance.StartMission(Player, Pen, ((MissionDatabase)missions).FirstMission));
+		FrameLoop.Run(1f);
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		return Pen.GetAnimal(0);
+	}
+
+	/// <summary>Feeds and waters the pen and cleans it, then ends the day; true when the day moved on.</summary>
+	static bool EndDay()
+	{
+		Player.AddItem(new ItemRecord(Item("RodentFood")));
+		Player.GiveFood(Pen);
+		Player.GiveWater(Pen);
+		Player.CleanEnclosure(Pen);
+		int day = Player.Record.Days;
+		Assert.Equal(CycleDayError.None, Player.TryCycleDay());
+		FrameLoop.Run(5f);
+		return Player.Record.Days == day + 1;
+	}
+
+	[Fact]
+	public void ANewPlayerIsSavedAndLoadedAgainAfterARestart()
+	{
+		var record = Player.Record;
+		Assert.Equal(new[] { 1, 0 }, new[] { record.Days, record.Credits });
+		Assert.Equal(AnimalType.Hamster, record.UnlockedAnimalTypes);
+
+		Player.AddCredits(40);
+		Player.AddItem(new ItemRecord(Item("RodentTreat")));
+		Guest();
+		Player.Shutdown();
+		StartGame();
+
+		Assert.Equal(record.Guid, Player.Record.Guid);
+		Assert.Equal(40, Player.Record.Credits);
+		Assert.Equal(1, Player.GetNumberOfItems(Item("RodentTreat")));
+		Assert.Equal("Hammy", Pen.GetAnimal(0).GetLocalizedName());
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<HamsterAgent>());
+	}
+
+	[Fact]
+	public void CreditsAreRemovedOnlyWhenAffordableAndEachChangeIsSent()
+	{
+		int changes = 0;
+		global::EventSystem.EventDelegate<PlayerRecordEvent> count = e => changes++;
+		Singleton<global::EventSystem>.Instance.AddListener(count);
+		Player.AddCredits(30);
+		Assert.True(Player.CanAfford(30));
+		Assert.False(Player.CanAfford(31));
+		Assert.False(Player.RemoveCredits(31));
+		Assert.True(Player.RemoveCredits(20));
+		Singleton<global::EventSystem>.Instance.RemoveListener(count);
+		Assert.Equal(10, Player.Record.Credits);
+		Assert.Equal(2, changes);
+		Assert.Equal(10, LocalPlayer.LoadRecord().Credits);
+	}
+
+	[Fact]
+	public void ItemsStackCoinsBecomeCreditsAndRemovingTakesOneWithTheirEvents()
+	{
+		var added = new List<string>();
+		var removed = new List<string>();
+		global::EventSystem.EventDelegate<ItemAddedEvent> onAdded = e => added.Add(e.Item.ItemSettings.Id);
+		global::EventSystem.EventDelegate<ItemRemovedEvent> onRemoved = e => removed.Add(e.Item.ItemSettings.Id);
+		Singleton<global::EventSystem>.Instance.AddListener(onAdded);
+		Singleton<global::EventSystem>.Instance.AddListener(onRemoved);
+
+		Player.AddItem(new ItemRecord(Item("RodentFood")));
+		// A reference item stacks onto the item it refers to, with its own count.
+		Player.AddItem(new ItemRecord(Item("RodentFoodPack")));
+		Player.AddItem(new ItemRecord(Item("Coins")));
+		Assert.True(Player.RemoveItem(Player.FindFirstItem(i => true)));
+		Singleton<global::EventSystem>.Instance.RemoveListener(onAdded);
+		Singleton<global::EventSystem>.Instance.RemoveListener(onRemoved);
+
+		Assert.Single(Player.FindAllItems(i => true));
+		Assert.Equal(12, Player.GetNumberOfItems(Item("RodentFood")));
+		Assert.Equal(5, Player.Record.Credits);
+		Assert.Equal(new[] { "RodentFood", "RodentFood" }, added);
+		Assert.Equal(new[] { "RodentFood" }, removed);
+	}
+
+	[Fact]
+	public void CareTakesItsItemsFillsTheBowlsCleansAndTheMinigamesRaiseSatisfactionToFour()
+	{
+		var hamster = Guest();
+		Player.AddItem(new ItemRecord(Item("RodentFood")));
+		Player.AddItem(new ItemRecord(Item("RodentTreat")));
+		Assert.True(Player.GiveFood(Pen));
+		Assert.False(Player.GiveFood(Pen));
+		Assert.True(Player.GiveWater(Pen));
+		Assert.True(Player.GiveTreat(hamster));
+		Assert.False(Player.GiveTreat(hamster));
+		Pen.IsDirty = true;
+		Assert.True(Player.CleanEnclosure(Pen));
+		Assert.Equal(new[] { BowlState.Filled, BowlState.Filled }, new[] { Pen.FoodBowlState, Pen.WaterBowlState });
+		Assert.False(Pen.IsDirty);
+		Assert.Equal(2, Player.GetNumberOfItems(Item("RodentFood")));
+		Assert.All(new[] { "Food", "Water", "Treat", "Clean" }, id => Assert.Equal(1f, AchievementsManager.Instance.Achievements.First(a => a.AchievementsId == id).Progress));
+
+		// The minigames award a point each after care, from the mission's 2 up to 4 and no further.
+		for (int i = 0; i < 3; i++)
+			Player.AddRemoveSatisfaction(Pen, 1);
+		Assert.Equal(4, hamster.Satisfaction);
+	}
+
+	[Fact]
+	public void ADeniedMissionLeavesThePenEmptyAndAnAcceptedOneBringsItsAnimalsIn()
+	{
+		MissionRecord mission = null;
+		var result = MissionAcceptResult.Failed;
+		Assert.True(MissionManager.Instance.StartRandomMission(Player, Pen, (m, r) => { mission = m; result = r; }));
+		FrameLoop.Run(1f);
+		Click("MenuManager/MissionStartDialog/SkipButton");
+		Assert.Equal(MissionAcceptResult.Denied, result);
+		Assert.True(Pen.IsEmpty);
+
+		Assert.True(MissionManager.Instance.StartRandomMission(Player, Pen, (m, r) => { mission = m; result = r; }));
+		FrameLoop.Run(1f);
+		string briefing = Text("MenuManager/MissionStartDialog/BriefingTextLabel");
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		Assert.Equal(MissionAcceptResult.Accepted, result);
+		Assert.Equal(mission.GetLocalizedBriefing(), briefing);
+		// The only mission for hamsters that is not the tutorial's own.
+		Assert.Equal("Rodents", mission.Settings.Id);
+		Assert.Equal(mission.Animals.Count, Pen.Animals.Count);
+		foreach (var animal in mission.Animals.Select(a => a.Record))
+			Assert.Same(Pen.Enclosure.transform, animal.AnimalController.AnimalAgent.transform.parent);
+		Assert.Equal(1, LocalPlayer.LoadRecord().Missions.Count);
+	}
+
+	[Fact]
+	public void TheDayWaitsForFullBowlsAndACleanPenThenItsMissionsAdvance()
+	{
+		var mission = Guest().Mission;
+		Assert.Equal(CycleDayError.AnimalNeedsFood | CycleDayError.AnimalNeedsWater, Player.TryCycleDay());
+		FrameLoop.Run(0.5f);
+		Assert.True(UITutorialMessage.Instance.IsActive);
+		Pen.IsDirty = true;
+		Assert.Equal(CycleDayError.EnclosureIsDirty, Player.TryCycleDay() & CycleDayError.EnclosureIsDirty);
+		Assert.Equal(1, Player.Record.Days);
+
+		Assert.True(EndDay());
+		Assert.Equal(new[] { 2, 0 }, new[] { mission.CurrentDay, mission.DaysLeft });
+		// A new day: the bowls are empty again and the occupied pen dirty.
+		Assert.Equal(CycleDayError.EnclosureIsDirty | CycleDayError.AnimalNeedsFood | CycleDayError.AnimalNeedsWater, Player.CanCycleDay());
+		Assert.Equal(2, LocalPlayer.LoadRecord().Days);
+	}
+
+	[Fact]
+	public void AFinishedMissionPaysItsDaysAndSatisfactionTimesTheVideoBonusAndItsGuestLeaves()
+	{
+		var mission = Guest().Mission;
+		Assert.Equal(MissionFinishError.StillDaysLeft, Player.FinishMission(mission));
+		Assert.True(EndDay());
+		IronSource.RewardedVideoAvailable = true;
+		IronSource.WatchesVideoToEnd = true;
+		Assert.False(EndDay());
+		Assert.True(UIMissionFinishDialog.Instance.IsActive);
+		Assert.Equal("Lily picks up Hammy after 2 Days. It was all right.", Text("MenuManager/MissionFinishDialog/DebriefingTextLabel"));
+		Click("MenuManager/MissionFinishDialog/BonusButton");
+		FrameLoop.Run(8f);
+		IronSource.RewardedVideoAvailable = false;
+
+		// (2 days at 10 + 50 for satisfaction 2) times 2 for the watched video.
+		Assert.Equal(140, Player.Record.Credits);
+		Assert.Equal(3, Player.Record.Days);
+		Assert.False(Player.Record.Missions.Contains(mission));
+		Assert.Null(UnityEngine.Object.FindObjectOfType<HamsterAgent>());
+	}
+
+	[Fact]
+	public void ADebriefingIsChosenBySatisfactionFromTheDefaultOrTheMissionsOwnTexts()
+	{
+		MissionSettings first, pets;
+		Data.TryGetAsset("First", out first);
+		Data.TryGetAsset("Pets", out pets);
+		Assert.Equal("Mission.Debriefing.Bad", first.GetDebriefingLocaId(1));
+		Assert.Equal("Mission.Debriefing.Pets.Bad", pets.GetDebriefingLocaId(1));
+		Assert.Equal("Mission.Debriefing.Pets.Excellent", pets.GetDebriefingLocaId(4));
+	}
+}
