@@ -48,6 +48,7 @@ namespace Host
 			Scene.Activate(localizer, network, input, uiRoot);
 			WorldScene.Build();
 			WorldScene.BuildHotel();
+			TutorialScene.Build(menus);
 			Scene.Activate(menus, canvas);
 		}
 	}
