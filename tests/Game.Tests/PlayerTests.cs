@@ -74,13 +74,10 @@ public class PlayerTests : IDisposable
 		return item;
 	}
 
-	/// <summary>The first mission's guest, a hamster for two days, as the tutorial starts it; accepted on its dialog.</summary>
+	/// <summary>The first mission's guest, a hamster for two days, whom the tutorial brings at the start; accepted on its dialog.</summary>
 	static AnimalRecord Guest()
 	{
-		AbstractDatabase<MissionSettings> missions;
-		Data.TryGetDatabase(out missions);
-		Assert.True(MissionManager.Instance.StartMission(Player, Pen, ((MissionDatabase)missions).FirstMission));
-		FrameLoop.Run(1f);
+		Assert.Equal("Lily brings Hammy, a Hamster, for 2 Days.", Text("MenuManager/MissionStartDialog/BriefingTextLabel"));
 		Click("MenuManager/MissionStartDialog/AcceptButton");
 		return Pen.GetAnimal(0);
 	}
@@ -145,19 +142,21 @@ public class PlayerTests : IDisposable
 		Singleton<global::EventSystem>.Instance.AddListener(onAdded);
 		Singleton<global::EventSystem>.Instance.AddListener(onRemoved);
 
-		Player.AddItem(new ItemRecord(Item("RodentFood")));
+		int food = Player.GetNumberOfItems(Item("RodentFood"));
+		Player.AddItem(new ItemRecord(Item("PetFood")));
 		// A reference item stacks onto the item it refers to, with its own count.
 		Player.AddItem(new ItemRecord(Item("RodentFoodPack")));
 		Player.AddItem(new ItemRecord(Item("Coins")));
-		Assert.True(Player.RemoveItem(Player.FindFirstItem(i => true)));
+		Assert.True(Player.RemoveItem(Player.FindFirstItem(i => i.ItemSettings == Item("PetFood"))));
 		Singleton<global::EventSystem>.Instance.RemoveListener(onAdded);
 		Singleton<global::EventSystem>.Instance.RemoveListener(onRemoved);
 
-		Assert.Single(Player.FindAllItems(i => true));
-		Assert.Equal(12, Player.GetNumberOfItems(Item("RodentFood")));
+		Assert.Equal(food + 10, Player.GetNumberOfItems(Item("RodentFood")));
+		Assert.Equal(2, Player.GetNumberOfItems(Item("PetFood")));
+		Assert.Equal(2, Player.FindAllItems(i => true).Count);
 		Assert.Equal(5, Player.Record.Credits);
-		Assert.Equal(new[] { "RodentFood", "RodentFood" }, added);
-		Assert.Equal(new[] { "RodentFood" }, removed);
+		Assert.Equal(new[] { "PetFood", "RodentFood" }, added);
+		Assert.Equal(new[] { "PetFood" }, removed);
 	}
 
 	[Fact]
@@ -166,6 +165,7 @@ public class PlayerTests : IDisposable
 		var hamster = Guest();
 		Player.AddItem(new ItemRecord(Item("RodentFood")));
 		Player.AddItem(new ItemRecord(Item("RodentTreat")));
+		int food = Player.GetNumberOfItems(Item("RodentFood"));
 		Assert.True(Player.GiveFood(Pen));
 		Assert.False(Player.GiveFood(Pen));
 		Assert.True(Player.GiveWater(Pen));
@@ -175,7 +175,7 @@ public class PlayerTests : IDisposable
 		Assert.True(Player.CleanEnclosure(Pen));
 		Assert.Equal(new[] { BowlState.Filled, BowlState.Filled }, new[] { Pen.FoodBowlState, Pen.WaterBowlState });
 		Assert.False(Pen.IsDirty);
-		Assert.Equal(2, Player.GetNumberOfItems(Item("RodentFood")));
+		Assert.Equal(food - 1, Player.GetNumberOfItems(Item("RodentFood")));
 		Assert.All(new[] { "Food", "Water", "Treat", "Clean" }, id => Assert.Equal(1f, AchievementsManager.Instance.Achievements.First(a => a.AchievementsId == id).Progress));
 
 		// The minigames award a point each after care, from the mission's 2 up to 4 and no further.
@@ -187,26 +187,30 @@ public class PlayerTests : IDisposable
 	[Fact]
 	public void ADeniedMissionLeavesThePenEmptyAndAnAcceptedOneBringsItsAnimalsIn()
 	{
+		Guest();
+		Player.UnlockBuildings(AnimalType.Cat);
+		var pen = Player.Record.Buildings.FindFirstEnclosure(e => e.Settings.Id == "Cat.Enclosure1");
 		MissionRecord mission = null;
 		var result = MissionAcceptResult.Failed;
-		Assert.True(MissionManager.Instance.StartRandomMission(Player, Pen, (m, r) => { mission = m; result = r; }));
+		Assert.True(MissionManager.Instance.StartRandomMission(Player, pen, (m, r) => { mission = m; result = r; }));
 		FrameLoop.Run(1f);
 		Click("MenuManager/MissionStartDialog/SkipButton");
 		Assert.Equal(MissionAcceptResult.Denied, result);
-		Assert.True(Pen.IsEmpty);
+		Assert.True(pen.IsEmpty);
 
-		Assert.True(MissionManager.Instance.StartRandomMission(Player, Pen, (m, r) => { mission = m; result = r; }));
+		Assert.True(MissionManager.Instance.StartRandomMission(Player, pen, (m, r) => { mission = m; result = r; }));
 		FrameLoop.Run(1f);
 		string briefing = Text("MenuManager/MissionStartDialog/BriefingTextLabel");
 		Click("MenuManager/MissionStartDialog/AcceptButton");
 		Assert.Equal(MissionAcceptResult.Accepted, result);
 		Assert.Equal(mission.GetLocalizedBriefing(), briefing);
-		// The only mission for hamsters that is not the tutorial's own.
-		Assert.Equal("Rodents", mission.Settings.Id);
-		Assert.Equal(mission.Animals.Count, Pen.Animals.Count);
-		foreach (var animal in mission.Animals.Select(a => a.Record))
-			Assert.Same(Pen.Enclosure.transform, animal.AnimalController.AnimalAgent.transform.parent);
-		Assert.Equal(1, LocalPlayer.LoadRecord().Missions.Count);
+		// The one mission for cats; its guest is picked up by another owner.
+		Assert.Equal("Pets", mission.Settings.Id);
+		Assert.Contains(Localizer.Get(mission.NewOwner.Name), briefing);
+		var cat = pen.GetAnimal(0);
+		Assert.Equal(AnimalType.Cat, cat.Settings.Type);
+		Assert.Same(pen.Enclosure.transform, cat.AnimalController.AnimalAgent.transform.parent);
+		Assert.Equal(2, LocalPlayer.LoadRecord().Missions.Count);
 	}
 
 	[Fact]
@@ -215,7 +219,7 @@ public class PlayerTests : IDisposable
 		var mission = Guest().Mission;
 		Assert.Equal(CycleDayError.AnimalNeedsFood | CycleDayError.AnimalNeedsWater, Player.TryCycleDay());
 		FrameLoop.Run(0.5f);
-		Assert.True(UITutorialMessage.Instance.IsActive);
+		Assert.Equal("Your Hamster is hungry. Give it some food.", Text("MenuManager/TutorialMessage/MessageText"));
 		Pen.IsDirty = true;
 		Assert.Equal(CycleDayError.EnclosureIsDirty, Player.TryCycleDay() & CycleDayError.EnclosureIsDirty);
 		Assert.Equal(1, Player.Record.Days);
