@@ -16,7 +16,7 @@ namespace Host
 	public static class WorldScene
 	{
 		/// <summary>The databases the Data object holds, as Resources paths.</summary>
-		static readonly string[] Databases = { "Data/Items", "Data/Animals", "Data/Owners", "Data/Missions", "Data/Buildings", "Data/Quests", "Data/IAP" };
+		static readonly string[] Databases = { "Data/Items", "Data/Animals", "Data/Owners", "Data/Missions", "Data/Buildings", "Data/Quests", "Data/Minigames", "Data/IAP" };
 
 		public static void Build()
 		{

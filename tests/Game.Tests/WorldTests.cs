@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using elbeRo.UI.Menu;
 using Host;
 using PetHotel.Camera;
 using PetHotel.GameLogic.Items;
+using PetHotel.GameLogic.Minigames;
 using PetHotel.GameLogic.Missions;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.Quests;
@@ -82,6 +84,17 @@ public class WorldTests : IDisposable
 		Assert.Equal(50, Player.Record.Credits);
 		// The unlocked pen asks for its first guests.
 		Assert.True(UIMissionStartDialog.Instance.IsActive);
+	}
+
+	[Fact]
+	public void ATapOnAnOpenPenStartsItsMinigame()
+	{
+		Program.Tap("World/HamsterHouse/Enclosure1");
+		FrameLoop.Run(1f);
+		var runtime = MinigameRuntimeManager.Current;
+		Assert.Equal("Enclosure", runtime.MinigameSettingsInstance.Id);
+		Assert.Same(Building("Hamster").FindFirst(e => e.Settings.Id == "Hamster.Enclosure1").Controller, runtime.Target);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
 	}
 
 	[Fact]
