@@ -67,9 +67,29 @@ public class GameStatemachineTests : IDisposable
 
 	static void Drag(string from, string to)
 	{
-		Module.Drag(GameObject.Find(from), GameObject.Find(to));
+		Drag(GameObject.Find(from), GameObject.Find(to));
+	}
+
+	static void Drag(GameObject from, GameObject to)
+	{
+		Module.Drag(from, to);
 		FrameLoop.Step();
 	}
+
+	/// <summary>A finger put on the object and held there for that long, then lifted.</summary>
+	static void Hold(GameObject target, float seconds)
+	{
+		UnityEngine.Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began });
+		Module.PressPointer(target, 0);
+		FrameLoop.Step();
+		UnityEngine.Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Stationary });
+		FrameLoop.Run(seconds);
+		Module.ReleasePointer(target, 0);
+		UnityEngine.Input.SetTouches();
+		FrameLoop.Step();
+	}
+
+	static string Menu { get { return elbeRo.UI.Menu.MenuManager.Instance.CurrentMenu.name; } }
 
 	static string Text(string path)
 	{
@@ -127,5 +147,73 @@ public class GameStatemachineTests : IDisposable
 		Click("MenuManager/MinigameEnclosure/BackButton");
 		FrameLoop.Run(0.5f);
 		Assert.Null(MinigameRuntimeManager.Current);
+	}
+
+	[Fact]
+	public void ThePensMinigameFeedsWatersCleansAndTreatsUntilItsBackButtonCancelsItAndItStartsAgain()
+	{
+		AcceptGuest();
+		Pen.IsDirty = true;
+		OpenPen();
+		var runtime = MinigameRuntimeManager.Current;
+		Assert.Equal("Enclosure", runtime.MinigameSettingsInstance.Id);
+		Assert.Same(Pen.Controller, runtime.Target);
+		Assert.Equal("MinigameEnclosure", Menu);
+
+		var player = LocalPlayer.Instance;
+		int food = player.GetNumberOfItems(Pen.Settings.FoodItem), treats = player.GetNumberOfItems(Pen.Settings.TreatItem);
+		Drag("MenuManager/MinigameEnclosure/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag("MenuManager/MinigameEnclosure/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Drag("MenuManager/MinigameEnclosure/CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
+		Assert.Equal(BowlState.Filled, Pen.FoodBowlState);
+		Assert.Equal(BowlState.Filled, Pen.WaterBowlState);
+		Assert.False(Pen.IsDirty);
+		Assert.Equal(food - 1, player.GetNumberOfItems(Pen.Settings.FoodItem));
+
+		// The hamster reacts to a touch, and takes a treat dropped on it.
+		var hamster = Hamster.AnimalController.AnimalAgent;
+		Click(hamster.gameObject);
+		Assert.True(hamster.GetComponent<Animator>().GetBool("React"));
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/TreatDragDrop"), hamster.gameObject);
+		Assert.True(Pen.UsedTreat);
+		Assert.Equal(treats - 1, player.GetNumberOfItems(Pen.Settings.TreatItem));
+
+		Click("MenuManager/MinigameEnclosure/BackButton");
+		FrameLoop.Run(0.5f);
+		Assert.Null(MinigameRuntimeManager.Current);
+		Assert.Equal("HUD", Menu);
+		OpenPen();
+		Assert.NotSame(runtime, MinigameRuntimeManager.Current);
+		Assert.Equal("Enclosure", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
+	}
+
+	[Fact]
+	public void PettingTheHamsterLongEnoughFinishesWithItsRewardAndASecondRoundStartsAfterwards()
+	{
+		AcceptGuest();
+		OpenPen();
+		var pen = MinigameRuntimeManager.Current;
+		var hamster = Hamster.AnimalController.AnimalAgent.gameObject;
+		int satisfaction = Hamster.Satisfaction;
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/PetDragDrop"), hamster);
+		var pet = MinigameRuntimeManager.Current;
+		Assert.Equal("Pet", pet.MinigameSettingsInstance.Id);
+		Assert.Same(Hamster.AnimalController, pet.Target);
+		Assert.Equal("MinigamePet", Menu);
+
+		// Strokes shorter than the pet time do nothing, however many; one as long pleases the hamster and ends
+		// the round.
+		Hold(hamster, 2f);
+		Hold(hamster, 4f);
+		Assert.Same(pet, MinigameRuntimeManager.Current);
+		Hold(hamster, 5.5f);
+		Assert.Equal(satisfaction + 1, Hamster.Satisfaction);
+		Assert.Same(pen, MinigameRuntimeManager.Current);
+		FrameLoop.Run(0.5f);
+		Assert.Equal("MinigameEnclosure", Menu);
+
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/PetDragDrop"), hamster);
+		Assert.Equal("Pet", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
+		Assert.NotSame(pet, MinigameRuntimeManager.Current);
 	}
 }

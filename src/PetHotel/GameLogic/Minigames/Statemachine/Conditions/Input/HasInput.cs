@@ -50,9 +50,9 @@ namespace PetHotel.GameLogic.Minigames.Statemachine.Conditions.Input
 		{
 			base.OnStateEntered();
 
-			// inputTime is not reset here, so a held time left over from a previous visit carries
-			// into this one.
+			// Each visit holds from zero.
 			isValid = false;
+			inputTime = 0.0f;
 		}
 
 		/// <summary>
