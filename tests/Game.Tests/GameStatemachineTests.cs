@@ -11,6 +11,7 @@ using PetHotel.GameLogic.World.Buildings;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using elbeRo.UI.UGUI;
 using Xunit;
 
 /// <summary>
@@ -88,6 +89,18 @@ public class GameStatemachineTests : IDisposable
 		UnityEngine.Input.SetTouches();
 		FrameLoop.Step();
 	}
+
+	/// <summary>The item dragged onto the animal and over it, the finger down, for a little longer than the tool time.</summary>
+	static void HoldDrag(GameObject item, GameObject animal)
+	{
+		UnityEngine.Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Moved });
+		Module.Drag(item, animal, 280, 0);
+		UnityEngine.Input.SetTouches();
+		FrameLoop.Step();
+	}
+
+	/// <summary>The player's items and credits (a dropped coin is credited).</summary>
+	static int Wealth { get { return LocalPlayer.Instance.Record.Items.CountAll(i => true) + LocalPlayer.Instance.Record.Credits; } }
 
 	static string Menu { get { return elbeRo.UI.Menu.MenuManager.Instance.CurrentMenu.name; } }
 
@@ -215,5 +228,64 @@ public class GameStatemachineTests : IDisposable
 		Drag(GameObject.Find("MenuManager/MinigameEnclosure/PetDragDrop"), hamster);
 		Assert.Equal("Pet", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
 		Assert.NotSame(pet, MinigameRuntimeManager.Current);
+	}
+
+	[Fact]
+	public void TheHamstersShowerRunsThroughItsToolsToItsRewardAndBackToThePen()
+	{
+		AcceptGuest();
+		OpenPen();
+		var hamster = Hamster.AnimalController.AnimalAgent.gameObject;
+		int satisfaction = Hamster.Satisfaction, wealth = Wealth;
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameDragDrop"), hamster);
+		var shower = MinigameRuntimeManager.Current;
+		Assert.Equal("Shower", shower.MinigameSettingsInstance.Id);
+		Assert.Equal("MinigameShower", Menu);
+
+		// Each tool in turn, dragged over the hamster for the shower time.
+		foreach (var tool in new[] { "FirstShower", "Soap", "SecondShower", "Towel" })
+		{
+			var item = GameObject.Find("MenuManager/MinigameShower/" + tool + "DragAndDrop").GetComponent<UGUIDragDropItem>();
+			Assert.True(item.IsDraggable);
+			HoldDrag(item.gameObject, hamster);
+			Assert.False(item.IsDraggable);
+		}
+		FrameLoop.Step();
+		Assert.Equal(satisfaction + 1, Hamster.Satisfaction);
+		Assert.True(Wealth > wealth);
+		FrameLoop.Run(0.5f);
+		Assert.Equal("MinigameEnclosure", Menu);
+	}
+
+	[Fact]
+	public void CatCareTakesTheGlassOnTheCatsEarsThenTheBrushAndItsBackButtonReturnsToThePen()
+	{
+		AcceptGuest();
+		LocalPlayer.Instance.AddCredits(200);
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(0.5f);
+		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
+		FrameLoop.Run(1f);
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		FrameLoop.Run(1f);
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(0.5f);
+		var pen = MinigameRuntimeManager.Current;
+		var cat = LocalPlayer.Instance.Record.Buildings.FindFirstEnclosure(e => e.Settings.Id == "Cat.Enclosure1").GetAnimal(0).AnimalController.AnimalAgent.gameObject;
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameDragDrop"), cat);
+		var care = MinigameRuntimeManager.Current;
+		Assert.Equal("CatCare", care.MinigameSettingsInstance.Id);
+		Assert.Equal("MinigameCatCare", Menu);
+		var states = new List<string>();
+		care.OnStateEnter += (runtime, state, last) => states.Add(state.UniqueName);
+
+		Drag(GameObject.Find("MenuManager/MinigameCatCare/GlassDragAndDrop"), cat);
+		HoldDrag(GameObject.Find("MenuManager/MinigameCatCare/BrushDragAndDrop"), cat);
+		Assert.Equal(new[] { "Brush Ready", "Brush Using", "Powder Ready" }, states);
+
+		Click("MenuManager/MinigameCatCare/BackButton");
+		FrameLoop.Run(0.5f);
+		Assert.Same(pen, MinigameRuntimeManager.Current);
+		Assert.Equal("MinigameEnclosure", Menu);
 	}
 }
