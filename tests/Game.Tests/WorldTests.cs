@@ -73,6 +73,8 @@ public class WorldTests : IDisposable
 	public void ATapOnALockedPenOffersItsBuildingAndUnlockingOpensIt()
 	{
 		Player.AddCredits(250);
+		Assert.Null(GameObject.Find("World/CatHouse/Enclosure1/FoodBowl"));
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouseLocked"));
 		Assert.Equal("World/CatHouse/Enclosure1", "World/CatHouse/" + Program.Tap("World/CatHouse/Enclosure1").name);
 		FrameLoop.Run(0.5f);
 		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
@@ -82,6 +84,8 @@ public class WorldTests : IDisposable
 		FrameLoop.Run(1f);
 		Assert.True(Building("Cat").IsUnlocked);
 		Assert.Equal(50, Player.Record.Credits);
+		Assert.NotNull(GameObject.Find("World/CatHouse/Enclosure1/FoodBowl"));
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse0"));
 		// The unlocked pen asks for its first guests.
 		Assert.True(UIMissionStartDialog.Instance.IsActive);
 	}

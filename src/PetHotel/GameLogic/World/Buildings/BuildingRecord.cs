@@ -54,8 +54,9 @@ namespace PetHotel.GameLogic.World.Buildings
 				return isUnlocked;
 			}
 
-			// Locking again wipes upgrade progress back to the defaults; the unlock event fires on
-			// every real change, in either direction, but not when the value is unchanged.
+			// Locking again wipes upgrade progress back to the defaults; the pens in the scene follow,
+			// and the unlock event fires on every real change, in either direction, but not when the
+			// value is unchanged.
 			set
 			{
 				if (isUnlocked != value)
@@ -65,6 +66,10 @@ namespace PetHotel.GameLogic.World.Buildings
 					if (!isUnlocked)
 					{
 						ResetStates();
+					}
+					if (controller)
+					{
+						controller.ForEachEnclosure(e => e.UpdateUnlocked(false));
 					}
 
 					Singleton<EventSystem>.Instance.SendEvent<BuildingUnlockEvent>((BuildingUnlockEvent eventData) =>
