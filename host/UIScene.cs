@@ -103,6 +103,15 @@ namespace Host
 			Scene.Add<Canvas>(canvas);
 			Fill(Scene.Add<UICanvas>(canvas));
 			canvas.transform.Find("SatisfactionMessage").gameObject.SetActive(false);
+			// The camera of the UI layer, a pixel a unit, for the code that maps the screens' points through it.
+			var ui = Scene.Child(canvas, "UICamera");
+			ui.transform.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, -100f);
+			var camera = Scene.Add<Camera>(ui);
+			camera.orthographic = true;
+			camera.orthographicSize = Screen.height * 0.5f;
+			camera.cullingMask = 1 << 5;
+			camera.clearFlags = CameraClearFlags.Depth;
+			camera.depth = 1f;
 			return canvas;
 		}
 

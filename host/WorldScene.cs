@@ -86,7 +86,7 @@ namespace Host
 			Scene.Add<Animator>(dirt).runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Data/Buildings/Animators/Dirt");
 			Scene.Add<Dirt>(dirt);
 			var view = Scene.Child(pen, "Camerapoint");
-			view.transform.localPosition = new Vector3(0f, 6f, -6f);
+			view.transform.localPosition = new Vector3(0f, 8f, -4.6f);
 			var camerapoint = Scene.Add<Camerapoint>(view, "target", pen.transform);
 			foreach (var toy in settings.InteractableObjects)
 				Scene.Add<InteractableObject>(Scene.Child(pen, toy.name), "settings", toy, "camerapoint", camerapoint,

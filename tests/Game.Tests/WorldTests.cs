@@ -1,12 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using elbeRo.UI.Menu;
 using Host;
 using PetHotel.Camera;
 using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Minigames;
-using PetHotel.GameLogic.Missions;
+using PetHotel.GameLogic.Tutorial;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.Quests;
 using PetHotel.GameLogic.Quests.Records;
@@ -190,9 +189,8 @@ public class WorldTests : IDisposable
 		var quest = new QuestRecord(Resources.Load<QuestSettings>("Data/Quests/Content"));
 		Assert.True(Player.AcceptQuest(quest));
 		Assert.Equal("Make the guests of 2 pens content (satisfaction 3).", quest.GetLocalizedDescription());
+		// The tutorial's first guest, accepted.
 		var pen = Building("Hamster").FindFirst(e => e.IsUnlocked);
-		global::Coroutine.Create(Singleton<MissionManager>.Instance.StartMissions(Player, new List<EnclosureRecord> { pen }), true);
-		FrameLoop.Run(1f);
 		Click("MenuManager/MissionStartDialog/AcceptButton");
 		FrameLoop.Run(1f);
 		Assert.False(pen.IsEmpty);
@@ -205,6 +203,28 @@ public class WorldTests : IDisposable
 		Assert.True(quest.TryGetGoalRecord(quest.Settings.Goals[0], out goal));
 		Assert.Equal(1, goal.Progress);
 		Assert.False(quest.GetIsSucceeded());
+	}
+
+	[Fact]
+	public void TheTutorialFollowsThePlayersStepsAndResumesAtItsLastSavedStep()
+	{
+		var tutorial = UnityEngine.Object.FindObjectOfType<TutorialBehaviour>();
+		string step = null;
+		tutorial.Runtime.OnStateEnter += (runtime, state, last) => step = state.UniqueName;
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		FrameLoop.Run(1f);
+		Assert.Equal("Open Enclosure", step);
+		Program.Tap("World/HamsterHouse/Enclosure1");
+		FrameLoop.Run(1f);
+		Assert.Equal("Feed", step);
+
+		// Only the steps marked saved are kept: a restart resumes at the pen, with no guest offered again.
+		Player.Shutdown();
+		StartGame();
+		tutorial = UnityEngine.Object.FindObjectOfType<TutorialBehaviour>();
+		Assert.Equal("Open Enclosure", tutorial.Runtime.Statemachine.FindNode(tutorial.Record.CurrentStateUniqueHash).UniqueName);
+		Assert.False(UIMissionStartDialog.Instance.IsActive);
+		Assert.True(UITutorialMessage.Instance.IsActive);
 	}
 
 	/// <summary>Where a ray of the camera meets the floor.</summary>
@@ -229,24 +249,25 @@ public class WorldTests : IDisposable
 	[Fact]
 	public void TheCameraPansZoomsAndFocusesWithinTheWorldBounds()
 	{
+		// The tutorial has brought the camera to the hamsters' first pen, zoomed in all the way (14 units).
 		var camera = CameraController.Instance.Camera;
 		var centre = new Vector3(0.5f, 0.5f, 0f);
-		Assert.InRange(Floor(camera.ViewportPointToRay(centre)).magnitude, 0f, 0.1f);
+		var start = Floor(camera.ViewportPointToRay(centre));
+		Assert.Equal(-8f, start.x, 1);
 
 		// The floor follows the finger: dragged left, the view moves right, until its edge meets the bounds.
 		Drag(-400f);
-		Assert.InRange(Floor(camera.ViewportPointToRay(centre)).x, 7.5f, 8.5f);
+		Assert.InRange(Floor(camera.ViewportPointToRay(centre)).x - start.x, 5f, 7f);
 		Drag(-4000f);
 		Assert.Equal(45f, Floor(camera.ViewportPointToRay(new Vector3(1f, 1f, 1f))).x, 1);
 
-		// The wheel zooms in: from a quarter of the way between 14 and 32 units to a tenth.
-		float distance = Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre)));
-		Assert.Equal(18.5f, distance, 1);
-		UnityEngine.Input.mouseScrollDelta = new Vector2(0f, 3f);
+		// The wheel zooms out: from 14 units to 0.15 of the way to 32.
+		Assert.Equal(14f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		UnityEngine.Input.mouseScrollDelta = new Vector2(0f, -3f);
 		FrameLoop.Step();
 		UnityEngine.Input.mouseScrollDelta = Vector2.zero;
 		FrameLoop.Run(2f);
-		Assert.Equal(15.8f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		Assert.Equal(16.7f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
 
 		// Focused, the pen comes to rest at the hotspot of the view, seen from the same zoom.
 		var pen = GameObject.Find("World/CatHouse/Enclosure1").transform;
@@ -255,6 +276,6 @@ public class WorldTests : IDisposable
 		var view = camera.WorldToViewportPoint(pen.position);
 		Assert.Equal(0.5f, view.x, 2);
 		Assert.Equal(0.3f, view.y, 1);
-		Assert.Equal(15.8f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		Assert.Equal(16.7f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
 	}
 }
