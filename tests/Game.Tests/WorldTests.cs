@@ -77,7 +77,7 @@ public class WorldTests : IDisposable
 		Assert.Equal("World/CatHouse/Enclosure1", "World/CatHouse/" + Program.Tap("World/CatHouse/Enclosure1").name);
 		FrameLoop.Run(0.5f);
 		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
-		Assert.Equal("Cat house", GameObject.Find("MenuManager/UnlockBuildingDialog/TitleText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("200", GameObject.Find("MenuManager/UnlockBuildingDialog/SoftCurrencyText").GetComponent<UnityEngine.UI.Text>().text);
 
 		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
 		FrameLoop.Run(1f);
