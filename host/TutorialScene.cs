@@ -12,7 +12,7 @@ namespace Host
 		static readonly string[,] Objects =
 		{
 			{ "MissionAcceptButton", "MissionStartDialog/AcceptButton" }, { "FoodDragDrop", "MinigameEnclosure/FoodDragDrop" },
-			{ "WaterDragDrop", "MinigameEnclosure/WaterDragDrop" }, { "EnclosureBackButton", "MinigameEnclosure/BackButton" },
+			{ "EnclosureBackButton", "MinigameEnclosure/BackButton" },
 		};
 
 		public static void Build(GameObject menus)
