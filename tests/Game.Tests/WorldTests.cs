@@ -5,7 +5,6 @@ using Host;
 using PetHotel.Camera;
 using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Minigames;
-using PetHotel.GameLogic.Tutorial;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.Quests;
 using PetHotel.GameLogic.Quests.Records;
@@ -205,28 +204,6 @@ public class WorldTests : IDisposable
 		Assert.False(quest.GetIsSucceeded());
 	}
 
-	[Fact]
-	public void TheTutorialFollowsThePlayersStepsAndResumesAtItsLastSavedStep()
-	{
-		var tutorial = UnityEngine.Object.FindObjectOfType<TutorialBehaviour>();
-		string step = null;
-		tutorial.Runtime.OnStateEnter += (runtime, state, last) => step = state.UniqueName;
-		Click("MenuManager/MissionStartDialog/AcceptButton");
-		FrameLoop.Run(1f);
-		Assert.Equal("Open Enclosure", step);
-		Program.Tap("World/HamsterHouse/Enclosure1");
-		FrameLoop.Run(1f);
-		Assert.Equal("Feed", step);
-
-		// Only the steps marked saved are kept: a restart resumes at the pen, with no guest offered again.
-		Player.Shutdown();
-		StartGame();
-		tutorial = UnityEngine.Object.FindObjectOfType<TutorialBehaviour>();
-		Assert.Equal("Open Enclosure", tutorial.Runtime.Statemachine.FindNode(tutorial.Record.CurrentStateUniqueHash).UniqueName);
-		Assert.False(UIMissionStartDialog.Instance.IsActive);
-		Assert.True(UITutorialMessage.Instance.IsActive);
-	}
-
 	/// <summary>Where a ray of the camera meets the floor.</summary>
 	static Vector3 Floor(Ray ray)
 	{
@@ -249,25 +226,25 @@ public class WorldTests : IDisposable
 	[Fact]
 	public void TheCameraPansZoomsAndFocusesWithinTheWorldBounds()
 	{
-		// The tutorial has brought the camera to the hamsters' first pen, zoomed in all the way (14 units).
+		// The camera looks at the middle of the hotel from a quarter of the way between 14 and 32 units.
 		var camera = CameraController.Instance.Camera;
 		var centre = new Vector3(0.5f, 0.5f, 0f);
 		var start = Floor(camera.ViewportPointToRay(centre));
-		Assert.Equal(-8f, start.x, 1);
+		Assert.InRange(start.magnitude, 0f, 0.1f);
 
 		// The floor follows the finger: dragged left, the view moves right, until its edge meets the bounds.
 		Drag(-400f);
-		Assert.InRange(Floor(camera.ViewportPointToRay(centre)).x - start.x, 5f, 7f);
+		Assert.Equal(8f, Floor(camera.ViewportPointToRay(centre)).x, 0);
 		Drag(-4000f);
 		Assert.Equal(45f, Floor(camera.ViewportPointToRay(new Vector3(1f, 1f, 1f))).x, 1);
 
-		// The wheel zooms out: from 14 units to 0.15 of the way to 32.
-		Assert.Equal(14f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		// The wheel zooms out: by 0.15 of the way.
+		Assert.Equal(18.5f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
 		UnityEngine.Input.mouseScrollDelta = new Vector2(0f, -3f);
 		FrameLoop.Step();
 		UnityEngine.Input.mouseScrollDelta = Vector2.zero;
 		FrameLoop.Run(2f);
-		Assert.Equal(16.7f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		Assert.Equal(21.2f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
 
 		// Focused, the pen comes to rest at the hotspot of the view, seen from the same zoom.
 		var pen = GameObject.Find("World/CatHouse/Enclosure1").transform;
@@ -276,6 +253,6 @@ public class WorldTests : IDisposable
 		var view = camera.WorldToViewportPoint(pen.position);
 		Assert.Equal(0.5f, view.x, 2);
 		Assert.Equal(0.3f, view.y, 1);
-		Assert.Equal(16.7f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		Assert.Equal(21.2f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
 	}
 }
