@@ -13,7 +13,7 @@ namespace Host
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 			FirstScene.Build();
 			FrameLoop.Step();
-			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH, tap NAME, key KEYCODE, screen, quit");
+			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH [SECONDS], tap NAME, key KEYCODE, screen, quit");
 			string line;
 			while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 			{
@@ -112,17 +112,22 @@ namespace Host
 					Console.WriteLine("clicked " + argument);
 					return true;
 				case "drag":
+					// Pressed on the first, moved over the second and released there, the left button held throughout:
+					// in five frames, or over the seconds given.
 					var ends = argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-					var from = ends.Length == 2 ? ScreenPrinter.Find(ends[0]) : null;
-					var to = ends.Length == 2 ? ScreenPrinter.Find(ends[1]) : null;
+					var from = ends.Length >= 2 ? ScreenPrinter.Find(ends[0]) : null;
+					var to = ends.Length >= 2 ? ScreenPrinter.Find(ends[1]) : null;
+					float hold = 0f;
 					var input = UnityEngine.EventSystems.EventSystem.current;
-					if (from == null || to == null || input == null)
+					if (from == null || to == null || input == null
+						|| (ends.Length > 2 && !float.TryParse(ends[2], NumberStyles.Float, CultureInfo.InvariantCulture, out hold)))
 					{
-						Console.WriteLine("drag needs two active objects: PATH PATH");
+						Console.WriteLine("drag needs two active objects and maybe seconds: PATH PATH [SECONDS]");
 						return true;
 					}
-					// Pressed on the first, moved over the second in five frames, released there.
-					input.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Drag(from, to);
+					Input.PressKey(KeyCode.Mouse0);
+					input.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Drag(from, to, Mathf.Max(5, Mathf.RoundToInt(hold / FrameLoop.FrameTime)));
+					Input.ReleaseKey(KeyCode.Mouse0);
 					FrameLoop.Step();
 					Console.WriteLine("dragged " + ends[0] + " onto " + ends[1]);
 					return true;

@@ -1,6 +1,6 @@
 // Prints what the screen shows: the active menus and dialogs, the texts the active objects show (NGUI labels,
 // uGUI texts), images' sprites, sliders and filled bars, the sounds playing, the objects that take a click and those that can be
-// dragged, each with the path a `click` or `drag` command takes.
+// dragged and, while one can, the world's drop targets, each with the path a `click` or `drag` command takes.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -21,8 +21,11 @@ namespace Host
 			var seen = new Dictionary<string, int>();
 			foreach (var root in FrameLoop.RootObjects())
 				Collect(root.transform, Named(root.transform, seen), lines);
+			// Drop targets only while something can be dragged onto them.
+			bool dragging = lines.Any(l => l.StartsWith("draggable "));
 			foreach (var line in lines)
-				output.WriteLine("  " + line);
+				if (dragging || !line.StartsWith("target "))
+					output.WriteLine("  " + line);
 		}
 
 		static void Collect(Transform t, string path, List<string> lines)
@@ -56,6 +59,9 @@ namespace Host
 			var item = go.GetComponent<elbeRo.UI.UGUI.UGUIDragDropItem>();
 			if (item != null && item.IsDraggable)
 				lines.Add("draggable " + path);
+			var target = go.GetComponent<PetHotel.GameLogic.World.Buildings.IEnclosureDragTarget>();
+			if (target != null)
+				lines.Add("target " + path + " " + target.DragTarget);
 			var siblings = new Dictionary<string, int>();
 			foreach (Transform child in t)
 				Collect(child, path + "/" + Named(child, siblings), lines);

@@ -154,6 +154,12 @@ namespace Host
 					Scene.Add<Animator>(item).runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("UI/QuestItem");
 					return Fill(Scene.Add<UIQuestsDialogItem>(item));
 				}).ToArray());
+			else if (component is UITutorialFinger)
+			{
+				var finger = Child(go, "Finger");
+				Scene.Add<Animator>(finger);
+				Scene.Add<Image>(finger).sprite = Resources.Load<Sprite>("UI/Finger");
+			}
 			else if (component is UIProgressDialog)
 				Scene.Add<Image>(Child(go, "ProgressBar")).type = Image.Type.Filled;
 			else if (component is UITutorialFinger)
@@ -163,7 +169,9 @@ namespace Host
 			else if (component is UICanvas)
 			{
 				Scene.Set(component, "collectMessagePrefab", Fill(Scene.Add<UIItemCollectMessage>(Child(go, "CollectMessage"))).gameObject);
-				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(Child(go, "SatisfactionMessage"))).gameObject);
+				var satisfaction = Child(go, "SatisfactionMessage");
+				Scene.Add<CanvasGroup>(satisfaction);
+				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(satisfaction)).gameObject);
 			}
 		}
 

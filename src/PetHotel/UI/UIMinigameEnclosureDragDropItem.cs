@@ -123,6 +123,10 @@ namespace PetHotel.UI
             // the previous frame.
             yield return null;
 
+            // A check queued by a later drag step must not hit again once the first hit ended the drag.
+            if(triggerOnHover && !IsDragging)
+                yield break;
+
             if(eventData != null && eventData.pointerEnter)
             {
                 var target = eventData.pointerEnter.GetComponentInParent<IEnclosureDragTarget>();

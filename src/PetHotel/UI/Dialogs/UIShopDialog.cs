@@ -82,7 +82,7 @@ namespace PetHotel.UI.Dialogs {
 					AudioManager.Play(purchaseSound);
 					var end = UICanvas.GetTargetPosition(currentItem);
 					UICanvas.ShowItemCollectMessage(currentItem.Image, null, currentItem.PickSound, currentItem.RewardSound, icon.transform.position, end);
-				
+					UpdateData();
 				}
 			}
 		}
