@@ -103,6 +103,15 @@ namespace Host
 			Scene.Add<Canvas>(canvas);
 			Fill(Scene.Add<UICanvas>(canvas));
 			canvas.transform.Find("SatisfactionMessage").gameObject.SetActive(false);
+			// The camera of the UI layer, a pixel a unit, for the code that maps the screens' points through it.
+			var ui = Scene.Child(canvas, "UICamera");
+			ui.transform.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, -100f);
+			var camera = Scene.Add<Camera>(ui);
+			camera.orthographic = true;
+			camera.orthographicSize = Screen.height * 0.5f;
+			camera.cullingMask = 1 << 5;
+			camera.clearFlags = CameraClearFlags.Depth;
+			camera.depth = 1f;
 			return canvas;
 		}
 
@@ -145,6 +154,12 @@ namespace Host
 					Scene.Add<Animator>(item).runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("UI/QuestItem");
 					return Fill(Scene.Add<UIQuestsDialogItem>(item));
 				}).ToArray());
+			else if (component is UITutorialFinger)
+			{
+				var finger = Child(go, "Finger");
+				Scene.Add<Animator>(finger);
+				Scene.Add<Image>(finger).sprite = Resources.Load<Sprite>("UI/Finger");
+			}
 			else if (component is UIProgressDialog)
 				Scene.Add<Image>(Child(go, "ProgressBar")).type = Image.Type.Filled;
 			else if (component is UITutorialFinger)
@@ -154,7 +169,9 @@ namespace Host
 			else if (component is UICanvas)
 			{
 				Scene.Set(component, "collectMessagePrefab", Fill(Scene.Add<UIItemCollectMessage>(Child(go, "CollectMessage"))).gameObject);
-				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(Child(go, "SatisfactionMessage"))).gameObject);
+				var satisfaction = Child(go, "SatisfactionMessage");
+				Scene.Add<CanvasGroup>(satisfaction);
+				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(satisfaction)).gameObject);
 			}
 		}
 
