@@ -11,8 +11,8 @@ namespace Host
 		/// <summary>The tutorial's parameters that hold scene objects: name and path under the MenuManager.</summary>
 		static readonly string[,] Objects =
 		{
-			{ "MissionAcceptButton", "MissionStartDialog/AcceptButton" }, { "FoodDragDrop", "MinigameEnclosure/FoodDragDrop" },
-			{ "WaterDragDrop", "MinigameEnclosure/WaterDragDrop" }, { "EnclosureBackButton", "MinigameEnclosure/BackButton" },
+			{ "MissionAcceptButton", "MissionStartDialog/AcceptButton" }, { "FoodDragDrop", "MinigameEnclosure/InteractionContainer/FoodDragDrop" },
+			{ "WaterDragDrop", "MinigameEnclosure/InteractionContainer/WaterDragDrop" }, { "EnclosureBackButton", "MinigameEnclosure/BackButton" },
 		};
 
 		public static void Build(GameObject menus)

@@ -61,12 +61,23 @@ namespace Host
 				Add(Child(mainMenu.gameObject, share.Name.Substring(2)), share);
 			Fill(Scene.Add<UIHUDMenu>(Child(menus, "HUD")));
 
+			// The enclosure menu: the guests' info, the tools (shown while the pen has guests) and the guest's own
+			// minigame (shown when it has one) each in their container.
 			var enclosure = Scene.Add<UIMinigameEnclosure>(Child(menus, "MinigameEnclosure"));
+			var containers = new Dictionary<string, GameObject>();
+			foreach (var container in new[] { "infoContainer", "interactionContainer", "customMinigameButton" })
+				Scene.Set(enclosure, container, containers[container] = Child(enclosure.gameObject, Capital(container)));
+			var infos = containers["infoContainer"];
+			Scene.Set(enclosure, "infoAnimalNameText", Scene.Add<Text>(Child(infos, "InfoAnimalNameText")));
+			Scene.Set(enclosure, "infoDaysText", Scene.Add<Text>(Child(infos, "InfoDaysText")));
+			Scene.Set(enclosure, "satisfactionImage", Scene.Add<Image>(Child(infos, "SatisfactionImage")));
+			Scene.Set(enclosure, "satsifacionEffect", Child(infos, "SatisfactionEffect"));
 			var targets = new object[] { "food", DragTargetType.Food, "water", DragTargetType.Water, "clean", DragTargetType.Enclosure,
 				"treat", DragTargetType.Animal, "customMinigame", DragTargetType.Animal, "pet", DragTargetType.Animal };
 			for (int i = 0; i < targets.Length; i += 2)
-				Scene.Set(enclosure, targets[i] + "DragDrop", Fill(Scene.Add<UIMinigameEnclosureDragDropItem>(
-					Child(enclosure.gameObject, Capital((string)targets[i]) + "DragDrop"), "dragTarget", targets[i + 1])));
+				Scene.Set(enclosure, targets[i] + "DragDrop", Fill(Scene.Add<UIMinigameEnclosureDragDropItem>(Child(containers[
+					i == 8 ? "customMinigameButton" : "interactionContainer"], Capital((string)targets[i]) + "DragDrop"), "dragTarget", targets[i + 1])));
+			Scene.Set(enclosure, "customMinigameImage", Scene.Add<Image>(Child(containers["customMinigameButton"], "CustomMinigameImage")));
 			Fill(enclosure);
 			Fill(Scene.Add<UIMinigameShower>(Child(menus, "MinigameShower")));
 			Fill(Scene.Add<UIMinigameCatCare>(Child(menus, "MinigameCatCare")));

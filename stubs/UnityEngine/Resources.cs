@@ -193,6 +193,8 @@ namespace UnityEngine
 					JsonElement value;
 					if (element.TryGetProperty(field.Name, out value) || TryFormerName(field, element, out value))
 						field.SetValue(target, ReadValue(value, field.FieldType));
+					else if (field.FieldType == typeof(string) && field.GetValue(target) == null)
+						field.SetValue(target, string.Empty); // Unity reads a string it has no value for as empty
 				}
 			}
 
