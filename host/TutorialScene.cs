@@ -11,7 +11,7 @@ namespace Host
 		/// <summary>The tutorial's parameters that hold scene objects: name and path under the MenuManager.</summary>
 		static readonly string[,] Objects =
 		{
-			{ "MissionAcceptButton", "MissionStartDialog/AcceptButton" }, { "FoodDragDrop", "MinigameEnclosure/FoodDragDrop" },
+			{ "MissionAcceptButton", "MissionStartDialog/AcceptButton" }, { "FoodDragDrop", "MinigameEnclosure/InteractionContainer/FoodDragDrop" },
 			{ "EnclosureBackButton", "MinigameEnclosure/BackButton" },
 		};
 
