@@ -61,12 +61,23 @@ namespace Host
 				Add(Child(mainMenu.gameObject, share.Name.Substring(2)), share);
 			Fill(Scene.Add<UIHUDMenu>(Child(menus, "HUD")));
 
+			// The enclosure menu: the guests' info, the tools (shown while the pen has guests) and the guest's own
+			// minigame (shown when it has one) each in their container.
 			var enclosure = Scene.Add<UIMinigameEnclosure>(Child(menus, "MinigameEnclosure"));
+			var containers = new Dictionary<string, GameObject>();
+			foreach (var container in new[] { "infoContainer", "interactionContainer", "customMinigameButton" })
+				Scene.Set(enclosure, container, containers[container] = Child(enclosure.gameObject, Capital(container)));
+			var infos = containers["infoContainer"];
+			Scene.Set(enclosure, "infoAnimalNameText", Scene.Add<Text>(Child(infos, "InfoAnimalNameText")));
+			Scene.Set(enclosure, "infoDaysText", Scene.Add<Text>(Child(infos, "InfoDaysText")));
+			Scene.Set(enclosure, "satisfactionImage", Scene.Add<Image>(Child(infos, "SatisfactionImage")));
+			Scene.Set(enclosure, "satsifacionEffect", Child(infos, "SatisfactionEffect"));
 			var targets = new object[] { "food", DragTargetType.Food, "water", DragTargetType.Water, "clean", DragTargetType.Enclosure,
 				"treat", DragTargetType.Animal, "customMinigame", DragTargetType.Animal, "pet", DragTargetType.Animal };
 			for (int i = 0; i < targets.Length; i += 2)
-				Scene.Set(enclosure, targets[i] + "DragDrop", Fill(Scene.Add<UIMinigameEnclosureDragDropItem>(
-					Child(enclosure.gameObject, Capital((string)targets[i]) + "DragDrop"), "dragTarget", targets[i + 1])));
+				Scene.Set(enclosure, targets[i] + "DragDrop", Fill(Scene.Add<UIMinigameEnclosureDragDropItem>(Child(containers[
+					i == 8 ? "customMinigameButton" : "interactionContainer"], Capital((string)targets[i]) + "DragDrop"), "dragTarget", targets[i + 1])));
+			Scene.Set(enclosure, "customMinigameImage", Scene.Add<Image>(Child(containers["customMinigameButton"], "CustomMinigameImage")));
 			Fill(enclosure);
 			Fill(Scene.Add<UIMinigameShower>(Child(menus, "MinigameShower")));
 			Fill(Scene.Add<UIMinigameCatCare>(Child(menus, "MinigameCatCare")));
@@ -103,6 +114,15 @@ namespace Host
 			Scene.Add<Canvas>(canvas);
 			Fill(Scene.Add<UICanvas>(canvas));
 			canvas.transform.Find("SatisfactionMessage").gameObject.SetActive(false);
+			// The camera of the UI layer, a pixel a unit, for the code that maps the screens' points through it.
+			var ui = Scene.Child(canvas, "UICamera");
+			ui.transform.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, -100f);
+			var camera = Scene.Add<Camera>(ui);
+			camera.orthographic = true;
+			camera.orthographicSize = Screen.height * 0.5f;
+			camera.cullingMask = 1 << 5;
+			camera.clearFlags = CameraClearFlags.Depth;
+			camera.depth = 1f;
 			return canvas;
 		}
 
@@ -145,6 +165,12 @@ namespace Host
 					Scene.Add<Animator>(item).runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("UI/QuestItem");
 					return Fill(Scene.Add<UIQuestsDialogItem>(item));
 				}).ToArray());
+			else if (component is UITutorialFinger)
+			{
+				var finger = Child(go, "Finger");
+				Scene.Add<Animator>(finger);
+				Scene.Add<Image>(finger).sprite = Resources.Load<Sprite>("UI/Finger");
+			}
 			else if (component is UIProgressDialog)
 				Scene.Add<Image>(Child(go, "ProgressBar")).type = Image.Type.Filled;
 			else if (component is UITutorialFinger)
@@ -154,7 +180,9 @@ namespace Host
 			else if (component is UICanvas)
 			{
 				Scene.Set(component, "collectMessagePrefab", Fill(Scene.Add<UIItemCollectMessage>(Child(go, "CollectMessage"))).gameObject);
-				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(Child(go, "SatisfactionMessage"))).gameObject);
+				var satisfaction = Child(go, "SatisfactionMessage");
+				Scene.Add<CanvasGroup>(satisfaction);
+				Scene.Set(component, "satisfactionPrefab", Fill(Scene.Add<UISatisfactionMessage>(satisfaction)).gameObject);
 			}
 		}
 

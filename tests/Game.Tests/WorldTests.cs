@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using elbeRo.UI.Menu;
 using Host;
 using PetHotel.Camera;
 using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Minigames;
-using PetHotel.GameLogic.Missions;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.Quests;
 using PetHotel.GameLogic.Quests.Records;
@@ -73,15 +71,19 @@ public class WorldTests : IDisposable
 	public void ATapOnALockedPenOffersItsBuildingAndUnlockingOpensIt()
 	{
 		Player.AddCredits(250);
+		Assert.Null(GameObject.Find("World/CatHouse/Enclosure1/FoodBowl"));
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouseLocked"));
 		Assert.Equal("World/CatHouse/Enclosure1", "World/CatHouse/" + Program.Tap("World/CatHouse/Enclosure1").name);
 		FrameLoop.Run(0.5f);
 		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
-		Assert.Equal("Cat house", GameObject.Find("MenuManager/UnlockBuildingDialog/TitleText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("200", GameObject.Find("MenuManager/UnlockBuildingDialog/SoftCurrencyText").GetComponent<UnityEngine.UI.Text>().text);
 
 		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
 		FrameLoop.Run(1f);
 		Assert.True(Building("Cat").IsUnlocked);
 		Assert.Equal(50, Player.Record.Credits);
+		Assert.NotNull(GameObject.Find("World/CatHouse/Enclosure1/FoodBowl"));
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse0"));
 		// The unlocked pen asks for its first guests.
 		Assert.True(UIMissionStartDialog.Instance.IsActive);
 	}
@@ -186,9 +188,8 @@ public class WorldTests : IDisposable
 		var quest = new QuestRecord(Resources.Load<QuestSettings>("Data/Quests/Content"));
 		Assert.True(Player.AcceptQuest(quest));
 		Assert.Equal("Make the guests of 2 pens content (satisfaction 3).", quest.GetLocalizedDescription());
+		// The tutorial's first guest, accepted.
 		var pen = Building("Hamster").FindFirst(e => e.IsUnlocked);
-		global::Coroutine.Create(Singleton<MissionManager>.Instance.StartMissions(Player, new List<EnclosureRecord> { pen }), true);
-		FrameLoop.Run(1f);
 		Click("MenuManager/MissionStartDialog/AcceptButton");
 		FrameLoop.Run(1f);
 		Assert.False(pen.IsEmpty);
@@ -225,24 +226,25 @@ public class WorldTests : IDisposable
 	[Fact]
 	public void TheCameraPansZoomsAndFocusesWithinTheWorldBounds()
 	{
+		// The camera looks at the middle of the hotel from a quarter of the way between 14 and 32 units.
 		var camera = CameraController.Instance.Camera;
 		var centre = new Vector3(0.5f, 0.5f, 0f);
-		Assert.InRange(Floor(camera.ViewportPointToRay(centre)).magnitude, 0f, 0.1f);
+		var start = Floor(camera.ViewportPointToRay(centre));
+		Assert.InRange(start.magnitude, 0f, 0.1f);
 
 		// The floor follows the finger: dragged left, the view moves right, until its edge meets the bounds.
 		Drag(-400f);
-		Assert.InRange(Floor(camera.ViewportPointToRay(centre)).x, 7.5f, 8.5f);
+		Assert.Equal(8f, Floor(camera.ViewportPointToRay(centre)).x, 0);
 		Drag(-4000f);
 		Assert.Equal(45f, Floor(camera.ViewportPointToRay(new Vector3(1f, 1f, 1f))).x, 1);
 
-		// The wheel zooms in: from a quarter of the way between 14 and 32 units to a tenth.
-		float distance = Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre)));
-		Assert.Equal(18.5f, distance, 1);
-		UnityEngine.Input.mouseScrollDelta = new Vector2(0f, 3f);
+		// The wheel zooms out: by 0.15 of the way.
+		Assert.Equal(18.5f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		UnityEngine.Input.mouseScrollDelta = new Vector2(0f, -3f);
 		FrameLoop.Step();
 		UnityEngine.Input.mouseScrollDelta = Vector2.zero;
 		FrameLoop.Run(2f);
-		Assert.Equal(15.8f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		Assert.Equal(21.2f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
 
 		// Focused, the pen comes to rest at the hotspot of the view, seen from the same zoom.
 		var pen = GameObject.Find("World/CatHouse/Enclosure1").transform;
@@ -251,6 +253,6 @@ public class WorldTests : IDisposable
 		var view = camera.WorldToViewportPoint(pen.position);
 		Assert.Equal(0.5f, view.x, 2);
 		Assert.Equal(0.3f, view.y, 1);
-		Assert.Equal(15.8f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
+		Assert.Equal(21.2f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
 	}
 }
