@@ -173,8 +173,6 @@ namespace Host
 			}
 			else if (component is UIProgressDialog)
 				Scene.Add<Image>(Child(go, "ProgressBar")).type = Image.Type.Filled;
-			else if (component is UITutorialFinger)
-				Scene.Add<Animator>(Child(go, "Finger"));
 			else if (component is UIMissionFinishDialog)
 				Scene.Set(component, "satisfactionIcons", Enumerable.Range(1, 4).Select(i => Child(go, "SatisfactionIcon" + i)).ToArray());
 			else if (component is UICanvas)

@@ -146,7 +146,7 @@ public class GameStatemachineTests : IDisposable
 		Assert.Equal("Feed", steps[2]);
 		Click("MenuManager/MinigameEnclosure/BackButton");
 		Assert.NotNull(MinigameRuntimeManager.Current);
-		Drag("MenuManager/MinigameEnclosure/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
 		Assert.Equal(new[] { "Feeding", "Water" }, steps.GetRange(3, 2));
 
 		LocalPlayer.Instance.Shutdown();
@@ -154,7 +154,7 @@ public class GameStatemachineTests : IDisposable
 		Assert.Equal("Your guest has arrived! Tap the pen to look after it.", Text("MenuManager/TutorialMessage/MessageText"));
 		Assert.True(UITutorialFinger.Instance.IsActive);
 		OpenPen();
-		Drag("MenuManager/MinigameEnclosure/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
 		Assert.Equal(50, LocalPlayer.Instance.Record.Credits);
 		Assert.Equal(Tutorial.Statemachine.FindStateByName("Done").GuidHash, Tutorial.Record.CurrentStateUniqueHash);
 		Click("MenuManager/MinigameEnclosure/BackButton");
@@ -174,10 +174,11 @@ public class GameStatemachineTests : IDisposable
 		Assert.Equal("MinigameEnclosure", Menu);
 
 		var player = LocalPlayer.Instance;
+		player.AddItem(new ItemRecord(Pen.Settings.TreatItem));
 		int food = player.GetNumberOfItems(Pen.Settings.FoodItem), treats = player.GetNumberOfItems(Pen.Settings.TreatItem);
-		Drag("MenuManager/MinigameEnclosure/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
-		Drag("MenuManager/MinigameEnclosure/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
-		Drag("MenuManager/MinigameEnclosure/CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
 		Assert.Equal(BowlState.Filled, Pen.FoodBowlState);
 		Assert.Equal(BowlState.Filled, Pen.WaterBowlState);
 		Assert.False(Pen.IsDirty);
@@ -187,7 +188,7 @@ public class GameStatemachineTests : IDisposable
 		var hamster = Hamster.AnimalController.AnimalAgent;
 		Click(hamster.gameObject);
 		Assert.True(hamster.GetComponent<Animator>().GetBool("React"));
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/TreatDragDrop"), hamster.gameObject);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/InteractionContainer/TreatDragDrop"), hamster.gameObject);
 		Assert.True(Pen.UsedTreat);
 		Assert.Equal(treats - 1, player.GetNumberOfItems(Pen.Settings.TreatItem));
 
@@ -208,7 +209,7 @@ public class GameStatemachineTests : IDisposable
 		var pen = MinigameRuntimeManager.Current;
 		var hamster = Hamster.AnimalController.AnimalAgent.gameObject;
 		int satisfaction = Hamster.Satisfaction;
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/PetDragDrop"), hamster);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/InteractionContainer/PetDragDrop"), hamster);
 		var pet = MinigameRuntimeManager.Current;
 		Assert.Equal("Pet", pet.MinigameSettingsInstance.Id);
 		Assert.Same(Hamster.AnimalController, pet.Target);
@@ -225,7 +226,7 @@ public class GameStatemachineTests : IDisposable
 		FrameLoop.Run(0.5f);
 		Assert.Equal("MinigameEnclosure", Menu);
 
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/PetDragDrop"), hamster);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/InteractionContainer/PetDragDrop"), hamster);
 		Assert.Equal("Pet", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
 		Assert.NotSame(pet, MinigameRuntimeManager.Current);
 	}
@@ -237,7 +238,7 @@ public class GameStatemachineTests : IDisposable
 		OpenPen();
 		var hamster = Hamster.AnimalController.AnimalAgent.gameObject;
 		int satisfaction = Hamster.Satisfaction, wealth = Wealth;
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameDragDrop"), hamster);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop"), hamster);
 		var shower = MinigameRuntimeManager.Current;
 		Assert.Equal("Shower", shower.MinigameSettingsInstance.Id);
 		Assert.Equal("MinigameShower", Menu);
@@ -272,7 +273,7 @@ public class GameStatemachineTests : IDisposable
 		FrameLoop.Run(0.5f);
 		var pen = MinigameRuntimeManager.Current;
 		var cat = LocalPlayer.Instance.Record.Buildings.FindFirstEnclosure(e => e.Settings.Id == "Cat.Enclosure1").GetAnimal(0).AnimalController.AnimalAgent.gameObject;
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameDragDrop"), cat);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop"), cat);
 		var care = MinigameRuntimeManager.Current;
 		Assert.Equal("CatCare", care.MinigameSettingsInstance.Id);
 		Assert.Equal("MinigameCatCare", Menu);
