@@ -289,4 +289,72 @@ public class GameStatemachineTests : IDisposable
 		Assert.Same(pen, MinigameRuntimeManager.Current);
 		Assert.Equal("MinigameEnclosure", Menu);
 	}
+
+	[Fact]
+	public void TheCatHousesStatesGoFromLockedToItsUpgradeBoughtInItsDialogAndComeBackAfterARestart()
+	{
+		AcceptGuest();
+		var house = LocalPlayer.Instance.Record.Buildings.FindFirst(b => b.Settings.Id == "Cat");
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouseLocked"));
+		LocalPlayer.Instance.AddCredits(350);
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(0.5f);
+		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
+		FrameLoop.Run(1f);
+		Click("MenuManager/MissionStartDialog/SkipButton");
+		Assert.Null(GameObject.Find("World/CatHouse/CatHouseLocked"));
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse0"));
+		Assert.Null(GameObject.Find("World/CatHouse/Enclosure1/Scratcher/Scratcher"));
+
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(0.5f);
+		Click("MenuManager/MinigameEnclosure/UpgradeButton");
+		FrameLoop.Run(0.5f);
+		Click(UIUpgradeDialog.Instance.GetUpgradeButton(1));
+		FrameLoop.Run(0.5f);
+		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
+		Assert.Equal(1, house.GetCurrentLevel());
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse1"));
+		// The upgrade brings the pen's scratcher.
+		Assert.NotNull(GameObject.Find("World/CatHouse/Enclosure1/Scratcher/Scratcher"));
+
+		LocalPlayer.Instance.Shutdown();
+		StartGame();
+		house = LocalPlayer.Instance.Record.Buildings.FindFirst(b => b.Settings.Id == "Cat");
+		Assert.Equal(house.GetUpgradeState(1).GuidHash, house.CurrentStateUniqueHash);
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse1"));
+		Assert.Null(GameObject.Find("World/CatHouse/CatHouse0"));
+		Assert.NotNull(GameObject.Find("World/CatHouse/Enclosure1/Scratcher/Scratcher"));
+	}
+
+	[Fact]
+	public void APlayedToyShowsItsProgressUntilItsTimeIsUpAndASwipeMovesToTheNextPen()
+	{
+		AcceptGuest();
+		var player = LocalPlayer.Instance;
+		var house = Pen.BuildingRecord;
+		player.AddCredits(100);
+		Assert.Equal(UpgradeError.None, player.UpgradeBuilding(house, house.GetUpgradeState(1)));
+		OpenPen();
+
+		// The wheel: the hamster runs in it while the progress dialog fills over the wheel's time.
+		Click("World/HamsterHouse/Enclosure1/Wheel");
+		FrameLoop.Run(2f);
+		Assert.True(UIProgressDialog.Instance.IsActive);
+		var bar = GameObject.Find("MenuManager/ProgressDialog/ProgressBar").GetComponent<UnityEngine.UI.Image>();
+		Assert.InRange(bar.fillAmount, 0.4f, 0.6f);
+		FrameLoop.Run(2.5f);
+		Assert.False(UIProgressDialog.Instance.IsActive);
+
+		// A finger swiped to the left over the screen shows the next pen.
+		foreach (var x in new[] { 600f, 450f, 300f, 150f })
+		{
+			UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(x, 300f), phase = x == 600f ? TouchPhase.Began : TouchPhase.Moved });
+			FrameLoop.Step();
+		}
+		UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(100f, 300f), phase = TouchPhase.Ended });
+		FrameLoop.RunFrames(2);
+		UnityEngine.Input.SetTouches();
+		Assert.Same(house.FindFirst(e => e.Settings.Id == "Hamster.Enclosure2").Controller, MinigameRuntimeManager.Current.Target);
+	}
 }
