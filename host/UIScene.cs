@@ -51,6 +51,9 @@ namespace Host
 			{ typeof(UIUnlockBuildingDialog), "Unlock.Headline" }, { typeof(UIUpgradeDialog), "Upgrade.Headline" },
 		};
 
+		/// <summary>The effects the screens make copies of: prefabs of the project, not objects of the scene.</summary>
+		static readonly string[] Effects = { "dropItemFX", "dropItemFailFX", "finishEffect", "effect" };
+
 		/// <summary>Builds the screens into the MenuManager and its main menu (made by FirstScene), and the UICanvas root.</summary>
 		public static GameObject Build(GameObject menus)
 		{
@@ -198,7 +201,9 @@ namespace Host
 					object value;
 					var fieldType = field.FieldType;
 					var name = Capital(field.Name);
-					if (fieldType == typeof(GameObject))
+					if (fieldType == typeof(GameObject) && Effects.Contains(field.Name))
+						value = Resources.Load<GameObject>("Effects/Sparkle");
+					else if (fieldType == typeof(GameObject))
 						value = name.EndsWith("Button") ? Button(component.gameObject, name) : Child(component.gameObject, name);
 					else if (typeof(Component).IsAssignableFrom(fieldType))
 					{

@@ -1,11 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 using elbeRo.UI.Menu;
 using Host;
 using PetHotel.Extensions;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.Player;
+using PetHotel.GameLogic.Minigames;
 using PetHotel.GameLogic.World.Buildings;
+using PetHotel.UI;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -48,6 +51,33 @@ public class ScreensTests : IDisposable
 	{
 		Click("MenuManager/MainMenu/PlayButton");
 		FrameLoop.Run(3f);
+	}
+
+	static EnclosureController Pen()
+	{
+		BuildingController hamsters;
+		BuildingManager.TryGetBuilding(AnimalType.Hamster, out hamsters);
+		return hamsters.Record.FindFirst((EnclosureRecord e) => e.Settings.Id == "Hamster.Enclosure1").Controller;
+	}
+
+	/// <summary>The tutorial's first guest accepted and its pen opened: the enclosure menu.</summary>
+	static void OpenThePen(bool dirty = false)
+	{
+		Play();
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		FrameLoop.Run(2f);
+		Pen().Record.IsDirty = dirty;
+		Program.Tap("World/HamsterHouse/Enclosure1");
+		FrameLoop.Run(2f);
+	}
+
+	/// <summary>A drag with the left button held, over the seconds given.</summary>
+	static void Drag(string from, string to, float seconds = 0.1f)
+	{
+		UnityEngine.Input.PressKey(KeyCode.Mouse0);
+		Module.Drag(GameObject.Find(from), GameObject.Find(to), Mathf.Max(5, Mathf.RoundToInt(seconds / FrameLoop.FrameTime)));
+		UnityEngine.Input.ReleaseKey(KeyCode.Mouse0);
+		FrameLoop.Run(1f);
 	}
 
 	static string Text(string path)
@@ -190,19 +220,16 @@ public class ScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void AcceptingTheMissionOfTheNewDayBringsTheGuest()
+	public void AcceptingTheFirstMissionBringsTheGuest()
 	{
 		Play();
-		Click("MenuManager/HUD/CycleDayButton");
-		FrameLoop.Run(5f);
 		Assert.True(UIMissionStartDialog.Instance.IsActive);
-		Assert.NotEqual(string.Empty, Text("MenuManager/MissionStartDialog/BriefingTextLabel"));
+		Assert.Contains("Hammy", Text("MenuManager/MissionStartDialog/BriefingTextLabel"));
 
 		Click("MenuManager/MissionStartDialog/AcceptButton");
 		FrameLoop.Run(1f);
 		Assert.False(UIMissionStartDialog.Instance.IsActive);
-		var mission = LocalPlayer.Instance.Record.Missions.FindFirst(m => true);
-		Assert.True(mission && !mission.Enclosure.IsEmpty);
+		Assert.False(Pen().Record.IsEmpty);
 	}
 
 	[Fact]
@@ -227,5 +254,71 @@ public class ScreensTests : IDisposable
 		Assert.False(UIUnlockBuildingDialog.Instance.IsActive);
 		Assert.True(cats.Record.IsUnlocked);
 		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
+	}
+
+	const string Tools = "MenuManager/MinigameEnclosure/InteractionContainer/";
+
+	[Fact]
+	public void FoodWaterAndTheCleaningToolDragOntoThePenAndBackLeaves()
+	{
+		OpenThePen(true);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+		Assert.Equal("x3", Text("MenuManager/MinigameEnclosure/FoodNumberText"));
+
+		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Assert.NotEqual(BowlState.Empty, Pen().Record.FoodBowlState);
+		Assert.NotEqual(BowlState.Empty, Pen().Record.WaterBowlState);
+		Assert.Equal("x2", Text("MenuManager/MinigameEnclosure/FoodNumberText"));
+		Assert.False(GameObject.Find(Tools + "FoodDragDrop").GetComponent<UIMinigameEnclosureDragDropItem>().IsDraggable);
+
+		Drag(Tools + "CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
+		Assert.False(Pen().Record.IsDirty);
+
+		Click("MenuManager/MinigameEnclosure/BackButton");
+		FrameLoop.Run(2f);
+		Assert.Equal("HUD", MenuManager.Instance.CurrentMenu.name);
+		Assert.Null(MinigameRuntimeManager.Current);
+	}
+
+	[Fact]
+	public void ATreatDraggedWithNoneInStockOpensTheShopOnceAndABoughtOneIsGiven()
+	{
+		OpenThePen();
+		const string hamster = "World/HamsterHouse/Enclosure1/Hamster(Clone)";
+		Drag(Tools + "TreatDragDrop", hamster);
+		Assert.True(UIShopDialog.Instance.IsActive);
+		Assert.Equal("Rodent treat", Text("MenuManager/ShopDialog/TitleText"));
+		// The drag hit the guest once: one effect where it failed.
+		Assert.Single(GameObject.Find("MenuManager/MinigameEnclosure").transform.Cast<Transform>(), t => t.name == "Sparkle" && t.gameObject.activeSelf);
+
+		LocalPlayer.Instance.AddCredits(16);
+		Click("MenuManager/ShopDialog/BuyButton");
+		Assert.Equal("DefaultBackground", GameObject.Find("MenuManager/ShopDialog/BuyButton").GetComponent<Image>().sprite.name);
+		Click("MenuManager/ShopDialog/BuyButton");
+		Assert.Equal("DisabledBackground", GameObject.Find("MenuManager/ShopDialog/BuyButton").GetComponent<Image>().sprite.name);
+		Assert.Equal("x2", Text("MenuManager/MinigameEnclosure/TreatNumberText"));
+		Click("MenuManager/ShopDialog/CloseButton");
+		FrameLoop.Run(1f);
+
+		Drag(Tools + "TreatDragDrop", hamster);
+		Assert.Equal("x1", Text("MenuManager/MinigameEnclosure/TreatNumberText"));
+		Assert.False(UIShopDialog.Instance.IsActive);
+	}
+
+	[Fact]
+	public void StrokingTheGuestLongEnoughEndsThePetMinigameWithMoreSatisfaction()
+	{
+		OpenThePen();
+		const string hamster = "World/HamsterHouse/Enclosure1/Hamster(Clone)";
+		int satisfaction = Pen().Record.GetAverageSatisfaction();
+		Drag(Tools + "PetDragDrop", hamster);
+		FrameLoop.Run(1f);
+		Assert.Equal("MinigamePet", MenuManager.Instance.CurrentMenu.name);
+
+		Drag("World/HamsterHouse/Enclosure1/FoodBowl", hamster, 6f);
+		FrameLoop.Run(2f);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+		Assert.Equal(satisfaction + 1, Pen().Record.GetAverageSatisfaction());
 	}
 }
