@@ -321,4 +321,24 @@ public class ScreensTests : IDisposable
 		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
 		Assert.Equal(satisfaction + 1, Pen().Record.GetAverageSatisfaction());
 	}
+
+	[Fact]
+	public void TheHamstersShowerOpensItsToolsInTurnAndEndsBackInThePen()
+	{
+		OpenThePen();
+		const string hamster = "World/HamsterHouse/Enclosure1/Hamster(Clone)";
+		Drag("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop", hamster);
+		FrameLoop.Run(1f);
+		Assert.Equal("MinigameShower", MenuManager.Instance.CurrentMenu.name);
+		var soap = GameObject.Find("MenuManager/MinigameShower/SoapDragAndDrop").GetComponent<UIMinigameShowerDragDropItem>();
+		Assert.False(soap.IsDraggable);
+
+		Drag("MenuManager/MinigameShower/FirstShowerDragAndDrop", hamster, 6f);
+		Assert.True(soap.IsDraggable);
+		foreach (var tool in new[] { "Soap", "SecondShower", "Towel" })
+			Drag("MenuManager/MinigameShower/" + tool + "DragAndDrop", hamster, 6f);
+		FrameLoop.Run(2f);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+		Assert.Equal("Enclosure", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
+	}
 }
