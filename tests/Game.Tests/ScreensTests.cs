@@ -341,4 +341,37 @@ public class ScreensTests : IDisposable
 		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
 		Assert.Equal("Enclosure", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
 	}
+
+	[Fact]
+	public void TheCatsCareTakesTheGlassThenTheOtherToolsAndEndsBackInThePen()
+	{
+		// The tutorial first: the hamster fed and watered, then back to the hotel.
+		OpenThePen();
+		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Click("MenuManager/TutorialMessage/Background");
+		Click("MenuManager/MinigameEnclosure/BackButton");
+		FrameLoop.Run(2f);
+		LocalPlayer.Instance.AddCredits(200);
+		Program.Tap("World/CatHouse/Enclosure1");
+		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
+		FrameLoop.Run(2f);
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		FrameLoop.Run(2f);
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(2f);
+		const string cat = "World/CatHouse/Enclosure1/Cat(Clone)";
+		Drag("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop", cat);
+		FrameLoop.Run(1f);
+		Assert.Equal("MinigameCatCare", MenuManager.Instance.CurrentMenu.name);
+
+		Drag("MenuManager/MinigameCatCare/GlassDragAndDrop", cat);
+		foreach (var tool in new[] { "Brush", "Powder", "Comb" })
+		{
+			Assert.True(GameObject.Find("MenuManager/MinigameCatCare/" + tool + "DragAndDrop").GetComponent<UIMinigameShowerDragDropItem>().IsDraggable);
+			Drag("MenuManager/MinigameCatCare/" + tool + "DragAndDrop", cat, 6f);
+		}
+		FrameLoop.Run(2f);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+	}
 }
