@@ -374,4 +374,27 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(2f);
 		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
 	}
+
+	[Fact]
+	public void AnUpgradeItemBoughtHidesTheListAndTheLevelUpShowsTheNewLevel()
+	{
+		OpenThePen();
+		Click("MenuManager/MinigameEnclosure/UpgradeButton");
+		FrameLoop.Run(1f);
+		const string item = "MenuManager/UpgradeDialog/ScrollView/LayoutGroup/UpgradeItem[1]/";
+		Assert.Equal("Second pen", ScreenPrinter.Find(item + "TitleText").GetComponent<Text>().text);
+		Assert.Equal("100", ScreenPrinter.Find(item + "CostsText").GetComponent<Text>().text);
+		Assert.NotNull(Module.Click(ScreenPrinter.Find(item + "UpgradeButton")));
+		FrameLoop.Run(1f);
+		Assert.True(UIUpgradeDialog.Instance.IsActive);
+
+		LocalPlayer.Instance.AddCredits(100);
+		Module.Click(ScreenPrinter.Find(item + "UpgradeButton"));
+		FrameLoop.Run(1f);
+		Assert.False(UIUpgradeDialog.Instance.IsActive);
+		Assert.True(UILevelUpDialog.Instance.IsActive);
+		Assert.Equal("Second pen", Text("MenuManager/LevelUpDialog/TitleText"));
+		Assert.Equal(1, Pen().BuildingController.Record.GetCurrentLevel());
+		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
+	}
 }
