@@ -7,6 +7,8 @@ using PetHotel.Extensions;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.Minigames;
+using PetHotel.GameLogic.Quests;
+using PetHotel.GameLogic.World;
 using PetHotel.GameLogic.World.Buildings;
 using PetHotel.UI;
 using PetHotel.UI.Dialogs;
@@ -396,5 +398,31 @@ public class ScreensTests : IDisposable
 		Assert.Equal("Second pen", Text("MenuManager/LevelUpDialog/TitleText"));
 		Assert.Equal(1, Pen().BuildingController.Record.GetCurrentLevel());
 		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
+	}
+
+	[Fact]
+	public void TheQuestsDialogFollowsTheQuestAndItsFinishButtonPaysOut()
+	{
+		Play();
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		// As the tutorial's StartAllQuestChains action does.
+		QuestManager.StartAllQuestChains(LocalPlayer.Instance);
+		Click("MenuManager/HUD/QuestButton");
+		FrameLoop.Run(1f);
+		Assert.Equal("0/3", Text("MenuManager/QuestsDialog/Item0/ValueText"));
+		Assert.False(GameObject.Find("MenuManager/QuestsDialog/Item0/FinishQuestButton"));
+
+		for (int i = 0; i < 3; i++)
+		{
+			Program.Tap(UnityEngine.Object.FindObjectOfType<Collectible>().name);
+			LocalPlayer.Instance.Record.NextCollectibleSpawn = DateTime.Now;
+			FrameLoop.Run(0.5f);
+		}
+		Assert.Equal("3/3", Text("MenuManager/QuestsDialog/Item0/ValueText"));
+		int credits = LocalPlayer.Instance.Record.Credits;
+		Click("MenuManager/QuestsDialog/Item0/FinishQuestButton");
+		FrameLoop.Run(1f);
+		Assert.Equal(credits + 50, LocalPlayer.Instance.Record.Credits);
+		Assert.Equal("Builder", Text("MenuManager/QuestsDialog/Item0/TitleText"));
 	}
 }
