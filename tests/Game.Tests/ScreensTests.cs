@@ -1,11 +1,16 @@
 using System;
 using System.IO;
+using System.Linq;
 using elbeRo.UI.Menu;
 using Host;
 using PetHotel.Extensions;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.Player;
+using PetHotel.GameLogic.Minigames;
+using PetHotel.GameLogic.Quests;
+using PetHotel.GameLogic.World;
 using PetHotel.GameLogic.World.Buildings;
+using PetHotel.UI;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -48,6 +53,33 @@ public class ScreensTests : IDisposable
 	{
 		Click("MenuManager/MainMenu/PlayButton");
 		FrameLoop.Run(3f);
+	}
+
+	static EnclosureController Pen()
+	{
+		BuildingController hamsters;
+		BuildingManager.TryGetBuilding(AnimalType.Hamster, out hamsters);
+		return hamsters.Record.FindFirst((EnclosureRecord e) => e.Settings.Id == "Hamster.Enclosure1").Controller;
+	}
+
+	/// <summary>The tutorial's first guest accepted and its pen opened: the enclosure menu.</summary>
+	static void OpenThePen(bool dirty = false)
+	{
+		Play();
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		FrameLoop.Run(2f);
+		Pen().Record.IsDirty = dirty;
+		Program.Tap("World/HamsterHouse/Enclosure1");
+		FrameLoop.Run(2f);
+	}
+
+	/// <summary>A drag with the left button held, over the seconds given.</summary>
+	static void Drag(string from, string to, float seconds = 0.1f)
+	{
+		UnityEngine.Input.PressKey(KeyCode.Mouse0);
+		Module.Drag(GameObject.Find(from), GameObject.Find(to), Mathf.Max(5, Mathf.RoundToInt(seconds / FrameLoop.FrameTime)));
+		UnityEngine.Input.ReleaseKey(KeyCode.Mouse0);
+		FrameLoop.Run(1f);
 	}
 
 	static string Text(string path)
@@ -190,19 +222,16 @@ public class ScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void AcceptingTheMissionOfTheNewDayBringsTheGuest()
+	public void AcceptingTheFirstMissionBringsTheGuest()
 	{
 		Play();
-		Click("MenuManager/HUD/CycleDayButton");
-		FrameLoop.Run(5f);
 		Assert.True(UIMissionStartDialog.Instance.IsActive);
-		Assert.NotEqual(string.Empty, Text("MenuManager/MissionStartDialog/BriefingTextLabel"));
+		Assert.Contains("Hammy", Text("MenuManager/MissionStartDialog/BriefingTextLabel"));
 
 		Click("MenuManager/MissionStartDialog/AcceptButton");
 		FrameLoop.Run(1f);
 		Assert.False(UIMissionStartDialog.Instance.IsActive);
-		var mission = LocalPlayer.Instance.Record.Missions.FindFirst(m => true);
-		Assert.True(mission && !mission.Enclosure.IsEmpty);
+		Assert.False(Pen().Record.IsEmpty);
 	}
 
 	[Fact]
@@ -227,5 +256,173 @@ public class ScreensTests : IDisposable
 		Assert.False(UIUnlockBuildingDialog.Instance.IsActive);
 		Assert.True(cats.Record.IsUnlocked);
 		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
+	}
+
+	const string Tools = "MenuManager/MinigameEnclosure/InteractionContainer/";
+
+	[Fact]
+	public void FoodWaterAndTheCleaningToolDragOntoThePenAndBackLeaves()
+	{
+		OpenThePen(true);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+		Assert.Equal("x3", Text("MenuManager/MinigameEnclosure/FoodNumberText"));
+
+		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Assert.NotEqual(BowlState.Empty, Pen().Record.FoodBowlState);
+		Assert.NotEqual(BowlState.Empty, Pen().Record.WaterBowlState);
+		Assert.Equal("x2", Text("MenuManager/MinigameEnclosure/FoodNumberText"));
+		Assert.False(GameObject.Find(Tools + "FoodDragDrop").GetComponent<UIMinigameEnclosureDragDropItem>().IsDraggable);
+
+		Drag(Tools + "CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
+		Assert.False(Pen().Record.IsDirty);
+
+		Click("MenuManager/MinigameEnclosure/BackButton");
+		FrameLoop.Run(2f);
+		Assert.Equal("HUD", MenuManager.Instance.CurrentMenu.name);
+		Assert.Null(MinigameRuntimeManager.Current);
+	}
+
+	[Fact]
+	public void ATreatDraggedWithNoneInStockOpensTheShopOnceAndABoughtOneIsGiven()
+	{
+		OpenThePen();
+		const string hamster = "World/HamsterHouse/Enclosure1/Hamster(Clone)";
+		Drag(Tools + "TreatDragDrop", hamster);
+		Assert.True(UIShopDialog.Instance.IsActive);
+		Assert.Equal("Rodent treat", Text("MenuManager/ShopDialog/TitleText"));
+		// The drag hit the guest once: one effect where it failed.
+		Assert.Single(GameObject.Find("MenuManager/MinigameEnclosure").transform.Cast<Transform>(), t => t.name == "Sparkle" && t.gameObject.activeSelf);
+
+		LocalPlayer.Instance.AddCredits(16);
+		Click("MenuManager/ShopDialog/BuyButton");
+		Assert.Equal("DefaultBackground", GameObject.Find("MenuManager/ShopDialog/BuyButton").GetComponent<Image>().sprite.name);
+		Click("MenuManager/ShopDialog/BuyButton");
+		Assert.Equal("DisabledBackground", GameObject.Find("MenuManager/ShopDialog/BuyButton").GetComponent<Image>().sprite.name);
+		Assert.Equal("x2", Text("MenuManager/MinigameEnclosure/TreatNumberText"));
+		Click("MenuManager/ShopDialog/CloseButton");
+		FrameLoop.Run(1f);
+
+		Drag(Tools + "TreatDragDrop", hamster);
+		Assert.Equal("x1", Text("MenuManager/MinigameEnclosure/TreatNumberText"));
+		Assert.False(UIShopDialog.Instance.IsActive);
+	}
+
+	[Fact]
+	public void StrokingTheGuestLongEnoughEndsThePetMinigameWithMoreSatisfaction()
+	{
+		OpenThePen();
+		const string hamster = "World/HamsterHouse/Enclosure1/Hamster(Clone)";
+		int satisfaction = Pen().Record.GetAverageSatisfaction();
+		Drag(Tools + "PetDragDrop", hamster);
+		FrameLoop.Run(1f);
+		Assert.Equal("MinigamePet", MenuManager.Instance.CurrentMenu.name);
+
+		Drag("World/HamsterHouse/Enclosure1/FoodBowl", hamster, 6f);
+		FrameLoop.Run(2f);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+		Assert.Equal(satisfaction + 1, Pen().Record.GetAverageSatisfaction());
+	}
+
+	[Fact]
+	public void TheHamstersShowerOpensItsToolsInTurnAndEndsBackInThePen()
+	{
+		OpenThePen();
+		const string hamster = "World/HamsterHouse/Enclosure1/Hamster(Clone)";
+		Drag("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop", hamster);
+		FrameLoop.Run(1f);
+		Assert.Equal("MinigameShower", MenuManager.Instance.CurrentMenu.name);
+		var soap = GameObject.Find("MenuManager/MinigameShower/SoapDragAndDrop").GetComponent<UIMinigameShowerDragDropItem>();
+		Assert.False(soap.IsDraggable);
+
+		Drag("MenuManager/MinigameShower/FirstShowerDragAndDrop", hamster, 6f);
+		Assert.True(soap.IsDraggable);
+		foreach (var tool in new[] { "Soap", "SecondShower", "Towel" })
+			Drag("MenuManager/MinigameShower/" + tool + "DragAndDrop", hamster, 6f);
+		FrameLoop.Run(2f);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+		Assert.Equal("Enclosure", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
+	}
+
+	[Fact]
+	public void TheCatsCareTakesTheGlassThenTheOtherToolsAndEndsBackInThePen()
+	{
+		// The tutorial first: the hamster fed and watered, then back to the hotel.
+		OpenThePen();
+		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Click("MenuManager/TutorialMessage/Background");
+		Click("MenuManager/MinigameEnclosure/BackButton");
+		FrameLoop.Run(2f);
+		LocalPlayer.Instance.AddCredits(200);
+		Program.Tap("World/CatHouse/Enclosure1");
+		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
+		FrameLoop.Run(2f);
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		FrameLoop.Run(2f);
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(2f);
+		const string cat = "World/CatHouse/Enclosure1/Cat(Clone)";
+		Drag("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop", cat);
+		FrameLoop.Run(1f);
+		Assert.Equal("MinigameCatCare", MenuManager.Instance.CurrentMenu.name);
+
+		Drag("MenuManager/MinigameCatCare/GlassDragAndDrop", cat);
+		foreach (var tool in new[] { "Brush", "Powder", "Comb" })
+		{
+			Assert.True(GameObject.Find("MenuManager/MinigameCatCare/" + tool + "DragAndDrop").GetComponent<UIMinigameShowerDragDropItem>().IsDraggable);
+			Drag("MenuManager/MinigameCatCare/" + tool + "DragAndDrop", cat, 6f);
+		}
+		FrameLoop.Run(2f);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+	}
+
+	[Fact]
+	public void AnUpgradeItemBoughtHidesTheListAndTheLevelUpShowsTheNewLevel()
+	{
+		OpenThePen();
+		Click("MenuManager/MinigameEnclosure/UpgradeButton");
+		FrameLoop.Run(1f);
+		const string item = "MenuManager/UpgradeDialog/ScrollView/LayoutGroup/UpgradeItem[1]/";
+		Assert.Equal("Second pen", ScreenPrinter.Find(item + "TitleText").GetComponent<Text>().text);
+		Assert.Equal("100", ScreenPrinter.Find(item + "CostsText").GetComponent<Text>().text);
+		Assert.NotNull(Module.Click(ScreenPrinter.Find(item + "UpgradeButton")));
+		FrameLoop.Run(1f);
+		Assert.True(UIUpgradeDialog.Instance.IsActive);
+
+		LocalPlayer.Instance.AddCredits(100);
+		Module.Click(ScreenPrinter.Find(item + "UpgradeButton"));
+		FrameLoop.Run(1f);
+		Assert.False(UIUpgradeDialog.Instance.IsActive);
+		Assert.True(UILevelUpDialog.Instance.IsActive);
+		Assert.Equal("Second pen", Text("MenuManager/LevelUpDialog/TitleText"));
+		Assert.Equal(1, Pen().BuildingController.Record.GetCurrentLevel());
+		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
+	}
+
+	[Fact]
+	public void TheQuestsDialogFollowsTheQuestAndItsFinishButtonPaysOut()
+	{
+		Play();
+		Click("MenuManager/MissionStartDialog/AcceptButton");
+		// As the tutorial's StartAllQuestChains action does.
+		QuestManager.StartAllQuestChains(LocalPlayer.Instance);
+		Click("MenuManager/HUD/QuestButton");
+		FrameLoop.Run(1f);
+		Assert.Equal("0/3", Text("MenuManager/QuestsDialog/Item0/ValueText"));
+		Assert.False(GameObject.Find("MenuManager/QuestsDialog/Item0/FinishQuestButton"));
+
+		for (int i = 0; i < 3; i++)
+		{
+			Program.Tap(UnityEngine.Object.FindObjectOfType<Collectible>().name);
+			LocalPlayer.Instance.Record.NextCollectibleSpawn = DateTime.Now;
+			FrameLoop.Run(0.5f);
+		}
+		Assert.Equal("3/3", Text("MenuManager/QuestsDialog/Item0/ValueText"));
+		int credits = LocalPlayer.Instance.Record.Credits;
+		Click("MenuManager/QuestsDialog/Item0/FinishQuestButton");
+		FrameLoop.Run(1f);
+		Assert.Equal(credits + 50, LocalPlayer.Instance.Record.Credits);
+		Assert.Equal("Builder", Text("MenuManager/QuestsDialog/Item0/TitleText"));
 	}
 }
