@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using elbeRo.UI.UGUI;
 using Host;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.Items;
@@ -11,7 +12,6 @@ using PetHotel.GameLogic.World.Buildings;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using elbeRo.UI.UGUI;
 using Xunit;
 
 /// <summary>
