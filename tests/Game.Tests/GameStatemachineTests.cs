@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using elbeRo.UI.UGUI;
 using Host;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.Items;
@@ -11,7 +12,6 @@ using PetHotel.GameLogic.World.Buildings;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using elbeRo.UI.UGUI;
 using Xunit;
 
 /// <summary>
@@ -146,7 +146,7 @@ public class GameStatemachineTests : IDisposable
 		Assert.Equal("Feed", steps[2]);
 		Click("MenuManager/MinigameEnclosure/BackButton");
 		Assert.NotNull(MinigameRuntimeManager.Current);
-		Drag("MenuManager/MinigameEnclosure/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
 		Assert.Equal(new[] { "Feeding", "Water" }, steps.GetRange(3, 2));
 
 		LocalPlayer.Instance.Shutdown();
@@ -154,7 +154,7 @@ public class GameStatemachineTests : IDisposable
 		Assert.Equal("Your guest has arrived! Tap the pen to look after it.", Text("MenuManager/TutorialMessage/MessageText"));
 		Assert.True(UITutorialFinger.Instance.IsActive);
 		OpenPen();
-		Drag("MenuManager/MinigameEnclosure/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
 		Assert.Equal(50, LocalPlayer.Instance.Record.Credits);
 		Assert.Equal(Tutorial.Statemachine.FindStateByName("Done").GuidHash, Tutorial.Record.CurrentStateUniqueHash);
 		Click("MenuManager/MinigameEnclosure/BackButton");
@@ -174,10 +174,11 @@ public class GameStatemachineTests : IDisposable
 		Assert.Equal("MinigameEnclosure", Menu);
 
 		var player = LocalPlayer.Instance;
+		player.AddItem(new ItemRecord(Pen.Settings.TreatItem));
 		int food = player.GetNumberOfItems(Pen.Settings.FoodItem), treats = player.GetNumberOfItems(Pen.Settings.TreatItem);
-		Drag("MenuManager/MinigameEnclosure/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
-		Drag("MenuManager/MinigameEnclosure/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
-		Drag("MenuManager/MinigameEnclosure/CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Drag("MenuManager/MinigameEnclosure/InteractionContainer/CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
 		Assert.Equal(BowlState.Filled, Pen.FoodBowlState);
 		Assert.Equal(BowlState.Filled, Pen.WaterBowlState);
 		Assert.False(Pen.IsDirty);
@@ -187,7 +188,7 @@ public class GameStatemachineTests : IDisposable
 		var hamster = Hamster.AnimalController.AnimalAgent;
 		Click(hamster.gameObject);
 		Assert.True(hamster.GetComponent<Animator>().GetBool("React"));
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/TreatDragDrop"), hamster.gameObject);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/InteractionContainer/TreatDragDrop"), hamster.gameObject);
 		Assert.True(Pen.UsedTreat);
 		Assert.Equal(treats - 1, player.GetNumberOfItems(Pen.Settings.TreatItem));
 
@@ -208,7 +209,7 @@ public class GameStatemachineTests : IDisposable
 		var pen = MinigameRuntimeManager.Current;
 		var hamster = Hamster.AnimalController.AnimalAgent.gameObject;
 		int satisfaction = Hamster.Satisfaction;
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/PetDragDrop"), hamster);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/InteractionContainer/PetDragDrop"), hamster);
 		var pet = MinigameRuntimeManager.Current;
 		Assert.Equal("Pet", pet.MinigameSettingsInstance.Id);
 		Assert.Same(Hamster.AnimalController, pet.Target);
@@ -225,7 +226,7 @@ public class GameStatemachineTests : IDisposable
 		FrameLoop.Run(0.5f);
 		Assert.Equal("MinigameEnclosure", Menu);
 
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/PetDragDrop"), hamster);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/InteractionContainer/PetDragDrop"), hamster);
 		Assert.Equal("Pet", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
 		Assert.NotSame(pet, MinigameRuntimeManager.Current);
 	}
@@ -237,7 +238,7 @@ public class GameStatemachineTests : IDisposable
 		OpenPen();
 		var hamster = Hamster.AnimalController.AnimalAgent.gameObject;
 		int satisfaction = Hamster.Satisfaction, wealth = Wealth;
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameDragDrop"), hamster);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop"), hamster);
 		var shower = MinigameRuntimeManager.Current;
 		Assert.Equal("Shower", shower.MinigameSettingsInstance.Id);
 		Assert.Equal("MinigameShower", Menu);
@@ -272,7 +273,7 @@ public class GameStatemachineTests : IDisposable
 		FrameLoop.Run(0.5f);
 		var pen = MinigameRuntimeManager.Current;
 		var cat = LocalPlayer.Instance.Record.Buildings.FindFirstEnclosure(e => e.Settings.Id == "Cat.Enclosure1").GetAnimal(0).AnimalController.AnimalAgent.gameObject;
-		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameDragDrop"), cat);
+		Drag(GameObject.Find("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop"), cat);
 		var care = MinigameRuntimeManager.Current;
 		Assert.Equal("CatCare", care.MinigameSettingsInstance.Id);
 		Assert.Equal("MinigameCatCare", Menu);
@@ -287,5 +288,73 @@ public class GameStatemachineTests : IDisposable
 		FrameLoop.Run(0.5f);
 		Assert.Same(pen, MinigameRuntimeManager.Current);
 		Assert.Equal("MinigameEnclosure", Menu);
+	}
+
+	[Fact]
+	public void TheCatHousesStatesGoFromLockedToItsUpgradeBoughtInItsDialogAndComeBackAfterARestart()
+	{
+		AcceptGuest();
+		var house = LocalPlayer.Instance.Record.Buildings.FindFirst(b => b.Settings.Id == "Cat");
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouseLocked"));
+		LocalPlayer.Instance.AddCredits(350);
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(0.5f);
+		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
+		FrameLoop.Run(1f);
+		Click("MenuManager/MissionStartDialog/SkipButton");
+		Assert.Null(GameObject.Find("World/CatHouse/CatHouseLocked"));
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse0"));
+		Assert.Null(GameObject.Find("World/CatHouse/Enclosure1/Scratcher/Scratcher"));
+
+		Program.Tap("World/CatHouse/Enclosure1");
+		FrameLoop.Run(0.5f);
+		Click("MenuManager/MinigameEnclosure/UpgradeButton");
+		FrameLoop.Run(0.5f);
+		Click(UIUpgradeDialog.Instance.GetUpgradeButton(1));
+		FrameLoop.Run(0.5f);
+		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
+		Assert.Equal(1, house.GetCurrentLevel());
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse1"));
+		// The upgrade brings the pen's scratcher.
+		Assert.NotNull(GameObject.Find("World/CatHouse/Enclosure1/Scratcher/Scratcher"));
+
+		LocalPlayer.Instance.Shutdown();
+		StartGame();
+		house = LocalPlayer.Instance.Record.Buildings.FindFirst(b => b.Settings.Id == "Cat");
+		Assert.Equal(house.GetUpgradeState(1).GuidHash, house.CurrentStateUniqueHash);
+		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse1"));
+		Assert.Null(GameObject.Find("World/CatHouse/CatHouse0"));
+		Assert.NotNull(GameObject.Find("World/CatHouse/Enclosure1/Scratcher/Scratcher"));
+	}
+
+	[Fact]
+	public void APlayedToyShowsItsProgressUntilItsTimeIsUpAndASwipeMovesToTheNextPen()
+	{
+		AcceptGuest();
+		var player = LocalPlayer.Instance;
+		var house = Pen.BuildingRecord;
+		player.AddCredits(100);
+		Assert.Equal(UpgradeError.None, player.UpgradeBuilding(house, house.GetUpgradeState(1)));
+		OpenPen();
+
+		// The wheel: the hamster runs in it while the progress dialog fills over the wheel's time.
+		Click("World/HamsterHouse/Enclosure1/Wheel");
+		FrameLoop.Run(2f);
+		Assert.True(UIProgressDialog.Instance.IsActive);
+		var bar = GameObject.Find("MenuManager/ProgressDialog/ProgressBar").GetComponent<UnityEngine.UI.Image>();
+		Assert.InRange(bar.fillAmount, 0.4f, 0.6f);
+		FrameLoop.Run(2.5f);
+		Assert.False(UIProgressDialog.Instance.IsActive);
+
+		// A finger swiped to the left over the screen shows the next pen.
+		foreach (var x in new[] { 600f, 450f, 300f, 150f })
+		{
+			UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(x, 300f), phase = x == 600f ? TouchPhase.Began : TouchPhase.Moved });
+			FrameLoop.Step();
+		}
+		UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(100f, 300f), phase = TouchPhase.Ended });
+		FrameLoop.RunFrames(2);
+		UnityEngine.Input.SetTouches();
+		Assert.Same(house.FindFirst(e => e.Settings.Id == "Hamster.Enclosure2").Controller, MinigameRuntimeManager.Current.Target);
 	}
 }
