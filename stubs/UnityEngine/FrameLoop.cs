@@ -164,6 +164,7 @@ namespace UnityEngine
 			Coroutines.Run(Coroutines.Phase.Update);
 			Call("LateUpdate");
 			Camera.RenderFrame();
+			GUI.BeginFrame();
 			Call("OnGUI");
 			Coroutines.Run(Coroutines.Phase.EndOfFrame);
 			ProcessDestroyQueue();
@@ -247,6 +248,7 @@ namespace UnityEngine
 			Invokes.Clear();
 			Time.Reset();
 			Input.Reset();
+			GUI.Reset();
 			PlayerPrefs.Reload();
 			Application.isQuitting = false;
 		}
