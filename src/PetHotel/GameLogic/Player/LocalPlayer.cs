@@ -175,7 +175,7 @@ namespace PetHotel.GameLogic.Player
         public override MissionAcceptResult AcceptMission(MissionRecord missionRecord)
         {
             MissionAcceptResult result = base.AcceptMission(missionRecord);
-            if (result == MissionAcceptResult.Ok)
+            if (result == MissionAcceptResult.Accepted)
             {
                 if ((bool)missionRecord.Enclosure && (bool)missionRecord.Enclosure.Controller)
                 {
@@ -191,7 +191,7 @@ namespace PetHotel.GameLogic.Player
                         }
                     });
                 }
-                // Saves on every Ok result, whether or not any animal was spawned.
+                // Saves on every Accepted result, whether or not any animal was spawned.
                 Save();
             }
             return result;
@@ -200,7 +200,7 @@ namespace PetHotel.GameLogic.Player
         public override MissionFinishError FinishMission(MissionRecord missionRecord)
         {
             MissionFinishError result = base.FinishMission(missionRecord);
-            if (result == MissionFinishError.Ok)
+            if (result == MissionFinishError.None)
             {
                 missionRecord.ForEachAnimal(delegate (AnimalRecord animalRecord)
                 {
@@ -293,7 +293,7 @@ namespace PetHotel.GameLogic.Player
                 AchievementsManager.TrackAchievement("Collect", 1f);
                 // Quest progress is reported before the collectible is removed from
                 // CollectiblesManager.
-                QuestManager.ReportQuestProgress(QuestProgress.Create<CollectibleGoal>(1).AddParameter("player", Instance).AddParameter("record", collectibleRecord));
+                QuestManager.ReportQuestProgress(QuestProgress.Create<CollectibleGoal>(1).AddParameter("player", Instance).AddParameter("item", collectibleRecord));
                 MonoBehaviourSingleton<CollectiblesManager>.Instance.RemoveCollectible(collectibleRecord);
                 Save();
             }
@@ -664,6 +664,7 @@ namespace PetHotel.GameLogic.Player
             // Uses the local clock. For example, a spin at 09:00 with a 24-hour interval allows
             // the next spin at 09:00 the following day.
             Record.NextSpinTime = DateTime.Now + GameSettings.DailySpinInterval;
+            QuestManager.ReportQuestProgress(QuestProgress.Create<PlayerGoal>(1).AddParameter("player", Instance).AddParameter("trigger", PlayerGoal.TriggerType.DailySpin));
             Save();
         }
     }

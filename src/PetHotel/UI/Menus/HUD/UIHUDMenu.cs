@@ -182,12 +182,12 @@ namespace PetHotel.UI.Menus.HUD
 						BuildingController building;
 
 						if(BuildingManager.TryGetBuilding(newAnimalTypes.Dequeue(), out building))
-                            destination.Add(building.Record.FindFirst<EnclosureRecord>(e => e.IsEmpty && e.IsUnlocked));
+                            destination.Add(building.Record.FindFirst(e => e.IsEmpty && e.IsUnlocked));
 					}
 
                     // Missions start only when at least one destination was found.
                     if(destination.Count > 0)
-                        Coroutine.Create(MissionManager.Instance.StartMissions(LocalPlayer.Instance, destination), true, null);
+                        Coroutine.Create(MissionManager.Instance.StartMissions(LocalPlayer.Instance, destination, null), true, null);
                 });
             }
             else
