@@ -854,7 +854,7 @@ namespace PetHotel.Debugging
 				// The current day is set to the duration before TryFinishMission runs, so the
 				// mission counts as complete.
 				animalRecord.Mission.CurrentDay = animalRecord.Mission.Duration;
-				LocalPlayer.Instance.TryFinishMission(animalRecord.Mission);
+				LocalPlayer.Instance.TryFinishMission(animalRecord.Mission, null);
 			}
 
 			GUILayout.BeginHorizontal();
