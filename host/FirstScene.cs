@@ -48,6 +48,7 @@ namespace Host
 			Scene.Activate(localizer, network, input, uiRoot);
 			WorldScene.Build();
 			Scene.Activate(menus, canvas);
+			ConsoleScene.Build();
 		}
 	}
 }

@@ -62,12 +62,14 @@ namespace Host
 					return true;
 				case "click":
 					var target = GameObject.Find(argument);
-					if (target == null)
+					bool drawn = argument.StartsWith("GUI/") && GUI.Click(argument);
+					if (target == null && !drawn)
 					{
 						Console.WriteLine("no active object at " + argument);
 						return true;
 					}
-					Click(target);
+					if (target != null)
+						Click(target);
 					FrameLoop.Step();
 					Console.WriteLine("clicked " + argument);
 					return true;

@@ -20,6 +20,9 @@ namespace Host
 			var lines = new List<string>();
 			foreach (var root in FrameLoop.RootObjects())
 				Collect(root.transform, root.name, lines);
+			foreach (var drawn in GUI.drawn.Where(d => d.kind != "text" || d.text.Length > 0))
+				lines.Add(drawn.kind + " " + (drawn.name ?? "GUI") + (drawn.kind == "button" ? "" : " \"" + drawn.text.Replace("\n", "\\n") + "\"")
+					+ (drawn.selected ? " selected" : "") + (drawn.disabled ? " disabled" : ""));
 			foreach (var line in lines)
 				output.WriteLine("  " + line);
 		}

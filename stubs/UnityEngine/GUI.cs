@@ -96,7 +96,7 @@ namespace UnityEngine
 		{
 			string controlName = nextControlName;
 			nextControlName = null;
-			Add("field", controlName ?? "field", text);
+			var field = Add("field", controlName ?? "field", text);
 			var e = Event.current;
 			if (enabled && controlName != null && controlName == focusedControl && e.type == EventType.KeyDown)
 			{
@@ -108,7 +108,7 @@ namespace UnityEngine
 					return text;
 				e.Use();
 			}
-			return text;
+			return field.text = text;
 		}
 
 		public static void Label(Rect position, string text)

@@ -279,10 +279,9 @@ namespace PetHotel.Debugging
 				if (selectedLog != null && selectedLog.HasValue)
 				{
 					Type type = typeof(GUIUtility);
-					// The clipboard is written through the non-public static systemCopyBuffer
-					// property found by reflection. If the property is not found, the result is
-					// null and SetValue throws.
-					PropertyInfo property = type.GetProperty("systemCopyBuffer", BindingFlags.NonPublic | BindingFlags.Static);
+					// The clipboard is written through the public static systemCopyBuffer
+					// property found by reflection.
+					PropertyInfo property = type.GetProperty("systemCopyBuffer", BindingFlags.Public | BindingFlags.Static);
 					property.SetValue(null, selectedLog.Value.message + "\n\n" + selectedLog.Value.stackTrace, null);
 				}
 			}

@@ -44,7 +44,7 @@ namespace PetHotel.Debugging
             str.Append("rosebud - 1000 credits\n");
             str.Append("playerprefs - playerprefs commands\n");
             str.Append("screenshot - screen shot commands\n");
-            str.Append("achievements - screen shot commands\n");
+            str.Append("achievements - achievements commands\n");
             str.Append("stats - game client stats commands\n");
 
             return str.ToString();
@@ -81,7 +81,7 @@ namespace PetHotel.Debugging
 
                 if (args[0] == "--help")
                 {
-                    return "--skip - skip tutorial";
+                    return "--deleteall - delete all, --delete KEY - delete a key";
                 }
             }
 
@@ -89,8 +89,7 @@ namespace PetHotel.Debugging
         }
 
         /// <summary>
-        /// --save needs no further argument, but --load only runs when a second argument follows,
-        /// which is not used.
+        /// --save and --load need no further argument.
         /// </summary>
         private static string HandlePlayerCommands(params string[] args)
         {
@@ -102,7 +101,7 @@ namespace PetHotel.Debugging
                     return "Savegame saved.";
                 }
 
-                if (args[0] == "--load" && args.Length > 1)
+                if (args[0] == "--load")
                 {
                     LocalPlayer.Instance.Load();
                     return "Savegame loaded.";

@@ -1,0 +1,16 @@
+// The developer console's part of the first scene: its object with the DeveloperConsole, as a scene holds it. As
+// written, the console switches its own object off when it is enabled, so a player of this build never sees it.
+using PetHotel.Debugging;
+
+namespace Host
+{
+	public static class ConsoleScene
+	{
+		public static void Build()
+		{
+			var console = Scene.Root("DeveloperConsole");
+			Scene.Add<DeveloperConsole>(console);
+			Scene.Activate(console);
+		}
+	}
+}

@@ -1,0 +1,171 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Host;
+using PetHotel.Debugging;
+using PetHotel.Extensions;
+using PetHotel.GameLogic.Player;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The developer console of the first scene. As written it switches its own object off, so the tests show it as
+/// it shows itself: it listens to the log as its OnEnable sets up, Show opens it, and each frame runs its OnGUI
+/// on the keys typed and the buttons clicked.
+/// </summary>
+public class DeveloperConsoleTests : IDisposable
+{
+	readonly string folder = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid().ToString("N"));
+	readonly DeveloperConsole console;
+
+	public DeveloperConsoleTests()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
+		FrameLoop.Reset();
+		FirstScene.Build();
+		FrameLoop.Run(3.5f);
+		console = DeveloperConsole.Instance;
+		Call("OnEnable");
+		Call("Show", true);
+		Frame();
+	}
+
+	public void Dispose()
+	{
+		FrameLoop.Reset();
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+		if (Directory.Exists(folder))
+			Directory.Delete(folder, true);
+	}
+
+	void Call(string name, params object[] args)
+	{
+		typeof(DeveloperConsole).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(console, args);
+	}
+
+	void Frame()
+	{
+		FrameLoop.Step();
+		Call("OnGUI");
+	}
+
+	void Click(string button)
+	{
+		Assert.True(GUI.Click("GUI/" + button), button + " is not drawn");
+		Frame();
+	}
+
+	/// <summary>Types into the log page's command line, a key a frame ("\r" is Return), then draws a frame more.</summary>
+	void Type(string keys)
+	{
+		foreach (char c in keys)
+		{
+			Input.TapKey((KeyCode)c);
+			Frame();
+		}
+		Frame();
+	}
+
+	static string[] Drawn(string kind)
+	{
+		return GUI.drawn.Where(d => d.kind == kind).Select(d => d.text).ToArray();
+	}
+
+	static string[] Log { get { return Drawn("button").SkipWhile(t => t != "Clear Log").Skip(1).TakeWhile(t => t != "Copy").ToArray(); } }
+
+	void StartGame()
+	{
+		UnityEngine.EventSystems.EventSystem.current.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Click(GameObject.Find("MenuManager/MainMenu/PlayButton"));
+		FrameLoop.Run(3f);
+		Assert.True(LocalPlayer.Instance.IsInitialized);
+	}
+
+	[Fact]
+	public void HelpListsTheCommands()
+	{
+		Assert.Equal(new[] { "Close", "Log", "Player", "Hotel", "Animals", "Achievements", "General", "Inventory", "Quests", "Clear Log" },
+			Drawn("button").Take(10));
+		Type("help");
+		Assert.Equal(new[] { "help" }, Drawn("field"));
+		Type("\r");
+		Assert.Equal(new[] { "Command: help", "help\nrosebud - 1000 credits\nplayerprefs - playerprefs commands\nscreenshot - screen shot commands\n"
+			+ "achievements - achievements commands\nstats - game client stats commands\n" }, Log);
+	}
+
+	[Fact]
+	public void AnUnknownCommandIsLoggedAndRunsNothing()
+	{
+		Type("helpme\r");
+		Assert.Equal(new[] { "Command: helpme" }, Log);
+	}
+
+	[Fact]
+	public void TheLogPageListsWhatWasLoggedAndClearLogEmptiesIt()
+	{
+		Debug.LogWarning("bowl empty");
+		Frame();
+		Assert.Equal(new[] { "bowl empty" }, Log);
+
+		Click("bowl empty");
+		Assert.Contains("bowl empty\n\n", Drawn("text"));
+		Click("Copy");
+		Assert.Equal("bowl empty\n\n", GUIUtility.systemCopyBuffer);
+		Click("Clear Log");
+		Assert.Empty(Log);
+	}
+
+	[Fact]
+	public void PlayerAndPlayerPrefsCommandsSaveAndDeleteTheSavegame()
+	{
+		StartGame();
+		Type("player --save\r");
+		Assert.Equal(LocalPlayer.Instance.Record.Credits, LocalPlayer.LoadRecord().Credits);
+		Assert.True(PlayerPrefs.HasKey("PlayerRecord"));
+
+		LocalPlayer.Instance.AddCredits(5);
+		Type("player --load\r");
+		Assert.Equal(LocalPlayer.LoadRecord().Credits, LocalPlayer.Instance.Record.Credits);
+
+		Type("playerprefs --help\r");
+		Type("playerprefs --deleteall\r");
+		Assert.False(PlayerPrefs.HasKey("PlayerRecord"));
+		Assert.Equal(new[] { "Savegame saved.", "Savegame loaded.", "--deleteall - delete all, --delete KEY - delete a key", "PlayerPrefs all deleted" },
+			Log.Where(l => !l.StartsWith("Command: ")).TakeLast(4));
+	}
+
+	[Fact]
+	public void RosebudAddsCreditsThatTheHudShows()
+	{
+		StartGame();
+		int credits = LocalPlayer.Instance.Record.Credits;
+		Type("rosebud\r");
+		FrameLoop.Run(2.5f);
+		Assert.Equal(credits + 1000, LocalPlayer.Instance.Record.Credits);
+		Assert.Equal((credits + 1000).ToCredits(), GameObject.Find("MenuManager/HUD/CreditsText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Contains("1000 Credits Added", Log);
+	}
+
+	[Fact]
+	public void TheInventoryPageAddsAnItemToThePlayer()
+	{
+		StartGame();
+		Click("Inventory");
+		string item = GUI.drawn.SkipWhile(d => d.text != "All Items").First(d => d.kind == "button").text;
+		Click(item);
+		Assert.Contains(LocalPlayer.Instance.Record.Items, i => i.ItemSettings.Name == item || Localizer.Get(i.ItemSettings.Name, null) == item);
+	}
+
+	[Fact]
+	public void StatsToggleOnTheGeneralPageAndOffByCommand()
+	{
+		Click("General");
+		Click("Toggle Stats");
+		Assert.Contains("Statistics", Drawn("text"));
+		Assert.Contains("Graphics:", Drawn("text"));
+
+		Click("Log");
+		Type("stats --show 0\r");
+		Assert.DoesNotContain("Statistics", Drawn("text"));
+	}
+}
