@@ -5,6 +5,7 @@ using System.Reflection;
 using Host;
 using PetHotel.Debugging;
 using PetHotel.Extensions;
+using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Player;
 using UnityEngine;
 using Xunit;
@@ -79,6 +80,7 @@ public class DeveloperConsoleTests : IDisposable
 		UnityEngine.EventSystems.EventSystem.current.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Click(GameObject.Find("MenuManager/MainMenu/PlayButton"));
 		FrameLoop.Run(3f);
 		Assert.True(LocalPlayer.Instance.IsInitialized);
+		Frame();
 	}
 
 	[Fact]
@@ -119,19 +121,20 @@ public class DeveloperConsoleTests : IDisposable
 	public void PlayerAndPlayerPrefsCommandsSaveAndDeleteTheSavegame()
 	{
 		StartGame();
+		LocalPlayer.Instance.Record.AddCredits(5);
 		Type("player --save\r");
-		Assert.Equal(LocalPlayer.Instance.Record.Credits, LocalPlayer.LoadRecord().Credits);
-		Assert.True(PlayerPrefs.HasKey("PlayerRecord"));
+		int saved = LocalPlayer.LoadRecord().Credits;
+		Assert.Equal(LocalPlayer.Instance.Record.Credits, saved);
 
-		LocalPlayer.Instance.AddCredits(5);
+		LocalPlayer.Instance.Record.AddCredits(5);
 		Type("player --load\r");
-		Assert.Equal(LocalPlayer.LoadRecord().Credits, LocalPlayer.Instance.Record.Credits);
+		Assert.Equal(saved, LocalPlayer.Instance.Record.Credits);
 
 		Type("playerprefs --help\r");
 		Type("playerprefs --deleteall\r");
 		Assert.False(PlayerPrefs.HasKey("PlayerRecord"));
-		Assert.Equal(new[] { "Savegame saved.", "Savegame loaded.", "--deleteall - delete all, --delete KEY - delete a key", "PlayerPrefs all deleted" },
-			Log.Where(l => !l.StartsWith("Command: ")).TakeLast(4));
+		var answers = new[] { "Savegame saved.", "Savegame loaded.", "--deleteall - delete all, --delete KEY - delete a key", "PlayerPrefs all deleted" };
+		Assert.Equal(answers, Log.Intersect(answers.Append("try --help")));
 	}
 
 	[Fact]
@@ -140,20 +143,23 @@ public class DeveloperConsoleTests : IDisposable
 		StartGame();
 		int credits = LocalPlayer.Instance.Record.Credits;
 		Type("rosebud\r");
+		Assert.Contains("1000 Credits Added", Log);
 		FrameLoop.Run(2.5f);
 		Assert.Equal(credits + 1000, LocalPlayer.Instance.Record.Credits);
 		Assert.Equal((credits + 1000).ToCredits(), GameObject.Find("MenuManager/HUD/CreditsText").GetComponent<UnityEngine.UI.Text>().text);
-		Assert.Contains("1000 Credits Added", Log);
 	}
 
 	[Fact]
 	public void TheInventoryPageAddsAnItemToThePlayer()
 	{
 		StartGame();
+		var food = Resources.Load<ItemSettings>("Data/Items/PetFood");
+		int count = LocalPlayer.Instance.GetNumberOfItems(food);
 		Click("Inventory");
-		string item = GUI.drawn.SkipWhile(d => d.text != "All Items").First(d => d.kind == "button").text;
-		Click(item);
-		Assert.Contains(LocalPlayer.Instance.Record.Items, i => i.ItemSettings.Name == item || Localizer.Get(i.ItemSettings.Name, null) == item);
+		Click(Localizer.Get(food.Name));
+		Assert.Equal(count + 3, LocalPlayer.Instance.GetNumberOfItems(food));
+		Frame();
+		Assert.Contains("3x " + Localizer.Get(food.Name), Drawn("text"));
 	}
 
 	[Fact]
