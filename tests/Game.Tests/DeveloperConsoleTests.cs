@@ -174,4 +174,19 @@ public class DeveloperConsoleTests : IDisposable
 		Type("stats --show 0\r");
 		Assert.DoesNotContain("Statistics", Drawn("text"));
 	}
+
+
+	[Fact]
+	public void PlayerPageResetsTheSavedSpinAndInventoryBeforeTheGameStarts()
+	{
+		var record = LocalPlayer.LoadRecord();
+		record.NextSpinTime = DateTime.Now.AddDays(1);
+		record.AddItem(new ItemRecord(Resources.Load<ItemSettings>("Data/Items/PetFood")));
+		LocalPlayer.SaveRecord(record);
+		Click("Player");
+		Click("Reset Daily Spin");
+		Click("Clear Inventory");
+		Assert.True(LocalPlayer.LoadRecord().NextSpinTime <= DateTime.Now);
+		Assert.Empty(LocalPlayer.LoadRecord().Items);
+	}
 }

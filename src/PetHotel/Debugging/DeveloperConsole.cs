@@ -408,12 +408,12 @@ namespace PetHotel.Debugging
 
 			if (GUILayout.Button("Reset Daily Spin"))
 			{
-				// When the player is not initialized, a record is loaded instead. In that case
-				// changes go to that loaded record, and this branch does not save it.
+				// When the player is not initialized, a record is loaded instead, changed and saved.
 				var playerRecord = LocalPlayer.Instance.IsInitialized ? LocalPlayer.Instance.Record : LocalPlayer.LoadRecord();
 				if (playerRecord)
 				{
 					playerRecord.NextSpinTime = DateTime.Now;
+					LocalPlayer.SaveRecord(playerRecord);
 				}
 			}
 
@@ -423,6 +423,7 @@ namespace PetHotel.Debugging
 				if (playerRecord)
 				{
 					playerRecord.Items.Clear();
+					LocalPlayer.SaveRecord(playerRecord);
 				}
 			}
 
