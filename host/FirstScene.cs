@@ -50,6 +50,7 @@ namespace Host
 			WorldScene.BuildHotel();
 			TutorialScene.Build(menus);
 			Scene.Activate(menus, canvas);
+			ConsoleScene.Build();
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Prints what the screen shows: the active menus and dialogs, the texts the active objects show (NGUI labels,
 // uGUI texts), images' sprites, sliders and filled bars, the sounds playing, the objects that take a click and those that can be
-// dragged and, while one can, the world's drop targets, each with the path a `click` or `drag` command takes.
+// dragged and, while one can, the world's drop targets, each with the path a `click` or `drag` command takes; then
+// what OnGUI drew in the last frame: its labels, buttons (GUI/<text>) and text fields.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -23,6 +24,9 @@ namespace Host
 				Collect(root.transform, Named(root.transform, seen), lines);
 			// Drop targets only while something can be dragged onto them.
 			bool dragging = lines.Any(l => l.StartsWith("draggable "));
+			foreach (var drawn in GUI.drawn.Where(d => d.kind != "text" || d.text.Length > 0))
+				lines.Add(drawn.kind + " " + (drawn.name ?? "GUI") + (drawn.kind == "button" ? "" : " \"" + drawn.text.Replace("\n", "\\n") + "\"")
+					+ (drawn.selected ? " selected" : "") + (drawn.disabled ? " disabled" : ""));
 			foreach (var line in lines)
 				if (dragging || !line.StartsWith("target "))
 					output.WriteLine("  " + line);

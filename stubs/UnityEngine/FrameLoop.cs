@@ -165,6 +165,7 @@ namespace UnityEngine
 			Coroutines.Run(Coroutines.Phase.Update);
 			Call("LateUpdate");
 			Camera.RenderFrame();
+			GUI.BeginFrame();
 			Call("OnGUI");
 			Coroutines.Run(Coroutines.Phase.EndOfFrame);
 			ProcessDestroyQueue();
@@ -248,6 +249,7 @@ namespace UnityEngine
 			Invokes.Clear();
 			Time.Reset();
 			Input.Reset();
+			GUI.Reset();
 			PlayerPrefs.Reload();
 			Application.isQuitting = false;
 		}

@@ -279,10 +279,9 @@ namespace PetHotel.Debugging
 				if (selectedLog != null && selectedLog.HasValue)
 				{
 					Type type = typeof(GUIUtility);
-					// The clipboard is written through the non-public static systemCopyBuffer
-					// property found by reflection. If the property is not found, the result is
-					// null and SetValue throws.
-					PropertyInfo property = type.GetProperty("systemCopyBuffer", BindingFlags.NonPublic | BindingFlags.Static);
+					// The clipboard is written through the public static systemCopyBuffer
+					// property found by reflection.
+					PropertyInfo property = type.GetProperty("systemCopyBuffer", BindingFlags.Public | BindingFlags.Static);
 					property.SetValue(null, selectedLog.Value.message + "\n\n" + selectedLog.Value.stackTrace, null);
 				}
 			}
@@ -409,12 +408,12 @@ namespace PetHotel.Debugging
 
 			if (GUILayout.Button("Reset Daily Spin"))
 			{
-				// When the player is not initialized, a record is loaded instead. In that case
-				// changes go to that loaded record, and this branch does not save it.
+				// When the player is not initialized, a record is loaded instead, changed and saved.
 				var playerRecord = LocalPlayer.Instance.IsInitialized ? LocalPlayer.Instance.Record : LocalPlayer.LoadRecord();
 				if (playerRecord)
 				{
 					playerRecord.NextSpinTime = DateTime.Now;
+					LocalPlayer.SaveRecord(playerRecord);
 				}
 			}
 
@@ -424,6 +423,7 @@ namespace PetHotel.Debugging
 				if (playerRecord)
 				{
 					playerRecord.Items.Clear();
+					LocalPlayer.SaveRecord(playerRecord);
 				}
 			}
 
@@ -854,7 +854,7 @@ namespace PetHotel.Debugging
 				// The current day is set to the duration before TryFinishMission runs, so the
 				// mission counts as complete.
 				animalRecord.Mission.CurrentDay = animalRecord.Mission.Duration;
-				LocalPlayer.Instance.TryFinishMission(animalRecord.Mission);
+				LocalPlayer.Instance.TryFinishMission(animalRecord.Mission, null);
 			}
 
 			GUILayout.BeginHorizontal();
