@@ -34,6 +34,7 @@ public class ScreensTests : IDisposable
 
 	public void Dispose()
 	{
+		IronSource.RewardedVideoAvailable = false;
 		FrameLoop.Reset();
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
 		if (Directory.Exists(folder))
@@ -70,6 +71,25 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(2f);
 		Pen().Record.IsDirty = dirty;
 		Program.Tap("World/HamsterHouse/Enclosure1");
+		FrameLoop.Run(2f);
+	}
+
+	/// <summary>The tutorial: the first guest fed and watered in its pen, then back to the hotel.</summary>
+	static void FinishTheTutorial()
+	{
+		OpenThePen();
+		LookAfterTheGuest(false);
+		Click("MenuManager/TutorialMessage/Background");
+	}
+
+	/// <summary>In the open pen: food, water and, if asked, the cleaning tool; then back to the hotel.</summary>
+	static void LookAfterTheGuest(bool clean)
+	{
+		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		if (clean)
+			Drag(Tools + "CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
+		Click("MenuManager/MinigameEnclosure/BackButton");
 		FrameLoop.Run(2f);
 	}
 
@@ -342,18 +362,13 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(2f);
 		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
 		Assert.Equal("Enclosure", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
+		Assert.False(elbeRo.UI.UGUI.UGUIDragDropItem.IsAnyDrag);
 	}
 
 	[Fact]
 	public void TheCatsCareTakesTheGlassThenTheOtherToolsAndEndsBackInThePen()
 	{
-		// The tutorial first: the hamster fed and watered, then back to the hotel.
-		OpenThePen();
-		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
-		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
-		Click("MenuManager/TutorialMessage/Background");
-		Click("MenuManager/MinigameEnclosure/BackButton");
-		FrameLoop.Run(2f);
+		FinishTheTutorial();
 		LocalPlayer.Instance.AddCredits(200);
 		Program.Tap("World/CatHouse/Enclosure1");
 		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
@@ -424,5 +439,28 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(1f);
 		Assert.Equal(credits + 50, LocalPlayer.Instance.Record.Credits);
 		Assert.Equal("Builder", Text("MenuManager/QuestsDialog/Item0/TitleText"));
+	}
+
+	[Fact]
+	public void TheFinishedMissionCountsItsRewardAndTheBonusVideoDoublesIt()
+	{
+		FinishTheTutorial();
+		Click("MenuManager/HUD/CycleDayButton");
+		FrameLoop.Run(6f);
+		Program.Tap("World/HamsterHouse/Enclosure1");
+		FrameLoop.Run(2f);
+		LookAfterTheGuest(true);
+		var mission = LocalPlayer.Instance.Record.Missions.FindFirst(m => true);
+		IronSource.RewardedVideoAvailable = true;
+		Click("MenuManager/HUD/CycleDayButton");
+		FrameLoop.Run(6f);
+		Assert.True(UIMissionFinishDialog.Instance.IsActive);
+		int reward = mission.GetReward(), credits = LocalPlayer.Instance.Record.Credits;
+		Assert.Equal(reward.ToCredits(), Text("MenuManager/MissionFinishDialog/RewardCreditsText"));
+
+		Click("MenuManager/MissionFinishDialog/BonusButton");
+		FrameLoop.Run(3f);
+		Assert.False(UIMissionFinishDialog.Instance.IsActive);
+		Assert.Equal(credits + 2 * reward, LocalPlayer.Instance.Record.Credits);
 	}
 }
