@@ -177,7 +177,12 @@ namespace Host
 			else if (component is UIProgressDialog)
 				Scene.Add<Image>(Child(go, "ProgressBar")).type = Image.Type.Filled;
 			else if (component is UIMissionFinishDialog)
-				Scene.Set(component, "satisfactionIcons", Enumerable.Range(1, 4).Select(i => Child(go, "SatisfactionIcon" + i)).ToArray());
+				Scene.Set(component, "satisfactionIcons", Enumerable.Range(1, 4).Select(i =>
+				{
+					var icon = Child(go, "SatisfactionIcon" + i);
+					Scene.Add<Image>(icon).sprite = Resources.Load<Sprite>("UI/SatisfactionIcon");
+					return icon;
+				}).ToArray());
 			else if (component is UICanvas)
 			{
 				Scene.Set(component, "collectMessagePrefab", Fill(Scene.Add<UIItemCollectMessage>(Child(go, "CollectMessage"))).gameObject);

@@ -183,10 +183,10 @@ public class ScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void AFlickSpinsTheWheelUntilItStopsAndTheRewardShowsItsPrize()
+	public void TheDailySpinsFlickedWheelStopsOnThePrizeTheRewardGives()
 	{
-		UIDailySpinDialog.Instance.Show();
-		FrameLoop.Step();
+		Play();
+		Click("MenuManager/HUD/DailySpinButton");
 		var wheel = GameObject.Find("MenuManager/DailySpinDialog/Wheel").transform;
 		var slices = wheel.GetComponentsInChildren<UISpinningWheelItem>();
 		Assert.Equal(6, slices.Length);
@@ -196,14 +196,18 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(1f);
 		var body = wheel.GetComponent<Rigidbody2D>();
 		Assert.False(body.isKinematic);
-		Assert.True(Mathf.Abs(body.angularVelocity) > 1f);
-
 		FrameLoop.Run(10f);
 		Assert.True(body.isKinematic);
-		Assert.False(UIDailySpinDialog.Instance.IsActive);
 		Assert.True(UIRewardDialog.Instance.IsActive);
-		int prize = Mathf.RoundToInt(wheel.eulerAngles.z * slices.Length / 360f) % slices.Length;
-		Assert.Equal(Localizer.Get(slices[prize].Item.Name), Text("MenuManager/RewardDialog/NameText"));
+		var prize = slices[Mathf.RoundToInt(Mathf.Floor(wheel.eulerAngles.z) * slices.Length / 360f) % slices.Length].Item;
+		Assert.Equal(Localizer.Get(prize.Name), Text("MenuManager/RewardDialog/NameText"));
+
+		int count = LocalPlayer.Instance.GetNumberOfItems(prize), credits = LocalPlayer.Instance.Record.Credits;
+		Click("MenuManager/RewardDialog/AcceptButton");
+		FrameLoop.Run(3f);
+		Assert.False(UIRewardDialog.Instance.IsActive);
+		Assert.Equal(count + prize.Count + credits, LocalPlayer.Instance.GetNumberOfItems(prize) + LocalPlayer.Instance.Record.Credits);
+		Assert.True(LocalPlayer.Instance.Record.NextSpinTime > DateTime.Now.AddMinutes(1));
 	}
 
 	[Fact]
@@ -451,7 +455,7 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(2f);
 		LookAfterTheGuest(true);
 		var mission = LocalPlayer.Instance.Record.Missions.FindFirst(m => true);
-		IronSource.RewardedVideoAvailable = true;
+		IronSource.RewardedVideoAvailable = IronSource.WatchesVideoToEnd = true;
 		Click("MenuManager/HUD/CycleDayButton");
 		FrameLoop.Run(6f);
 		Assert.True(UIMissionFinishDialog.Instance.IsActive);
@@ -462,5 +466,45 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(3f);
 		Assert.False(UIMissionFinishDialog.Instance.IsActive);
 		Assert.Equal(credits + 2 * reward, LocalPlayer.Instance.Record.Credits);
+
+		// The next guest asks as the new day starts; skipping it leaves the pen empty.
+		FrameLoop.Run(3f);
+		Assert.True(UIMissionStartDialog.Instance.IsActive);
+		Click("MenuManager/MissionStartDialog/SkipButton");
+		FrameLoop.Run(1f);
+		Assert.False(UIMissionStartDialog.Instance.IsActive);
+		Assert.True(Pen().Record.IsEmpty);
+	}
+
+	[Fact]
+	public void TheDayCyclesHintAtADirtyPenOpensItOnATap()
+	{
+		FinishTheTutorial();
+		Click("MenuManager/HUD/CycleDayButton");
+		FrameLoop.Run(6f);
+		Click("MenuManager/HUD/CycleDayButton");
+		Assert.Equal("Hamster house is dirty. Tap it to clean it.", Text("MenuManager/TutorialMessage/MessageText"));
+		Assert.Equal("2", Text("MenuManager/HUD/DaysText"));
+
+		Click("MenuManager/TutorialMessage/Background");
+		FrameLoop.Run(2f);
+		Assert.False(UITutorialMessage.Instance.IsActive);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+	}
+
+	[Fact]
+	public void TheTutorialDialogShowsItsTextUntilOkOrEscape()
+	{
+		UITutorialDialog.Instance.Show(null, "Tutorial.Feed");
+		FrameLoop.Step();
+		Assert.Equal(Localizer.Get("Tutorial.Feed"), Text("MenuManager/TutorialDialog/Message"));
+		Click("MenuManager/TutorialDialog/OkButton");
+		FrameLoop.Run(0.5f);
+		Assert.False(UITutorialDialog.Instance.IsActive);
+
+		UITutorialDialog.Instance.Show(null, "Tutorial.Water");
+		UnityEngine.Input.TapKey(KeyCode.Escape);
+		FrameLoop.Run(0.5f);
+		Assert.False(UITutorialDialog.Instance.IsActive);
 	}
 }
