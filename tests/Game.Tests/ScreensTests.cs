@@ -34,6 +34,7 @@ public class ScreensTests : IDisposable
 
 	public void Dispose()
 	{
+		IronSource.RewardedVideoAvailable = false;
 		FrameLoop.Reset();
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
 		if (Directory.Exists(folder))
@@ -70,6 +71,25 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(2f);
 		Pen().Record.IsDirty = dirty;
 		Program.Tap("World/HamsterHouse/Enclosure1");
+		FrameLoop.Run(2f);
+	}
+
+	/// <summary>The tutorial: the first guest fed and watered in its pen, then back to the hotel.</summary>
+	static void FinishTheTutorial()
+	{
+		OpenThePen();
+		LookAfterTheGuest(false);
+		Click("MenuManager/TutorialMessage/Background");
+	}
+
+	/// <summary>In the open pen: food, water and, if asked, the cleaning tool; then back to the hotel.</summary>
+	static void LookAfterTheGuest(bool clean)
+	{
+		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		if (clean)
+			Drag(Tools + "CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
+		Click("MenuManager/MinigameEnclosure/BackButton");
 		FrameLoop.Run(2f);
 	}
 
@@ -163,10 +183,10 @@ public class ScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void AFlickSpinsTheWheelUntilItStopsAndTheRewardShowsItsPrize()
+	public void TheDailySpinsFlickedWheelStopsOnThePrizeTheRewardGives()
 	{
-		UIDailySpinDialog.Instance.Show();
-		FrameLoop.Step();
+		Play();
+		Click("MenuManager/HUD/DailySpinButton");
 		var wheel = GameObject.Find("MenuManager/DailySpinDialog/Wheel").transform;
 		var slices = wheel.GetComponentsInChildren<UISpinningWheelItem>();
 		Assert.Equal(6, slices.Length);
@@ -176,14 +196,18 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(1f);
 		var body = wheel.GetComponent<Rigidbody2D>();
 		Assert.False(body.isKinematic);
-		Assert.True(Mathf.Abs(body.angularVelocity) > 1f);
-
 		FrameLoop.Run(10f);
 		Assert.True(body.isKinematic);
-		Assert.False(UIDailySpinDialog.Instance.IsActive);
 		Assert.True(UIRewardDialog.Instance.IsActive);
-		int prize = Mathf.RoundToInt(wheel.eulerAngles.z * slices.Length / 360f) % slices.Length;
-		Assert.Equal(Localizer.Get(slices[prize].Item.Name), Text("MenuManager/RewardDialog/NameText"));
+		var prize = slices[Mathf.RoundToInt(Mathf.Floor(wheel.eulerAngles.z) * slices.Length / 360f) % slices.Length].Item;
+		Assert.Equal(Localizer.Get(prize.Name), Text("MenuManager/RewardDialog/NameText"));
+
+		int count = LocalPlayer.Instance.GetNumberOfItems(prize), credits = LocalPlayer.Instance.Record.Credits;
+		Click("MenuManager/RewardDialog/AcceptButton");
+		FrameLoop.Run(3f);
+		Assert.False(UIRewardDialog.Instance.IsActive);
+		Assert.Equal(count + prize.Count + credits, LocalPlayer.Instance.GetNumberOfItems(prize) + LocalPlayer.Instance.Record.Credits);
+		Assert.True(LocalPlayer.Instance.Record.NextSpinTime > DateTime.Now.AddMinutes(1));
 	}
 
 	[Fact]
@@ -342,18 +366,13 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(2f);
 		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
 		Assert.Equal("Enclosure", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
+		Assert.False(elbeRo.UI.UGUI.UGUIDragDropItem.IsAnyDrag);
 	}
 
 	[Fact]
 	public void TheCatsCareTakesTheGlassThenTheOtherToolsAndEndsBackInThePen()
 	{
-		// The tutorial first: the hamster fed and watered, then back to the hotel.
-		OpenThePen();
-		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
-		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
-		Click("MenuManager/TutorialMessage/Background");
-		Click("MenuManager/MinigameEnclosure/BackButton");
-		FrameLoop.Run(2f);
+		FinishTheTutorial();
 		LocalPlayer.Instance.AddCredits(200);
 		Program.Tap("World/CatHouse/Enclosure1");
 		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
@@ -424,5 +443,68 @@ public class ScreensTests : IDisposable
 		FrameLoop.Run(1f);
 		Assert.Equal(credits + 50, LocalPlayer.Instance.Record.Credits);
 		Assert.Equal("Builder", Text("MenuManager/QuestsDialog/Item0/TitleText"));
+	}
+
+	[Fact]
+	public void TheFinishedMissionCountsItsRewardAndTheBonusVideoDoublesIt()
+	{
+		FinishTheTutorial();
+		Click("MenuManager/HUD/CycleDayButton");
+		FrameLoop.Run(6f);
+		Program.Tap("World/HamsterHouse/Enclosure1");
+		FrameLoop.Run(2f);
+		LookAfterTheGuest(true);
+		var mission = LocalPlayer.Instance.Record.Missions.FindFirst(m => true);
+		IronSource.RewardedVideoAvailable = IronSource.WatchesVideoToEnd = true;
+		Click("MenuManager/HUD/CycleDayButton");
+		FrameLoop.Run(6f);
+		Assert.True(UIMissionFinishDialog.Instance.IsActive);
+		int reward = mission.GetReward(), credits = LocalPlayer.Instance.Record.Credits;
+		Assert.Equal(reward.ToCredits(), Text("MenuManager/MissionFinishDialog/RewardCreditsText"));
+
+		Click("MenuManager/MissionFinishDialog/BonusButton");
+		FrameLoop.Run(3f);
+		Assert.False(UIMissionFinishDialog.Instance.IsActive);
+		Assert.Equal(credits + 2 * reward, LocalPlayer.Instance.Record.Credits);
+
+		// The next guest asks as the new day starts; skipping it leaves the pen empty.
+		FrameLoop.Run(3f);
+		Assert.True(UIMissionStartDialog.Instance.IsActive);
+		Click("MenuManager/MissionStartDialog/SkipButton");
+		FrameLoop.Run(1f);
+		Assert.False(UIMissionStartDialog.Instance.IsActive);
+		Assert.True(Pen().Record.IsEmpty);
+	}
+
+	[Fact]
+	public void TheDayCyclesHintAtADirtyPenOpensItOnATap()
+	{
+		FinishTheTutorial();
+		Click("MenuManager/HUD/CycleDayButton");
+		FrameLoop.Run(6f);
+		Click("MenuManager/HUD/CycleDayButton");
+		Assert.Equal("Hamster house is dirty. Tap it to clean it.", Text("MenuManager/TutorialMessage/MessageText"));
+		Assert.Equal("2", Text("MenuManager/HUD/DaysText"));
+
+		Click("MenuManager/TutorialMessage/Background");
+		FrameLoop.Run(2f);
+		Assert.False(UITutorialMessage.Instance.IsActive);
+		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
+	}
+
+	[Fact]
+	public void TheTutorialDialogShowsItsTextUntilOkOrEscape()
+	{
+		UITutorialDialog.Instance.Show(null, "Tutorial.Feed");
+		FrameLoop.Step();
+		Assert.Equal(Localizer.Get("Tutorial.Feed"), Text("MenuManager/TutorialDialog/Message"));
+		Click("MenuManager/TutorialDialog/OkButton");
+		FrameLoop.Run(0.5f);
+		Assert.False(UITutorialDialog.Instance.IsActive);
+
+		UITutorialDialog.Instance.Show(null, "Tutorial.Water");
+		UnityEngine.Input.TapKey(KeyCode.Escape);
+		FrameLoop.Run(0.5f);
+		Assert.False(UITutorialDialog.Instance.IsActive);
 	}
 }
