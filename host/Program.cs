@@ -16,13 +16,8 @@ namespace Host
 			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH [SECONDS], tap NAME, key KEYCODE, screen, quit");
 			string line;
 			while (!Application.quitRequested && (line = Console.ReadLine()) != null)
-			{
-				line = line.Trim();
-				if (line.Length == 0 || line.StartsWith("#"))
-					continue;
 				if (!Run(line))
 					break;
-			}
 			FrameLoop.Quit();
 			Console.WriteLine("quit");
 			return 0;
@@ -83,9 +78,12 @@ namespace Host
 			return transform.parent == null ? transform.name : PathOf(transform.parent) + "/" + transform.name;
 		}
 
-		/// <summary>Runs one command; false ends the game.</summary>
-		static bool Run(string line)
+		/// <summary>Runs one typed command (a blank line or one starting with # is skipped); false ends the game.</summary>
+		public static bool Run(string line)
 		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				return true;
 			var parts = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 			var argument = parts.Length > 1 ? parts[1].Trim() : string.Empty;
 			switch (parts[0].ToLowerInvariant())

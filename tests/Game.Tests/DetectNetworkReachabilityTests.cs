@@ -1,12 +1,19 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class DetectNetworkReachabilityTests
+public class DetectNetworkReachabilityTests : IDisposable
 {
 	public DetectNetworkReachabilityTests()
 	{
 		FrameLoop.Reset();
+		Application.internetReachability = NetworkReachability.NotReachable;
+	}
+
+	/// <summary>Offline again, as the start is, so no later test's game connects to the store.</summary>
+	public void Dispose()
+	{
 		Application.internetReachability = NetworkReachability.NotReachable;
 	}
 

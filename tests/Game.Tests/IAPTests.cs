@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using elbeRo.IAP;
 using Host;
 using PetHotel.GameLogic.Animals;
 using PetHotel.GameLogic.Player;
@@ -24,6 +26,7 @@ public class IAPTests : IDisposable
 
 	public IAPTests()
 	{
+		NewStore();
 		IAPManager.Instance.OnPurchaseFinished += Finished;
 	}
 
@@ -36,11 +39,32 @@ public class IAPTests : IDisposable
 	{
 		IAPManager.Instance.OnPurchaseFinished -= Finished;
 		FrameLoop.Reset();
+		NewStore();
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
 		foreach (var install in new[] { folder, folder + "-new" })
 			if (Directory.Exists(install))
 				Directory.Delete(install, true);
+	}
+
+	/// <summary>
+	/// The store as a new run finds it, so no test sees the connection and data of another: the game's store manager and
+	/// billing wrapper are plain singletons outliving a scene, made anew (their handlers on the billing events go with
+	/// them), and the billing stand-in's account holds nothing.
+	/// </summary>
+	static void NewStore()
+	{
+		const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+		typeof(Singleton<IAPManager>).GetField("instance", statics).SetValue(null, null);
+		typeof(Singleton<GoogleInAppBillingManager>).GetField("instance", statics).SetValue(null, null);
+		foreach (var type in new[] { typeof(GoogleInAppBillingManager), typeof(GoogleIABManager) })
+			foreach (var e in type.GetEvents())
+				type.GetField(e.Name, statics).SetValue(null, null);
+		foreach (var account in new[] { "paid", "owned" })
+		{
+			var held = typeof(GoogleIAB).GetField(account, statics).GetValue(null);
+			held.GetType().GetMethod("Clear").Invoke(held, null);
+		}
 	}
 
 	/// <summary>The game installed in that folder, started and played, then online: the HUD connects the store.</summary>
