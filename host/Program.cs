@@ -15,7 +15,7 @@ namespace Host
 			FrameLoop.Step();
 			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH [SECONDS], tap NAME, key KEYCODE, screen, quit");
 			string line;
-			while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+			while ((line = Console.ReadLine()) != null)
 				if (!Run(line))
 					break;
 			FrameLoop.Quit();

@@ -37,11 +37,6 @@ public class AudioObject : ScriptableObject
 		get { return clips; }
 	}
 
-	public CategoryType Category
-	{
-		get { return category; }
-	}
-
 	/// <summary>
 	/// The name of the AudioObjectCategory this plays in: AudioManager.sfxCategoryId, musicCategoryId or the
 	/// custom category's name.
@@ -65,11 +60,6 @@ public class AudioObject : ScriptableObject
 	public LoopType LoopType
 	{
 		get { return loopType; }
-	}
-
-	public PickType PickType
-	{
-		get { return pickType; }
 	}
 
 	internal int ClipCount

@@ -71,13 +71,8 @@ namespace UnityEngine
 
 		public static string productName { get; set; } = "Game";
 		public static string companyName { get; set; } = "elbeRo";
-		public static string version { get; set; } = "1.0";
-		public static string bundleIdentifier { get; set; } = "com.elbero.game";
-		public static string identifier { get { return bundleIdentifier; } }
-		public static string unityVersion { get { return "5.4.0f3"; } }
 
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 
 		/// <summary>The folder PlayerPrefs and saves live in; the environment variable UNITY_PERSISTENT_DATA_PATH sets it.</summary>
 		public static string persistentDataPath
@@ -92,10 +87,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
-
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 
 		/// <summary>At the end of the frame, writes the screen (blank: nothing is drawn) as a PNG, superSize times as large.</summary>
@@ -104,29 +95,6 @@ namespace UnityEngine
 			int scale = Mathf.Max(1, superSize);
 			FrameLoop.AtEndOfFrame(() => BlankPng.Write(filename, Screen.width * scale, Screen.height * scale));
 		}
-
-		/// <summary>Asks the host to end the game after this frame.</summary>
-		public static void Quit() { quitRequested = true; }
-
-		public static bool quitRequested { get; internal set; }
-	}
-
-	public enum ScreenOrientation
-	{
-		Unknown = 0,
-		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5,
-		Landscape = 3
-	}
-
-	public struct Resolution
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-		public int refreshRate { get; set; }
 	}
 
 	public static class Screen
@@ -135,15 +103,6 @@ namespace UnityEngine
 		public static int height { get; set; } = 1080;
 		public static float dpi { get; set; } = 160f;
 		public static bool fullScreen { get; set; } = true;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout { get; set; } = -2;
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; } = true;
-		public static bool autorotateToLandscapeRight { get; set; } = true;
-
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
@@ -153,32 +112,9 @@ namespace UnityEngine
 		}
 	}
 
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
-
-	public enum DeviceType
-	{
-		Unknown = 0,
-		Handheld = 1,
-		Console = 2,
-		Desktop = 3
-	}
-
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName.GetHashCode().ToString("x8"); } }
-		public static string deviceModel { get { return "Stand-in"; } }
-		public static string deviceName { get { return Environment.MachineName; } }
-		public static DeviceType deviceType { get { return Application.isMobilePlatform ? DeviceType.Handheld : DeviceType.Desktop; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static int systemMemorySize { get { return 2048; } }
-		public static int graphicsMemorySize { get { return 512; } }
-		public static string graphicsDeviceName { get { return "None"; } }
 		public static bool supportsRenderTextures { get { return true; } }
-		public static bool supportsImageEffects { get { return true; } }
 	}
 }

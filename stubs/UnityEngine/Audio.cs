@@ -98,8 +98,6 @@ namespace UnityEngine
 			anchorTime = Time.unscaledTime;
 		}
 
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
-
 		/// <summary>Moves the position on by the time passed since it was last taken; ends or wraps at the clip's end.</summary>
 		void Rebase()
 		{

@@ -45,8 +45,6 @@ namespace UnityEngine
 			get { return FindObjectsOfType<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToArray(); }
 		}
 
-		public static int allCamerasCount { get { return allCameras.Length; } }
-
 		public Rect pixelRect
 		{
 			get
@@ -72,8 +70,6 @@ namespace UnityEngine
 			}
 			set { aspectValue = value; }
 		}
-
-		public void ResetAspect() { aspectValue = null; }
 
 		/// <summary>Takes over the other camera's settings and its transform's place.</summary>
 		public void CopyFrom(Camera other)

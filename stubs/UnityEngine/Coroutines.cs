@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: coroutines, the yield instructions and Invoke, stepped by the frame loop.
+// Stands in for the Unity engine: coroutines and the yield instructions, stepped by the frame loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,43 +16,10 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
-
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float waitUntil;
-		public WaitForSecondsRealtime(float time) { waitUntil = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < waitUntil; } }
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -72,7 +39,7 @@ namespace UnityEngine
 
 	internal static class Coroutines
 	{
-		internal enum Phase { FixedUpdate, Update, EndOfFrame }
+		internal enum Phase { Update, EndOfFrame }
 
 		static readonly List<Coroutine> running = new List<Coroutine>();
 
@@ -125,9 +92,6 @@ namespace UnityEngine
 			var operation = c.awaited as AsyncOperation;
 			if (operation != null)
 				return operation.isDone;
-			var custom = c.awaited as CustomYieldInstruction;
-			if (custom != null)
-				return !custom.keepWaiting;
 			return true;
 		}
 
@@ -171,9 +135,7 @@ namespace UnityEngine
 					c.phase = Phase.EndOfFrame;
 					c.readyFrame = Time.frameCount;
 				}
-				else if (current is WaitForFixedUpdate)
-					c.phase = Phase.FixedUpdate;
-				else if (current is Coroutine || current is AsyncOperation || current is CustomYieldInstruction)
+				else if (current is Coroutine || current is AsyncOperation)
 					c.awaited = current;
 				else if (current is IEnumerator)
 				{
@@ -181,56 +143,6 @@ namespace UnityEngine
 					continue;
 				}
 				return;
-			}
-		}
-	}
-
-	internal static class Invokes
-	{
-		sealed class Entry
-		{
-			public MonoBehaviour Owner;
-			public string Method;
-			public float Time;
-			public float Repeat;
-		}
-
-		static readonly List<Entry> entries = new List<Entry>();
-
-		internal static void Add(MonoBehaviour owner, string method, float delay, float repeat)
-		{
-			entries.Add(new Entry { Owner = owner, Method = method, Time = UnityEngine.Time.time + delay, Repeat = repeat });
-		}
-
-		internal static void Cancel(MonoBehaviour owner, string method)
-		{
-			entries.RemoveAll(e => e.Owner == (object)owner && (method == null || e.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return entries.Any(e => e.Owner == (object)owner && (method == null || e.Method == method));
-		}
-
-		internal static void Clear() { entries.Clear(); }
-
-		internal static void Run()
-		{
-			foreach (var e in entries.ToArray())
-			{
-				if (e.Owner.destroyed)
-				{
-					entries.Remove(e);
-					continue;
-				}
-				if (e.Time > UnityEngine.Time.time || !entries.Contains(e))
-					continue;
-				if (e.Repeat > 0f)
-					e.Time += e.Repeat;
-				else
-					entries.Remove(e);
-				if (e.Owner.isActiveAndEnabled)
-					Messages.Invoke(e.Owner, e.Method);
 			}
 		}
 	}

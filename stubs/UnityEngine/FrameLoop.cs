@@ -121,7 +121,6 @@ namespace UnityEngine
 				if (behaviour.awoken)
 					Messages.Invoke(behaviour, "OnDestroy");
 				Coroutines.Stop(behaviour, c => true);
-				Invokes.Cancel(behaviour, null);
 				behaviours.Remove(behaviour);
 			}
 			component.destroyed = true;
@@ -158,9 +157,7 @@ namespace UnityEngine
 					Messages.Invoke(b, "Start");
 				}
 			Call("FixedUpdate");
-			Coroutines.Run(Coroutines.Phase.FixedUpdate);
 			Rigidbody2D.Simulate(Time.fixedDeltaTime);
-			Invokes.Run();
 			Call("Update");
 			Coroutines.Run(Coroutines.Phase.Update);
 			Call("LateUpdate");
@@ -246,7 +243,6 @@ namespace UnityEngine
 			Stepping = false;
 			Resources.Clear();
 			Coroutines.Clear();
-			Invokes.Clear();
 			Time.Reset();
 			Input.Reset();
 			GUI.Reset();

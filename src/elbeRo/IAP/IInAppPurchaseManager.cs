@@ -1,14 +1,9 @@
 namespace elbeRo.IAP
 {
     /// <summary>
-    /// A store's in-app billing: connect with the product skus, then purchase, consume and query the inventory.
-    /// Results arrive through the implementing manager's events.
+    /// A store's in-app billing manager (GoogleInAppBillingManager); its callers call the manager itself.
     /// </summary>
     public interface IInAppPurchaseManager
     {
-        void Initialize(string key, string[] skus);
-        void Purchase(string sku);
-        void Consume(string sku);
-        void QueryInventory(string[] skus);
     }
 }

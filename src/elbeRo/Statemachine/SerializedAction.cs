@@ -21,14 +21,6 @@ namespace elbeRo.Statemachine
 
 		public IState Parent { get { return parent; } }
 
-		/// <summary>
-		/// The runtime that runs the copy this action belongs to.
-		/// </summary>
-		public StatemachineRuntime Runtime
-		{
-			get { return ((StatemachineController)((Graphs.SerializedGraph)parent.Parent).Controller).Runtime; }
-		}
-
 		public virtual void OnStateEnter() { }
 		public virtual void OnStateExit() { }
 		public virtual void OnStateUpdated() { }

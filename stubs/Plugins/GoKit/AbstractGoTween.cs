@@ -43,9 +43,6 @@ public abstract class AbstractGoTween
 
 	public GoTweenState state { get { return _state; } }
 
-	/// <summary>The length of one iteration.</summary>
-	public float duration { get { return _duration; } }
-
 	/// <summary>duration times iterations; infinite when the tween repeats forever.</summary>
 	public float totalDuration { get { return _iterations < 0 ? float.PositiveInfinity : _duration * _iterations; } }
 
@@ -180,18 +177,6 @@ public abstract class AbstractGoTween
 		goTo(time, skipDelay);
 		_state = GoTweenState.Running;
 		_iterationStartPending = true;
-	}
-
-	/// <summary>Jumps to the end of the current direction and completes now.</summary>
-	public void complete()
-	{
-		if (_state == GoTweenState.Destroyed)
-			return;
-		if (_isReversed || _iterations >= 0)
-			setTime(_isReversed ? 0f : totalDuration);
-		finish();
-		if (_state == GoTweenState.Complete && _autoRemoveOnComplete)
-			Go.removeTween(this);
 	}
 
 	/// <summary>Stops the tween for good and takes it off Go's list; the target stays where it is.</summary>

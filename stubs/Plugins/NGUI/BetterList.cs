@@ -8,12 +8,6 @@ public class BetterList<T>
 	/// <summary>The number of items in use; the buffer may be longer.</summary>
 	public int size = 0;
 
-	public T this[int i]
-	{
-		get { return buffer[i]; }
-		set { buffer[i] = value; }
-	}
-
 	public void Add(T item)
 	{
 		if (size == buffer.Length)
@@ -25,12 +19,5 @@ public class BetterList<T>
 	public void Clear()
 	{
 		size = 0;
-	}
-
-	public T[] ToArray()
-	{
-		T[] items = new T[size];
-		Array.Copy(buffer, items, size);
-		return items;
 	}
 }

@@ -17,11 +17,6 @@ public static class NGUITools
 		return mb && mb.enabled && mb.gameObject.activeInHierarchy;
 	}
 
-	public static bool GetActive(GameObject go)
-	{
-		return go && go.activeInHierarchy;
-	}
-
 	/// <summary>The first T on the object or one of its parents, or null.</summary>
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{

@@ -8,12 +8,6 @@ public class UIAtlas : MonoBehaviour
 	[SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
 	[SerializeField] float mPixelSize = 1f;
 
-	public Material spriteMaterial
-	{
-		get { return mMaterial; }
-		set { mMaterial = value; }
-	}
-
 	/// <summary>The material's main texture, or null.</summary>
 	public Texture texture
 	{
@@ -23,13 +17,11 @@ public class UIAtlas : MonoBehaviour
 	public List<UISpriteData> spriteList
 	{
 		get { return mSprites; }
-		set { mSprites = value ?? new List<UISpriteData>(); }
 	}
 
 	public float pixelSize
 	{
 		get { return mPixelSize; }
-		set { mPixelSize = value; }
 	}
 
 	/// <summary>The first sprite of that name, or null.</summary>

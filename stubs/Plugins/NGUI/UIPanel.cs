@@ -17,12 +17,6 @@ public class UIPanel : UIRect
 		set { mAlpha = Mathf.Clamp01(value); }
 	}
 
-	public int depth
-	{
-		get { return mDepth; }
-		set { mDepth = value; }
-	}
-
 	/// <summary>The clip rect in the panel's space: centre in x, y and size in z, w (0 size = no clipping).</summary>
 	public Vector4 baseClipRegion
 	{

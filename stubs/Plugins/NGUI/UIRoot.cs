@@ -16,12 +16,6 @@ public class UIRoot : MonoBehaviour
 		get { return manualHeight > 0 ? manualHeight : Mathf.Max(1, Screen.height); }
 	}
 
-	/// <summary>Sends the message to every object below each active root.</summary>
-	public static void Broadcast(string funcName)
-	{
-		Broadcast(funcName, null);
-	}
-
 	/// <summary>Sends the message with its argument to every object below each active root.</summary>
 	public static void Broadcast(string funcName, object param)
 	{

@@ -91,19 +91,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public int depth
-	{
-		get { return mDepth; }
-		set
-		{
-			if (mDepth != value)
-			{
-				mDepth = value;
-				MarkAsChanged();
-			}
-		}
-	}
-
 	/// <summary>Changing the pivot moves the transform so the rect stays where it was.</summary>
 	public Pivot pivot
 	{

@@ -83,11 +83,6 @@ namespace UnityEngine.EventSystems
 			m_SelectionGuard = false;
 		}
 
-		public void SetSelectedGameObject(GameObject selected)
-		{
-			SetSelectedGameObject(selected, new BaseEventData(this));
-		}
-
 		protected override void OnEnable()
 		{
 			base.OnEnable();

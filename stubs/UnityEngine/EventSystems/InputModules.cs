@@ -1,8 +1,8 @@
 // Stands in for the Unity engine: uGUI's input modules (BaseInputModule, PointerInputModule,
 // StandaloneInputModule). Unity's module raycasts the screen each frame to find the object under the pointer;
-// here the host or a test aims the pointer at an object instead (MovePointer, PressPointer, ReleasePointer, Click,
-// Drag), and the module sends the same events in the same order as Unity's: exit and enter, down, begin drag,
-// drag, up, click or drop, end drag. The pointer's data stays readable through GetLastPointerEventData.
+// here the host or a test aims the pointer at an object instead (PressPointer, ReleasePointer, Click, Drag), and
+// the module sends the same events in the same order as Unity's: exit and enter, down, begin drag, drag, up, click
+// or drop, end drag. The pointer's data stays readable through GetLastPointerEventData.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -137,16 +137,6 @@ namespace UnityEngine.EventSystems
 			PointerEventData data;
 			GetPointerData(pointerId, out data, true);
 			return data;
-		}
-
-		/// <summary>The pointer moves onto the object (null, or one no raycast could find: onto nothing), as Unity's ProcessMove and ProcessDrag.</summary>
-		public PointerEventData MovePointer(GameObject target, int pointerId)
-		{
-			Camera camera;
-			var hit = CanBeHit(target) ? target : null;
-			var data = Pointer(pointerId);
-			var position = hit != null ? ScreenPoint(hit, out camera) : data.position;
-			return MovePointer(data, hit, position);
 		}
 
 		PointerEventData MovePointer(PointerEventData data, GameObject hit, Vector2 position)
