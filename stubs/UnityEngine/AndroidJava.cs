@@ -16,14 +16,10 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return Result<T>(); }
 		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(); }
 		public T Get<T>(string fieldName) { return Result<T>(); }
 		public T GetStatic<T>(string fieldName) { return Result<T>(); }
-		public void Set<T>(string fieldName, T val) { }
-		public void SetStatic<T>(string fieldName, T val) { }
 
 		public void Dispose() { }
 	}

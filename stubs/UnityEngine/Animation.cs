@@ -18,11 +18,9 @@ namespace UnityEngine
 		internal AnimationState(AnimationClip clip)
 		{
 			this.clip = clip;
-			name = clip.name;
 		}
 
 		public AnimationClip clip { get; private set; }
-		public string name { get; set; }
 		public bool enabled { get; set; }
 		public float length { get { return clip.length; } }
 
@@ -68,7 +66,7 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			states[newName] = new AnimationState(clip) { name = newName };
+			states[newName] = new AnimationState(clip);
 		}
 
 		public bool Play()

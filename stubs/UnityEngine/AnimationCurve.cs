@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: AnimationCurve and Keyframe.
-// Also WrapMode, which a curve's preWrapMode and postWrapMode take (and the game's sprite animations use).
+// Also WrapMode, which a curve's two wrap modes take (and the game's sprite animations use).
 // Evaluate interpolates between keys with Unity's cubic Hermite form from the keys' tangents.
 using System;
 
@@ -22,16 +22,6 @@ namespace UnityEngine
 		public float value;
 		public float inTangent;
 		public float outTangent;
-
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
 	}
 
 	[Serializable]
@@ -45,13 +35,6 @@ namespace UnityEngine
 		[SerializeField]
 		WrapMode m_PostInfinity = WrapMode.ClampForever;
 
-		public AnimationCurve() { }
-
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			this.keys = keys;
-		}
-
 		/// <summary>A copy of the keys, sorted by time; setting it copies and sorts the given keys.</summary>
 		public Keyframe[] keys
 		{
@@ -62,20 +45,6 @@ namespace UnityEngine
 				SortKeys(copy);
 				m_Curve = copy;
 			}
-		}
-
-		public int length { get { return Keys.Length; } }
-
-		public WrapMode preWrapMode
-		{
-			get { return m_PreInfinity; }
-			set { m_PreInfinity = value; }
-		}
-
-		public WrapMode postWrapMode
-		{
-			get { return m_PostInfinity; }
-			set { m_PostInfinity = value; }
 		}
 
 		Keyframe[] Keys
@@ -172,67 +141,6 @@ namespace UnityEngine
 				+ (t3 - 2f * t2 + t) * m0
 				+ (t3 - t2) * m1
 				+ (-2f * t3 + 3f * t2) * b.value;
-		}
-
-		#endregion
-
-		#region Keys
-
-		/// <summary>Adds a key with flat tangents; -1 if a key already sits at that time.</summary>
-		public int AddKey(float time, float value)
-		{
-			return AddKey(new Keyframe(time, value));
-		}
-
-		/// <summary>The index the key took, or -1 if a key already sits at its time.</summary>
-		public int AddKey(Keyframe key)
-		{
-			var k = Keys;
-			for (int i = 0; i < k.Length; i++)
-				if (k[i].time == key.time)
-					return -1;
-			var list = new Keyframe[k.Length + 1];
-			int index = 0;
-			while (index < k.Length && k[index].time < key.time)
-				index++;
-			Array.Copy(k, 0, list, 0, index);
-			list[index] = key;
-			Array.Copy(k, index, list, index + 1, k.Length - index);
-			m_Curve = list;
-			return index;
-		}
-
-		/// <summary>Replaces the key at index; returns where it ends up once the keys are sorted again.</summary>
-		public int MoveKey(int index, Keyframe key)
-		{
-			var k = Keys;
-			if (index < 0 || index >= k.Length)
-				throw new ArgumentException("Index out of bounds.");
-			for (int i = 0; i < k.Length; i++)
-				if (i != index && k[i].time == key.time)
-					return index;
-			var copy = (Keyframe[])k.Clone();
-			copy[index] = key;
-			SortKeys(copy);
-			m_Curve = copy;
-			return Array.IndexOf(copy, key);
-		}
-
-		#endregion
-
-		#region Presets
-
-		/// <summary>A straight line: both tangents are the slope between the two keys.</summary>
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-		}
-
-		/// <summary>An S curve: flat tangents at both keys.</summary>
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 
 		#endregion

@@ -102,13 +102,11 @@ namespace UnityEngine
 		public static int width { get; set; } = 1920;
 		public static int height { get; set; } = 1080;
 		public static float dpi { get; set; } = 160f;
-		public static bool fullScreen { get; set; } = true;
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;
-			fullScreen = fullscreen;
 		}
 	}
 

@@ -22,8 +22,6 @@ namespace UnityEngine
 		bool activeSelfValue = true;
 		Transform transformValue;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, new Type[0]) { }
 
 		/// <summary>Made with its activeSelf already set, so a copy under construction gets no messages.</summary>
@@ -50,8 +48,6 @@ namespace UnityEngine
 
 		public string tag { get; set; } = "Untagged";
 
-		public bool isStatic { get; set; }
-
 		public bool activeSelf { get { return activeSelfValue; } }
 
 		public bool activeInHierarchy
@@ -64,11 +60,6 @@ namespace UnityEngine
 				return parent == null || parent.gameObject.activeInHierarchy;
 			}
 		}
-
-		[Obsolete("Use activeSelf or activeInHierarchy")]
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
-		public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
 		public void SetActive(bool value)
 		{
@@ -138,14 +129,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (var c in components)
-				if (c.GetType().Name == type && !c.destroyed)
-					return c;
-			return null;
-		}
-
 		public T GetComponent<T>()
 		{
 			return (T)(object)GetComponent(typeof(T));
@@ -204,11 +187,6 @@ namespace UnityEngine
 			results.AddRange(GetComponentsInChildren<T>(includeInactive));
 		}
 
-		public void GetComponentsInChildren<T>(List<T> results)
-		{
-			GetComponentsInChildren(false, results);
-		}
-
 		public Component GetComponentInParent(Type type)
 		{
 			return GetComponentsInParent(type).FirstOrDefault();
@@ -226,17 +204,6 @@ namespace UnityEngine
 				if (includeInactive || t.gameObject.activeInHierarchy)
 					result.AddRange(t.gameObject.GetComponents(type));
 			return result.ToArray();
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
-		}
-
-		public void GetComponentsInParent<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponentsInParent<T>(includeInactive));
 		}
 
 		#endregion
@@ -273,15 +240,6 @@ namespace UnityEngine
 			return received;
 		}
 
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool received = false;
-			for (var t = transformValue; t != null; t = t.parent)
-				received |= Messages.Send(t.gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
-
 		#endregion
 
 		#region Find
@@ -301,18 +259,6 @@ namespace UnityEngine
 				return null;
 			}
 			return FrameLoop.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FrameLoop.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return FrameLoop.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 		}
 
 		#endregion

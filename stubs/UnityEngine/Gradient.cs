@@ -39,22 +39,10 @@ namespace UnityEngine
 		[SerializeField]
 		GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
-		public GradientColorKey[] colorKeys
-		{
-			get { return (GradientColorKey[])m_ColorKeys.Clone(); }
-			set { m_ColorKeys = Sorted(value, k => k.time); }
-		}
-
-		public GradientAlphaKey[] alphaKeys
-		{
-			get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); }
-			set { m_AlphaKeys = Sorted(value, k => k.time); }
-		}
-
 		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
 		{
-			this.colorKeys = colorKeys;
-			this.alphaKeys = alphaKeys;
+			m_ColorKeys = Sorted(colorKeys, k => k.time);
+			m_AlphaKeys = Sorted(alphaKeys, k => k.time);
 		}
 
 		public Color Evaluate(float time)

@@ -37,11 +37,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; set; }
 		public static Vector2 mouseScrollDelta { get; set; }
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
-		public static bool touchSupported { get; set; } = true;
-		public static bool mousePresent { get; set; } = true;
-		public static Vector3 acceleration { get; set; }
 
 		#region Set by the host or a test
 
@@ -96,30 +91,10 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
-
-		static KeyCode KeyFromName(string name)
-		{
-			foreach (KeyCode key in System.Enum.GetValues(typeof(KeyCode)))
-				if (string.Equals(key.ToString(), name.Replace(" ", ""), System.StringComparison.OrdinalIgnoreCase))
-					return key;
-			return KeyCode.None;
-		}
 
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
-
-		public static float GetAxis(string axisName) { return 0f; }
-		public static float GetAxisRaw(string axisName) { return 0f; }
-		public static bool GetButton(string buttonName) { return false; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-		public static bool GetButtonUp(string buttonName) { return false; }
 
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }

@@ -39,8 +39,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return objectName; }
 		internal virtual void SetName(string value) { objectName = value ?? string.Empty; }
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override int GetHashCode() { return instanceId; }
 
 		public override bool Equals(object other)
@@ -76,24 +74,9 @@ namespace UnityEngine
 			return Cloner.Clone(original, null, false, null, null);
 		}
 
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Instantiate(original, parent, false);
-		}
-
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-		{
-			return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Clone(original, null, true, position, rotation);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return Cloner.Clone(original, parent, true, position, rotation);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
@@ -101,24 +84,9 @@ namespace UnityEngine
 			return (T)Instantiate((Object)original);
 		}
 
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent, worldPositionStays);
-		}
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)Instantiate((Object)original, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation, parent);
 		}
 
 		#endregion
@@ -139,8 +107,6 @@ namespace UnityEngine
 				return;
 			obj.DestroyNow();
 		}
-
-		public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
 
 		internal virtual void DestroyNow()
 		{

@@ -11,13 +11,9 @@ namespace UnityEngine
 		public struct Particle
 		{
 			public Vector3 position { get; set; }
-			public Vector3 velocity { get; set; }
 			/// <summary>Degrees around the system's rotation axis.</summary>
 			public float rotation { get; set; }
 			public float size { get; set; }
-			public float lifetime { get; set; }
-			public float startLifetime { get; set; }
-			public Color32 color { get; set; }
 		}
 
 		public struct MinMaxCurve
@@ -30,8 +26,6 @@ namespace UnityEngine
 				constantMin = constant;
 				constantMax = constant;
 			}
-
-			public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
 		}
 
 		/// <summary>A view on the system, as in Unity: setting a copy's properties changes the system.</summary>
@@ -74,7 +68,6 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 		public float duration { get; set; } = 5f;
 		public float startLifetime { get; set; } = 5f;
-		public float startDelay { get; set; }
 
 		public EmissionModule emission { get { return new EmissionModule(this); } }
 
@@ -88,10 +81,6 @@ namespace UnityEngine
 				return loop || Time.time < playStart + duration + startLifetime;
 			}
 		}
-
-		public bool isPaused { get { return playing && paused; } }
-
-		public bool isStopped { get { return !isPlaying && !isPaused && !HasLiveParticles(); } }
 
 		/// <summary>The playback time, from 0 to duration.</summary>
 		public float time
@@ -176,17 +165,6 @@ namespace UnityEngine
 				system.playing = false;
 				system.paused = false;
 				system.stoppedTime = 0f;
-			}
-		}
-
-		public void Pause(bool withChildren = true)
-		{
-			foreach (var system in Systems(withChildren))
-			{
-				if (!system.isPlaying)
-					continue;
-				system.stoppedTime = system.time;
-				system.paused = true;
 			}
 		}
 

@@ -10,30 +10,16 @@ namespace UnityEngine
 		internal Collider colliderValue;
 
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 
 		public Collider collider { get { return colliderValue; } }
 
 		public Rigidbody rigidbody { get { return colliderValue != null ? colliderValue.attachedRigidbody : null; } }
-
-		/// <summary>The rigidbody's transform if the collider has one, else the collider's.</summary>
-		public Transform transform
-		{
-			get
-			{
-				var body = rigidbody;
-				if (body != null)
-					return body.transform;
-				return colliderValue != null ? colliderValue.transform : null;
-			}
-		}
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 
 		/// <summary>The world-space box around the collider; a plain Collider has no extent.</summary>
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -48,10 +34,9 @@ namespace UnityEngine
 			if (!enabled || !gameObject.activeInHierarchy)
 				return false;
 			float distance;
-			Vector3 normal;
-			if (!IntersectBounds(bounds, ray, out distance, out normal) || distance > maxDistance)
+			if (!IntersectBounds(bounds, ray, out distance, out _) || distance > maxDistance)
 				return false;
-			hitInfo = new RaycastHit { colliderValue = this, distance = distance, point = ray.GetPoint(distance), normal = normal };
+			hitInfo = new RaycastHit { colliderValue = this, distance = distance, point = ray.GetPoint(distance) };
 			return true;
 		}
 
@@ -180,14 +165,9 @@ namespace UnityEngine
 				Vector3 normal;
 				if (collider.enabled && (layerMask & (1 << collider.gameObject.layer)) != 0 && Collider.IntersectBounds(bounds, ray, out distance, out normal)
 					&& distance <= maxDistance && (hitInfo.collider == null || distance < hitInfo.distance))
-					hitInfo = new RaycastHit { colliderValue = collider, distance = distance, point = ray.GetPoint(distance) - normal * radius, normal = normal };
+					hitInfo = new RaycastHit { colliderValue = collider, distance = distance, point = ray.GetPoint(distance) - normal * radius };
 			}
 			return hitInfo.collider != null;
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
 		}
 	}
 }

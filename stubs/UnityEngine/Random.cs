@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public static void InitState(int seed) { generator = new System.Random(seed); }
 
-		public static int seed { set { InitState(value); } }
-
 		public static float value { get { return (float)generator.NextDouble(); } }
 
 		/// <summary>min inclusive, max exclusive, as Unity's integer Range.</summary>
@@ -16,16 +14,6 @@ namespace UnityEngine
 
 		/// <summary>Both ends inclusive, as Unity's float Range.</summary>
 		public static float Range(float min, float max) { return min + (max - min) * value; }
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float angle = Range(0f, Mathf.PI * 2f);
-				float radius = Mathf.Sqrt(value);
-				return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
-			}
-		}
 
 		public static Vector3 onUnitSphere
 		{
@@ -39,7 +27,5 @@ namespace UnityEngine
 		}
 
 		public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
-
-		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 }

@@ -11,14 +11,6 @@ namespace UnityEngine
 			Vertical = 1
 		}
 
-		public enum Edge
-		{
-			Left = 0,
-			Right = 1,
-			Top = 2,
-			Bottom = 3
-		}
-
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
 		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 anchoredPosition = Vector2.zero;
@@ -46,49 +38,11 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector2 offsetMin
-		{
-			get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
-			set
-			{
-				var offset = value - offsetMin;
-				sizeDelta -= offset;
-				anchoredPosition += Vector2.Scale(offset, Vector2.one - pivot);
-			}
-		}
-
-		public Vector2 offsetMax
-		{
-			get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
-			set
-			{
-				var offset = value - offsetMax;
-				sizeDelta += offset;
-				anchoredPosition += Vector2.Scale(offset, pivot);
-			}
-		}
-
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)
 		{
 			var delta = sizeDelta;
 			delta[(int)axis] = size - ParentSize[(int)axis] * (anchorMax[(int)axis] - anchorMin[(int)axis]);
 			sizeDelta = delta;
-		}
-
-		public void GetLocalCorners(Vector3[] fourCornersArray)
-		{
-			var r = rect;
-			fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
-			fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
-			fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
-			fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
-		}
-
-		public void GetWorldCorners(Vector3[] fourCornersArray)
-		{
-			GetLocalCorners(fourCornersArray);
-			for (int i = 0; i < 4; i++)
-				fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
 		}
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		public static void SetGlobalTexture(string propertyName, Texture value) { globals[propertyName] = value; }
 		public static void SetGlobalFloat(string propertyName, float value) { globals[propertyName] = value; }
-		public static void SetGlobalColor(string propertyName, Color value) { globals[propertyName] = value; }
 		public static void SetGlobalVector(string propertyName, Vector4 value) { globals[propertyName] = value; }
 	}
 
@@ -51,7 +50,6 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = 2000;
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
@@ -62,15 +60,10 @@ namespace UnityEngine
 			return properties.TryGetValue(name, out value) && value is T ? (T)value : fallback;
 		}
 
-		public bool HasProperty(string propertyName) { return properties.ContainsKey(propertyName); }
 		public void SetColor(string propertyName, Color value) { properties[propertyName] = value; }
 		public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
 		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
 		public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
-		public void SetInt(string propertyName, int value) { properties[propertyName] = (float)value; }
-		public int GetInt(string propertyName) { return (int)GetFloat(propertyName); }
-		public void SetVector(string propertyName, Vector4 value) { properties[propertyName] = value; }
-		public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
 		public void SetTexture(string propertyName, Texture value) { properties[propertyName] = value; }
 		public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
 		public void SetTextureOffset(string propertyName, Vector2 value) { properties[propertyName + "_ST.offset"] = value; }
@@ -110,8 +103,6 @@ namespace UnityEngine
 				b.Encapsulate(v);
 			bounds = b;
 		}
-
-		public void RecalculateNormals() { normals = vertices.Select(v => Vector3.up).ToArray(); }
 	}
 
 	public sealed class MeshFilter : Component
@@ -142,7 +133,6 @@ namespace UnityEngine
 		bool instanced;
 
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
 

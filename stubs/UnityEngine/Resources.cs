@@ -25,8 +25,6 @@ namespace UnityEngine
 		/// <summary>Where the assets are read from; the Resources folder beside the program unless set.</summary>
 		public static string RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type systemTypeInstance)
@@ -61,8 +59,6 @@ namespace UnityEngine
 		{
 			return new AsyncOperation { isDone = true, progress = 1f };
 		}
-
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		internal static void Clear()
 		{

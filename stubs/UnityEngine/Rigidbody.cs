@@ -5,8 +5,6 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
-		public float mass { get; set; } = 1f;
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 	}

@@ -13,14 +13,11 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-		public bool isLoaded { get { return true; } }
-		public bool IsValid() { return name != null; }
 	}
 
 	public static class SceneManager
 	{
-		static Scene active = new Scene { name = "Main", buildIndex = 0 };
+		static Scene active = new Scene { name = "Main" };
 
 		/// <summary>Set by the host: fills a scene with its objects when it is loaded.</summary>
 		public static Action<string> SceneBuilder;
@@ -33,9 +30,8 @@ namespace UnityEngine.SceneManagement
 		{
 			if (mode == LoadSceneMode.Single)
 				FrameLoop.DestroyScene(false);
-			active = new Scene { name = sceneName, buildIndex = 0 };
+			active = new Scene { name = sceneName };
 			SceneBuilder?.Invoke(sceneName);
-			Time.LevelLoaded();
 			sceneLoaded?.Invoke(active, mode);
 		}
 

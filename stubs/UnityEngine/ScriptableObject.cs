@@ -20,15 +20,6 @@ namespace UnityEngine
 			return (T)CreateInstance(typeof(T));
 		}
 
-		public static ScriptableObject CreateInstance(string className)
-		{
-			foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (var type in assembly.GetTypes())
-					if (type.Name == className && typeof(ScriptableObject).IsAssignableFrom(type))
-						return CreateInstance(type);
-			return null;
-		}
-
 		/// <summary>Sends Awake and OnEnable, as Unity does when it creates or loads the asset.</summary>
 		internal void Loaded()
 		{

@@ -7,19 +7,12 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedTime { get { return time; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static int captureFramerate { get; set; }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 
 		/// <summary>Follows the frame loop rather than the clock, so runs repeat.</summary>
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-
-		static float levelLoadTime;
 
 		internal static void Advance(float step)
 		{
@@ -31,11 +24,9 @@ namespace UnityEngine
 
 		internal static void EndFrame() { frameCount++; }
 
-		internal static void LevelLoaded() { levelLoadTime = time; }
-
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0f;
+			time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
 			frameCount = 0;
 		}

@@ -1,5 +1,6 @@
 // Stands in for NGUI (not in the tree): UIEventListener, a component that turns the NGUI messages its object
-// receives (OnClick, OnPress, OnHover, OnDragOver, OnDragOut) into delegate calls.
+// receives (OnClick, OnPress, OnHover) into delegate calls; no NGUI drag is sent here, so onDragOver and onDragOut
+// are never called.
 using System;
 using UnityEngine;
 
@@ -36,17 +37,5 @@ public class UIEventListener : MonoBehaviour
 	{
 		if (onHover != null)
 			onHover(gameObject, isOver);
-	}
-
-	void OnDragOver(GameObject draggedObject)
-	{
-		if (onDragOver != null)
-			onDragOver(gameObject);
-	}
-
-	void OnDragOut(GameObject draggedObject)
-	{
-		if (onDragOut != null)
-			onDragOut(gameObject);
 	}
 }

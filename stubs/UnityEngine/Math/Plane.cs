@@ -23,17 +23,6 @@ namespace UnityEngine
 			distance = -Vector3.Dot(normal, inPoint);
 		}
 
-		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
-		{
-			normal = inNormal.normalized;
-			distance = -Vector3.Dot(normal, inPoint);
-		}
-
-		// Signed: positive on the side the normal points to.
-		public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(normal, point) + distance;
-
-		public bool GetSide(Vector3 point) => Vector3.Dot(normal, point) + distance > 0f;
-
 		// enter is the distance along the ray; false (with enter possibly negative) if the ray
 		// points away from the plane, false with enter 0 if it runs parallel.
 		public bool Raycast(Ray ray, out float enter)

@@ -75,9 +75,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Normalize() => this = normalized;
-
-		public void SetLookRotation(Vector3 view) => this = LookRotation(view, Vector3.up);
 		public void SetLookRotation(Vector3 view, Vector3 up) => this = LookRotation(view, up);
 
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
@@ -182,39 +179,6 @@ namespace UnityEngine
 			return new Quaternion(-rotation.x / n, -rotation.y / n, -rotation.z / n, rotation.w / n);
 		}
 
-		// Angle in degrees between two rotations, 0..180.
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return dot > 1f - kEpsilon ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclampedInternal(a, b, Mathf.Clamp01(t));
-
-		static Quaternion LerpUnclampedInternal(Quaternion a, Quaternion b, float t)
-		{
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			float s = 1f - t;
-			return new Quaternion(a.x * s + b.x * t, a.y * s + b.y * t, a.z * s + b.z * t, a.w * s + b.w * t).normalized;
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			double dot = Dot(a, b);
-			if (dot < 0)
-			{
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-				dot = -dot;
-			}
-			if (dot > 0.9995) return LerpUnclampedInternal(a, b, t);
-			double theta = Math.Acos(Math.Min(dot, 1.0));
-			double sinTheta = Math.Sin(theta);
-			float wa = (float)(Math.Sin((1 - t) * theta) / sinTheta);
-			float wb = (float)(Math.Sin(t * theta) / sinTheta);
-			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-
 		// Applies rhs first, then lhs.
 		public static Quaternion operator *(Quaternion lhs, Quaternion rhs) => new Quaternion(
 			lhs.w * rhs.x + lhs.x * rhs.w + lhs.y * rhs.z - lhs.z * rhs.y,
@@ -233,10 +197,6 @@ namespace UnityEngine
 				(xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
 				(xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
 		}
-
-		// Approximate, as in Unity: true when the rotations (nearly) coincide.
-		public static bool operator ==(Quaternion lhs, Quaternion rhs) => Dot(lhs, rhs) > 1f - kEpsilon;
-		public static bool operator !=(Quaternion lhs, Quaternion rhs) => !(lhs == rhs);
 
 		public override bool Equals(object other)
 		{

@@ -21,21 +21,7 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-		{
-			x = position.x;
-			y = position.y;
-			width = size.x;
-			height = size.y;
-		}
-
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-
-		public Vector2 position
-		{
-			get => new Vector2(x, y);
-			set { x = value.x; y = value.y; }
-		}
 
 		public Vector2 size
 		{
@@ -48,18 +34,6 @@ namespace UnityEngine
 		{
 			get => new Vector2(x + width / 2f, y + height / 2f);
 			set { x = value.x - width / 2f; y = value.y - height / 2f; }
-		}
-
-		public Vector2 min
-		{
-			get => new Vector2(xMin, yMin);
-			set { xMin = value.x; yMin = value.y; }
-		}
-
-		public Vector2 max
-		{
-			get => new Vector2(xMax, yMax);
-			set { xMax = value.x; yMax = value.y; }
 		}
 
 		// Setting an edge moves only that edge; the opposite edge stays.
@@ -86,16 +60,6 @@ namespace UnityEngine
 			get => height + y;
 			set => height = value - y;
 		}
-
-		// Includes the min edges and excludes the max edges.
-		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-
-		public bool Contains(Vector3 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-
-		public bool Overlaps(Rect other) => other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-
-		public static bool operator ==(Rect lhs, Rect rhs) => lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
-		public static bool operator !=(Rect lhs, Rect rhs) => !(lhs == rhs);
 
 		public override bool Equals(object other)
 		{

@@ -16,12 +16,6 @@ namespace UnityEngine.UI
 
 		protected Selectable() { }
 
-		public bool interactable
-		{
-			get { return m_Interactable; }
-			set { m_Interactable = value; }
-		}
-
 		public virtual bool IsInteractable()
 		{
 			return m_GroupsAllowInteraction && m_Interactable;

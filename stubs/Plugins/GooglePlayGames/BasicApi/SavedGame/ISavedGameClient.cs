@@ -35,32 +35,25 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		UseUnmerged = 2
 	}
 
-	/// <summary>The changes a commit makes to a saved game's description and played time.</summary>
+	/// <summary>The changes a commit makes to a saved game's description and played time; the stand-in's commit
+	/// keeps only the data, so the update carries neither.</summary>
 	public struct SavedGameMetadataUpdate
 	{
-		public string UpdatedDescription { get; private set; }
-		public TimeSpan? UpdatedPlayedTime { get; private set; }
-
 		public struct Builder
 		{
-			string description;
-			TimeSpan? playedTime;
-
 			public Builder WithUpdatedDescription(string description)
 			{
-				this.description = description;
 				return this;
 			}
 
 			public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime)
 			{
-				playedTime = newPlayedTime;
 				return this;
 			}
 
 			public SavedGameMetadataUpdate Build()
 			{
-				return new SavedGameMetadataUpdate { UpdatedDescription = description, UpdatedPlayedTime = playedTime };
+				return new SavedGameMetadataUpdate();
 			}
 		}
 	}
