@@ -69,8 +69,8 @@ namespace UnityEngine
 
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
 
-		public static string productName { get; set; } = "Game";
-		public static string companyName { get; set; } = "elbeRo";
+		public static string productName { get; } = "Game";
+		public static string companyName { get; } = "elbeRo";
 
 		public static int targetFrameRate { get; set; } = -1;
 
@@ -101,7 +101,7 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1920;
 		public static int height { get; set; } = 1080;
-		public static float dpi { get; set; } = 160f;
+		public static float dpi { get; } = 160f;
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{

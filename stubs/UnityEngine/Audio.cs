@@ -48,12 +48,6 @@ namespace UnityEngine
 				Rebase();
 				return position;
 			}
-			set
-			{
-				Rebase();
-				position = Mathf.Max(0f, value);
-				Rebase();
-			}
 		}
 
 		public bool isPlaying

@@ -17,8 +17,6 @@ namespace UnityEngine
 
 	public sealed partial class Camera : Behaviour
 	{
-		float? aspectValue;
-
 		/// <summary>The vertical field of view in degrees.</summary>
 		public float fieldOfView { get; set; } = 60f;
 		public bool orthographic { get; set; }
@@ -52,23 +50,19 @@ namespace UnityEngine
 				var r = rect;
 				return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height);
 			}
-			set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
 		}
 
 		public int pixelWidth { get { return Mathf.RoundToInt(pixelRect.width); } }
 		public int pixelHeight { get { return Mathf.RoundToInt(pixelRect.height); } }
 
-		/// <summary>Width over height: the pixel rectangle's, until set.</summary>
+		/// <summary>Width over height of the pixel rectangle.</summary>
 		public float aspect
 		{
 			get
 			{
-				if (aspectValue.HasValue)
-					return aspectValue.Value;
 				var r = pixelRect;
 				return r.height > 0f ? r.width / r.height : 1f;
 			}
-			set { aspectValue = value; }
 		}
 
 		/// <summary>Takes over the other camera's settings and its transform's place.</summary>
@@ -84,7 +78,6 @@ namespace UnityEngine
 			clearFlags = other.clearFlags;
 			backgroundColor = other.backgroundColor;
 			rect = other.rect;
-			aspectValue = other.aspectValue;
 			targetTexture = other.targetTexture;
 			depthTextureMode = other.depthTextureMode;
 			renderingPath = other.renderingPath;

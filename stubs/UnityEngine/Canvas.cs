@@ -10,9 +10,9 @@ namespace UnityEngine
 	{
 		internal Canvas() { }
 
-		public string sortingLayerName { get; set; } = "Default";
+		public string sortingLayerName { get; } = "Default";
 
-		public int sortingOrder { get; set; }
+		public int sortingOrder { get; }
 	}
 
 	/// <summary>
@@ -49,7 +49,6 @@ namespace UnityEngine
 		public bool ignoreParentGroups
 		{
 			get { return m_IgnoreParentGroups; }
-			set { Set(ref m_IgnoreParentGroups, value); }
 		}
 
 		void Set<T>(ref T field, T value)

@@ -3,8 +3,8 @@ namespace UnityEngine
 {
 	public sealed class GUISkin : ScriptableObject
 	{
-		public GUIStyle box { get; set; } = new GUIStyle { name = "box" };
-		public GUIStyle window { get; set; } = new GUIStyle { name = "window" };
+		public GUIStyle box { get; } = new GUIStyle { name = "box" };
+		public GUIStyle window { get; } = new GUIStyle { name = "window" };
 
 		/// <summary>The style of that name, or null (Unity logs that it is missing).</summary>
 		public GUIStyle GetStyle(string styleName)

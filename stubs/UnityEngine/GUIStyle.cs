@@ -14,7 +14,7 @@ namespace UnityEngine
 		public GUIStyleState normal { get; } = new GUIStyleState();
 		public GUIStyleState hover { get; } = new GUIStyleState();
 		public GUIStyleState onHover { get; } = new GUIStyleState();
-		public RectOffset padding { get; set; } = new RectOffset();
+		public RectOffset padding { get; } = new RectOffset();
 		public int fontSize { get; set; }
 		public bool wordWrap { get; set; }
 

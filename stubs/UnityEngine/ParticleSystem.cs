@@ -65,7 +65,7 @@ namespace UnityEngine
 		internal ParticleSystem() { }
 
 		public bool loop { get; set; } = true;
-		public bool playOnAwake { get; set; } = true;
+		public bool playOnAwake { get; } = true;
 		public float duration { get; set; } = 5f;
 		public float startLifetime { get; set; } = 5f;
 

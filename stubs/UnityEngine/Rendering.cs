@@ -162,7 +162,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return materials.FirstOrDefault(); }
-			set { sharedMaterial = value; instanced = true; }
 		}
 
 		/// <summary>The renderer's own copies of its shared materials, made on first access.</summary>
@@ -177,7 +176,6 @@ namespace UnityEngine
 				}
 				return (Material[])shared.Clone();
 			}
-			set { shared = (Material[])value.Clone(); instanced = true; }
 		}
 	}
 

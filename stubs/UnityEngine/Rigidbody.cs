@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public sealed class Rigidbody : Component
 	{
-		public bool isKinematic { get; set; }
+		public bool isKinematic { get; }
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 	}

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public float rotation
 		{
 			get { return kinematic ? transform.eulerAngles.z : rotationValue; }
-			set { MoveRotation(value); }
 		}
 
 		public void MoveRotation(float angle)

@@ -21,14 +21,6 @@ public abstract class UIBasicSprite : UIWidget
 	public virtual Type type
 	{
 		get { return mType; }
-		set
-		{
-			if (mType != value)
-			{
-				mType = value;
-				MarkAsChanged();
-			}
-		}
 	}
 
 	/// <summary>Pixels per unit of the source art; 1 unless an atlas says otherwise.</summary>

@@ -43,12 +43,10 @@ public class UIPanel : UIRect
 	public int sortingOrder
 	{
 		get { return mSortingOrder; }
-		set { mSortingOrder = value; }
 	}
 
 	public string sortingLayerName
 	{
 		get { return mSortingLayerName; }
-		set { mSortingLayerName = value; }
 	}
 }

@@ -131,14 +131,6 @@ public class UIWidget : UIRect
 	public virtual Texture mainTexture
 	{
 		get { return mTexture; }
-		set
-		{
-			if (mTexture != value)
-			{
-				mTexture = value;
-				MarkAsChanged();
-			}
-		}
 	}
 
 	/// <summary>

@@ -25,15 +25,6 @@ namespace UnityEngine.EventSystems
 				m_EventSystems.RemoveAll(e => e == null);
 				return m_EventSystems.Count > 0 ? m_EventSystems[0] : null;
 			}
-			set
-			{
-				int index = m_EventSystems.IndexOf(value);
-				if (index >= 0)
-				{
-					m_EventSystems.RemoveAt(index);
-					m_EventSystems.Insert(0, value);
-				}
-			}
 		}
 
 		public int pixelDragThreshold

@@ -16,17 +16,9 @@ namespace UnityEngine
 			m_Direction = direction.normalized;
 		}
 
-		public Vector3 origin
-		{
-			get => m_Origin;
-			set => m_Origin = value;
-		}
+		public Vector3 origin => m_Origin;
 
-		public Vector3 direction
-		{
-			get => m_Direction;
-			set => m_Direction = value.normalized;
-		}
+		public Vector3 direction => m_Direction;
 
 		public Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
 

@@ -23,11 +23,7 @@ namespace UnityEngine
 
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
 
-		public Vector2 size
-		{
-			get => new Vector2(width, height);
-			set { width = value.x; height = value.y; }
-		}
+		public Vector2 size => new Vector2(width, height);
 
 		// Setting the center moves x and y and keeps the size.
 		public Vector2 center
@@ -36,30 +32,13 @@ namespace UnityEngine
 			set { x = value.x - width / 2f; y = value.y - height / 2f; }
 		}
 
-		// Setting an edge moves only that edge; the opposite edge stays.
-		public float xMin
-		{
-			get => x;
-			set { float oldMax = xMax; x = value; width = oldMax - x; }
-		}
+		public float xMin => x;
 
-		public float yMin
-		{
-			get => y;
-			set { float oldMax = yMax; y = value; height = oldMax - y; }
-		}
+		public float yMin => y;
 
-		public float xMax
-		{
-			get => width + x;
-			set => width = value - x;
-		}
+		public float xMax => width + x;
 
-		public float yMax
-		{
-			get => height + y;
-			set => height = value - y;
-		}
+		public float yMax => height + y;
 
 		public override bool Equals(object other)
 		{

@@ -22,7 +22,7 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface IAchievement
 	{
-		string id { get; set; }
+		string id { get; }
 		bool completed { get; }
 	}
 }

@@ -26,7 +26,6 @@ namespace UnityEngine.UI
 		public Text textComponent
 		{
 			get { return m_TextComponent; }
-			set { m_TextComponent = value; }
 		}
 	}
 }

@@ -38,13 +38,11 @@ namespace UnityEngine.UI
 		public FitMode horizontalFit
 		{
 			get { return m_HorizontalFit; }
-			set { m_HorizontalFit = value; }
 		}
 
 		public FitMode verticalFit
 		{
 			get { return m_VerticalFit; }
-			set { m_VerticalFit = value; }
 		}
 
 		/// <summary>Sizes the rectangle along the axis to the min or preferred size, which is the size it already has here.</summary>
