@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -8,29 +6,11 @@ using Xunit;
 /// <summary>
 /// The sounds of the first scene and its buttons, through AudioManager and the AudioObjects of src/Resources.
 /// </summary>
-public class AudioTests : IDisposable
+public class AudioTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "audio-" + Guid.NewGuid().ToString("N"));
-
 	public AudioTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		Start();
-	}
-
-	public void Dispose()
-	{
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
-	}
-
-	static void Start()
-	{
-		FrameLoop.Reset();
-		FirstScene.Build();
-		FrameLoop.Step();
+		Start(0f);
 	}
 
 	static AudioSource[] Playing()
@@ -94,7 +74,7 @@ public class AudioTests : IDisposable
 		FrameLoop.Run(1f);
 		Assert.Equal(0.5f, Music("Splash").volume, 3);
 
-		Start();
+		Start(0f);
 		Assert.Equal(0.5f, AudioManager.GetVolume(AudioManager.musicCategoryId));
 		FrameLoop.Run(1f);
 		Assert.Equal(0.5f, Music("Splash").volume, 3);

@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using Host;
 using PetHotel.Debugging;
 using PetHotel.Extensions;
 using PetHotel.GameLogic.Items;
@@ -15,29 +13,17 @@ using Xunit;
 /// it shows itself: it listens to the log as its OnEnable sets up, Show opens it, and each frame runs its OnGUI
 /// on the keys typed and the buttons clicked.
 /// </summary>
-public class DeveloperConsoleTests : IDisposable
+public class DeveloperConsoleTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid().ToString("N"));
 	readonly DeveloperConsole console;
 
 	public DeveloperConsoleTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		FrameLoop.Reset();
-		FirstScene.Build();
-		FrameLoop.Run(3.5f);
+		Start(3.5f);
 		console = DeveloperConsole.Instance;
 		Call("OnEnable");
 		Call("Show", true);
 		Frame();
-	}
-
-	public void Dispose()
-	{
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
 	}
 
 	void Call(string name, params object[] args)
@@ -77,8 +63,7 @@ public class DeveloperConsoleTests : IDisposable
 
 	void StartGame()
 	{
-		UnityEngine.EventSystems.EventSystem.current.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Click(GameObject.Find("MenuManager/MainMenu/PlayButton"));
-		FrameLoop.Run(3f);
+		Click("MenuManager/MainMenu/PlayButton", 3f);
 		Assert.True(LocalPlayer.Instance.IsInitialized);
 		Frame();
 	}

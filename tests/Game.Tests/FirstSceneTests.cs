@@ -1,31 +1,15 @@
-using System;
-using System.IO;
 using elbeRo.UI.Menu;
-using Host;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The jobs of the first scene as the start builds it.
 /// </summary>
-public class FirstSceneTests : IDisposable
+public class FirstSceneTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "scene-" + Guid.NewGuid().ToString("N"));
-
 	public FirstSceneTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		FrameLoop.Reset();
-		FirstScene.Build();
-		FrameLoop.Step();
-	}
-
-	public void Dispose()
-	{
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
+		Start(0f);
 	}
 
 	[Fact]

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using elbeRo.UI.UGUI;
 using Host;
 using PetHotel.GameLogic.Animals;
@@ -11,60 +9,25 @@ using PetHotel.GameLogic.Tutorial;
 using PetHotel.GameLogic.World.Buildings;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// The game's statemachines in the first scene after the main menu's Play: the tutorial that brings the first
-/// guest, the minigames the pens and animals start, the buildings' upgrade states and the swipe between pens.
+/// The game's statemachines in the first scene after the main menu's Play, through the screens they drive: the
+/// tutorial that brings the first guest, the minigames the pens and animals start with their menus, the buildings'
+/// upgrade states bought in their dialogs, and the swipe between pens.
 /// </summary>
-public class GameStatemachineTests : IDisposable
+public class GameStatemachineTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "statemachines-" + Guid.NewGuid().ToString("N"));
-
 	public GameStatemachineTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		StartGame();
+		Play(1f);
 	}
-
-	public void Dispose()
-	{
-		LocalPlayer.Instance.Shutdown();
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
-	}
-
-	static PointerInputModule Module { get { return UnityEngine.EventSystems.EventSystem.current.GetComponent<PointerInputModule>(); } }
 
 	static EnclosureRecord Pen { get { return LocalPlayer.Instance.Record.Buildings.FindFirstEnclosure(e => e.Settings.Id == "Hamster.Enclosure1"); } }
 
 	static AnimalRecord Hamster { get { return Pen.GetAnimal(0); } }
 
 	static TutorialRuntime Tutorial { get { return UnityEngine.Object.FindObjectOfType<TutorialBehaviour>().Runtime; } }
-
-	/// <summary>The start up to the world: the splash screen, then Play.</summary>
-	static void StartGame()
-	{
-		FrameLoop.Reset();
-		FirstScene.Build();
-		FrameLoop.Run(3.5f);
-		Click("MenuManager/MainMenu/PlayButton");
-		FrameLoop.Run(1f);
-	}
-
-	static void Click(string path)
-	{
-		Click(GameObject.Find(path));
-	}
-
-	static void Click(GameObject target)
-	{
-		Module.Click(target);
-		FrameLoop.Step();
-	}
 
 	static void Drag(string from, string to)
 	{
@@ -103,11 +66,6 @@ public class GameStatemachineTests : IDisposable
 	static int Wealth { get { return LocalPlayer.Instance.Record.Items.CountAll(i => true) + LocalPlayer.Instance.Record.Credits; } }
 
 	static string Menu { get { return elbeRo.UI.Menu.MenuManager.Instance.CurrentMenu.name; } }
-
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
-	}
 
 	/// <summary>The tutorial's first guest accepted, the camera on its pen.</summary>
 	static void AcceptGuest()
@@ -150,7 +108,7 @@ public class GameStatemachineTests : IDisposable
 		Assert.Equal(new[] { "Feeding", "Water" }, steps.GetRange(3, 2));
 
 		LocalPlayer.Instance.Shutdown();
-		StartGame();
+		Play(1f);
 		Assert.Equal("Your guest has arrived! Tap the pen to look after it.", Text("MenuManager/TutorialMessage/MessageText"));
 		Assert.True(UITutorialFinger.Instance.IsActive);
 		OpenPen();
@@ -175,14 +133,18 @@ public class GameStatemachineTests : IDisposable
 
 		var player = LocalPlayer.Instance;
 		player.AddItem(new ItemRecord(Pen.Settings.TreatItem));
-		int food = player.GetNumberOfItems(Pen.Settings.FoodItem), treats = player.GetNumberOfItems(Pen.Settings.TreatItem);
+		int treats = player.GetNumberOfItems(Pen.Settings.TreatItem);
+		Assert.Equal("x3", Text("MenuManager/MinigameEnclosure/FoodNumberText"));
 		Drag("MenuManager/MinigameEnclosure/InteractionContainer/FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
 		Drag("MenuManager/MinigameEnclosure/InteractionContainer/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
 		Drag("MenuManager/MinigameEnclosure/InteractionContainer/CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
 		Assert.Equal(BowlState.Filled, Pen.FoodBowlState);
 		Assert.Equal(BowlState.Filled, Pen.WaterBowlState);
 		Assert.False(Pen.IsDirty);
-		Assert.Equal(food - 1, player.GetNumberOfItems(Pen.Settings.FoodItem));
+		// The food taken from the stock, and its tool put away while the bowl is full.
+		Assert.Equal(2, player.GetNumberOfItems(Pen.Settings.FoodItem));
+		Assert.Equal("x2", Text("MenuManager/MinigameEnclosure/FoodNumberText"));
+		Assert.False(GameObject.Find("MenuManager/MinigameEnclosure/InteractionContainer/FoodDragDrop").GetComponent<UGUIDragDropItem>().IsDraggable);
 
 		// The hamster reacts to a touch, and takes a treat dropped on it.
 		var hamster = Hamster.AnimalController.AnimalAgent;
@@ -244,6 +206,7 @@ public class GameStatemachineTests : IDisposable
 		Assert.Equal("MinigameShower", Menu);
 
 		// Each tool in turn, dragged over the hamster for the shower time.
+		Assert.False(GameObject.Find("MenuManager/MinigameShower/SoapDragAndDrop").GetComponent<UGUIDragDropItem>().IsDraggable);
 		foreach (var tool in new[] { "FirstShower", "Soap", "SecondShower", "Towel" })
 		{
 			var item = GameObject.Find("MenuManager/MinigameShower/" + tool + "DragAndDrop").GetComponent<UGUIDragDropItem>();
@@ -256,6 +219,7 @@ public class GameStatemachineTests : IDisposable
 		Assert.True(Wealth > wealth);
 		FrameLoop.Run(0.5f);
 		Assert.Equal("MinigameEnclosure", Menu);
+		Assert.False(UGUIDragDropItem.IsAnyDrag);
 	}
 
 	[Fact]
@@ -296,7 +260,7 @@ public class GameStatemachineTests : IDisposable
 		AcceptGuest();
 		var house = LocalPlayer.Instance.Record.Buildings.FindFirst(b => b.Settings.Id == "Cat");
 		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouseLocked"));
-		LocalPlayer.Instance.AddCredits(350);
+		LocalPlayer.Instance.AddCredits(200);
 		Program.Tap("World/CatHouse/Enclosure1");
 		FrameLoop.Run(0.5f);
 		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
@@ -310,8 +274,19 @@ public class GameStatemachineTests : IDisposable
 		FrameLoop.Run(0.5f);
 		Click("MenuManager/MinigameEnclosure/UpgradeButton");
 		FrameLoop.Run(0.5f);
-		Click(UIUpgradeDialog.Instance.GetUpgradeButton(1));
+		// The next level's item, its price; bought without the credits, it changes nothing.
+		const string item = "MenuManager/UpgradeDialog/ScrollView/LayoutGroup/UpgradeItem[1]/";
+		Assert.Equal("Scratching post", ScreenPrinter.Find(item + "TitleText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("150", ScreenPrinter.Find(item + "CostsText").GetComponent<UnityEngine.UI.Text>().text);
+		Click(ScreenPrinter.Find(item + "UpgradeButton"), 0.5f);
+		Assert.True(UIUpgradeDialog.Instance.IsActive);
+		Assert.Equal(0, house.GetCurrentLevel());
+
+		LocalPlayer.Instance.AddCredits(150);
+		Click(ScreenPrinter.Find(item + "UpgradeButton"));
 		FrameLoop.Run(0.5f);
+		Assert.False(UIUpgradeDialog.Instance.IsActive);
+		Assert.Equal("Scratching post", Text("MenuManager/LevelUpDialog/TitleText"));
 		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
 		Assert.Equal(1, house.GetCurrentLevel());
 		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse1"));
@@ -319,7 +294,7 @@ public class GameStatemachineTests : IDisposable
 		Assert.NotNull(GameObject.Find("World/CatHouse/Enclosure1/Scratcher/Scratcher"));
 
 		LocalPlayer.Instance.Shutdown();
-		StartGame();
+		Play(1f);
 		house = LocalPlayer.Instance.Record.Buildings.FindFirst(b => b.Settings.Id == "Cat");
 		Assert.Equal(house.GetUpgradeState(1).GuidHash, house.CurrentStateUniqueHash);
 		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse1"));

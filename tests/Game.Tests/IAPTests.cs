@@ -12,16 +12,14 @@ using PetHotel.Platform.Social.Achievements;
 using PetHotel.UI.Dialogs;
 using Prime31;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
 /// The game's store from the start, online, over the billing stand-in: the locked cat house's unlock dialog offers its
 /// item; a purchase is refused as unpaid unless the test pays, and a new install restores what was paid for.
 /// </summary>
-public class IAPTests : IDisposable
+public class IAPTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "iap-" + Guid.NewGuid().ToString("N"));
 	readonly List<string> finished = new List<string>();
 
 	public IAPTests()
@@ -35,16 +33,13 @@ public class IAPTests : IDisposable
 		finished.Add((success ? "bought " : "failed ") + sku + (restored ? " restored" : ""));
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		IAPManager.Instance.OnPurchaseFinished -= Finished;
-		FrameLoop.Reset();
+		base.Dispose();
 		NewStore();
-		Application.internetReachability = NetworkReachability.NotReachable;
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		foreach (var install in new[] { folder, folder + "-new" })
-			if (Directory.Exists(install))
-				Directory.Delete(install, true);
+		if (Directory.Exists(folder + "-new"))
+			Directory.Delete(folder + "-new", true);
 	}
 
 	/// <summary>
@@ -68,22 +63,12 @@ public class IAPTests : IDisposable
 	}
 
 	/// <summary>The game installed in that folder, started and played, then online: the HUD connects the store.</summary>
-	static void Play(string install)
+	static void Install(string install)
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", install);
 		Application.internetReachability = NetworkReachability.NotReachable;
-		FrameLoop.Reset();
-		FirstScene.Build();
-		FrameLoop.Run(3.5f);
-		Click("MenuManager/MainMenu/PlayButton");
-		FrameLoop.Run(3f);
+		Play(3.1f);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		FrameLoop.RunFrames(5);
-	}
-
-	static void Click(string path)
-	{
-		UnityEngine.EventSystems.EventSystem.current.GetComponent<PointerInputModule>().Click(GameObject.Find(path));
 		FrameLoop.RunFrames(5);
 	}
 
@@ -93,7 +78,7 @@ public class IAPTests : IDisposable
 		Program.Tap("World/CatHouse/Enclosure1");
 		FrameLoop.Run(1f);
 		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
-		Click("MenuManager/UnlockBuildingDialog/IapBuyButton");
+		Click("MenuManager/UnlockBuildingDialog/IapBuyButton", 0.1f);
 	}
 
 	static bool CatHouseUnlocked
@@ -108,7 +93,7 @@ public class IAPTests : IDisposable
 	[Fact]
 	public void UnpaidPurchaseIsRefusedAndLeavesTheGameAsItWas()
 	{
-		Play(folder);
+		Install(folder);
 		int credits = LocalPlayer.Instance.Record.Credits;
 		BuyCatHouse();
 
@@ -122,7 +107,7 @@ public class IAPTests : IDisposable
 	[Fact]
 	public void PaidPurchaseUnlocksTheCatHouseAndANewInstallRestoresIt()
 	{
-		Play(folder);
+		Install(folder);
 		GoogleIAB.AcceptPayment("unlock_cat");
 		BuyCatHouse();
 
@@ -133,12 +118,12 @@ public class IAPTests : IDisposable
 		Assert.True(AchievementsManager.Instance.HasUnlockedAchievement("UnlockCat"));
 
 		// A new install knows nothing of it until the options' restore (shown on the iPhone) asks the store.
-		Play(folder + "-new");
+		Install(folder + "-new");
 		Assert.False(CatHouseUnlocked);
 		Application.platform = RuntimePlatform.IPhonePlayer;
-		Click("MenuManager/HUD/OptionsButton");
+		Click("MenuManager/HUD/OptionsButton", 0.1f);
 		Application.platform = RuntimePlatform.LinuxPlayer;
-		Click("MenuManager/OptionsDialog/RestoreButton");
+		Click("MenuManager/OptionsDialog/RestoreButton", 0.1f);
 		Assert.Equal("bought unlock_cat restored", finished[finished.Count - 1]);
 		Assert.True(IAPItemDatabase.GetIAPItemBySku("unlock_cat").IsPurchased);
 		Assert.True(CatHouseUnlocked);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using elbeRo.Localization;
 using elbeRo.UI.Localization;
 using Host;
@@ -10,35 +9,12 @@ using Xunit;
 /// <summary>
 /// The texts of the first scene through the Localizer and its asset from src/Resources.
 /// </summary>
-public class LocalizationTests : IDisposable
+public class LocalizationTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "loca-" + Guid.NewGuid().ToString("N"));
-
-	public LocalizationTests()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		FrameLoop.Reset();
-	}
-
-	public void Dispose()
-	{
-		FrameLoop.Reset();
-		Application.systemLanguage = SystemLanguage.English;
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
-	}
-
 	static void Start(SystemLanguage language)
 	{
 		Application.systemLanguage = language;
-		FirstScene.Build();
-		FrameLoop.Step();
-	}
-
-	static string MainMenuText(string button)
-	{
-		return GameObject.Find("MenuManager/MainMenu/" + button).GetComponent<UnityEngine.UI.Text>().text;
+		SceneTest.Start(0f);
 	}
 
 	[Fact]
@@ -66,7 +42,7 @@ public class LocalizationTests : IDisposable
 		Start(SystemLanguage.German);
 		FrameLoop.Run(3.5f);
 		Assert.Equal("German", Localizer.Instance.CurrentLanguage);
-		Assert.Equal("Spielen", MainMenuText("PlayButton"));
+		Assert.Equal("Spielen", Text("MenuManager/MainMenu/PlayButton"));
 		Assert.Equal(new[] { "English", "German" }, Localizer.Instance.Languages);
 	}
 
@@ -115,7 +91,7 @@ public class LocalizationTests : IDisposable
 		Assert.Equal("Stufe 3", level.GetComponent<UILabel>().text);
 		Assert.Equal("Optionen", headline.GetComponent<UILabel>().text);
 		Assert.Equal("Tage", GameObject.Find("UI Root/Duration/Label").GetComponent<UILabel>().text);
-		Assert.Equal("Erfolge", MainMenuText("AchievementsButton"));
+		Assert.Equal("Erfolge", Text("MenuManager/MainMenu/AchievementsButton"));
 
 		list.value = "Day";
 		Assert.Equal("Tag", GameObject.Find("UI Root/Duration/Label").GetComponent<UILabel>().text);

@@ -16,26 +16,14 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The platform services through the game's own managers, over the SDK stand-ins: ads, achievements, cloud save and
-/// sign-in, and the share buttons.
+/// The platform services through the game's own managers, over the SDK stand-ins: rewarded videos, achievements, cloud
+/// save and sign-in, and the share buttons.
 /// </summary>
-public class PlatformTests : IDisposable
+public class PlatformTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "platform-" + Guid.NewGuid().ToString("N"));
-
 	public PlatformTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		FrameLoop.Reset();
 		PlayGamesPlatform.InitializeInstance(new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build());
-	}
-
-	public void Dispose()
-	{
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
 	}
 
 	static SupersonicManager StartAds()
@@ -54,20 +42,6 @@ public class PlatformTests : IDisposable
 		Scene.Activate(go);
 		FrameLoop.Step();
 		return manager;
-	}
-
-	static void Play()
-	{
-		FirstScene.Build();
-		FrameLoop.Run(3.5f);
-		Click("MenuManager/MainMenu/PlayButton");
-		FrameLoop.Run(3f);
-	}
-
-	static void Click(string path)
-	{
-		UnityEngine.EventSystems.EventSystem.current.GetComponent<UnityEngine.EventSystems.PointerInputModule>().Click(GameObject.Find(path));
-		FrameLoop.Step();
 	}
 
 	#region Ads
@@ -97,31 +71,6 @@ public class PlatformTests : IDisposable
 		Assert.Equal(new[] { true, false, false }, results);
 	}
 
-	[Fact]
-	public void DayEndShowsAnInterstitial()
-	{
-		IronSource.InterstitialAvailable = true;
-		int shown = 0;
-		Action counter = () => shown++;
-		IronSourceEvents.onInterstitialAdShowSucceededEvent += counter;
-		try
-		{
-			Play();
-
-			// The day-end dialog preloads an interstitial as it opens and shows it as it closes.
-			Click("MenuManager/HUD/CycleDayButton");
-			Assert.Equal(0, shown);
-			FrameLoop.Run(6f);
-			Assert.Equal(1, shown);
-			Assert.Equal(2, LocalPlayer.Instance.Record.Days);
-		}
-		finally
-		{
-			IronSourceEvents.onInterstitialAdShowSucceededEvent -= counter;
-			IronSource.InterstitialAvailable = false;
-		}
-	}
-
 	#endregion
 
 	#region Achievements, sign-in and cloud save
@@ -130,7 +79,7 @@ public class PlatformTests : IDisposable
 	public void AchievementsTheLocalPlayerTracksAreReportedWhenComplete()
 	{
 		PlayGamesPlatform.SignInSucceeds = true;
-		Play();
+		Play(3f);
 		var manager = AchievementsManager.Instance;
 		Assert.True(manager.IsAuthenticated);
 
@@ -205,15 +154,11 @@ public class PlatformTests : IDisposable
 	#endregion
 
 	[Fact]
-	public void ShareButtonsHideThemselves()
+	public void TheMainMenusShareButtonsHideThemselves()
 	{
-		var menu = Scene.Root("Menu");
-		var facebook = Scene.Child(menu, "Facebook");
-		var twitter = Scene.Child(menu, "Twitter");
-		Scene.Add<UIShareFacebookButton>(facebook);
-		Scene.Add<UIShareTwitterButton>(twitter);
-		Scene.Activate(menu);
-		Assert.False(facebook.activeSelf);
-		Assert.False(twitter.activeSelf);
+		Start(3.5f);
+		var menu = GameObject.Find("MenuManager/MainMenu").transform;
+		Assert.False(menu.Find("ShareFacebookButton").gameObject.activeSelf);
+		Assert.False(menu.Find("ShareTwitterButton").gameObject.activeSelf);
 	}
 }

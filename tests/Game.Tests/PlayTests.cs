@@ -11,38 +11,25 @@ using Xunit;
 /// README's "A whole play" as written: its two starts, the second on the first one's data folder, typed through the
 /// start's own commands on the objects FirstScene builds; the screens show README's excerpts in their order.
 /// </summary>
-public class PlayTests : IDisposable
+public class PlayTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));
 	readonly TextWriter console = Console.Out;
 
-	public PlayTests()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-	}
-
-	public void Dispose()
+	public override void Dispose()
 	{
 		Console.SetOut(console);
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
+		base.Dispose();
 	}
 
 	/// <summary>
-	/// One start as the host runs it, fed these lines; returns what it printed. A start is a new process: its Random
-	/// begins at the stand-in's seed, and its end takes the player in memory with it (shut down while its scene stands,
-	/// as the HUD's Home button does) and the game's flag of a quitting application.
+	/// One start as the host runs it, fed these lines; returns what it printed. Its end takes the player in memory with
+	/// it (shut down while its scene stands, as the HUD's Home button does) and the game's flag of a quitting application.
 	/// </summary>
-	static string Start(IEnumerable<string> lines)
+	static string Run(IEnumerable<string> lines)
 	{
 		var output = new StringWriter();
 		Console.SetOut(output);
-		FrameLoop.Reset();
-		UnityEngine.Random.InitState(0);
-		FirstScene.Build();
-		FrameLoop.Step();
+		Start(0f);
 		foreach (var line in lines)
 			if (!Program.Run(line))
 				break;
@@ -73,7 +60,7 @@ public class PlayTests : IDisposable
 		Assert.Equal(2, starts.Count);
 		Assert.NotEmpty(excerpts);
 
-		var shown = string.Concat(starts.Select(Start));
+		var shown = string.Concat(starts.Select(Run));
 		int at = 0;
 		foreach (var excerpt in excerpts)
 		{

@@ -1,26 +1,10 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using PetHotel.GameLogic.World.Buildings.Statemachine;
 using UnityEngine;
 using Xunit;
 
-public class PlayerPrefsManagerTests : IDisposable
+public class PlayerPrefsManagerTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
-
-	public PlayerPrefsManagerTests()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		FrameLoop.Reset();
-	}
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		Directory.Delete(folder, true);
-	}
-
 	[Fact]
 	public void SavedPrefsAndRecordsAreThereAfterARestart()
 	{

@@ -1,9 +1,6 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using elbeRo.Database;
-using Host;
 using PetHotel.Events.Player;
 using PetHotel.Events.Player.Inventory;
 using PetHotel.GameLogic.Animals;
@@ -11,61 +8,26 @@ using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Missions;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.World.Buildings;
-using PetHotel.Platform.Ads;
 using PetHotel.Platform.Social.Achievements;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
 /// The player's jobs in the first scene as the start builds it, after the main menu's Play: the saved record,
 /// credits, inventory, care, missions and the day, through the player's calls and the dialogs' buttons.
 /// </summary>
-public class PlayerTests : IDisposable
+public class PlayerTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
-
 	public PlayerTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		StartGame();
-	}
-
-	public void Dispose()
-	{
-		Player.Shutdown();
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
+		Play(3f);
 	}
 
 	static LocalPlayer Player { get { return LocalPlayer.Instance; } }
 
 	/// <summary>The hamster house's first pen, unlocked for a new player.</summary>
 	static EnclosureRecord Pen { get { return Player.Record.Buildings.FindFirstEnclosure(e => e.Settings.Id == "Hamster.Enclosure1"); } }
-
-	/// <summary>The start up to the world: the splash screen, then Play.</summary>
-	static void StartGame()
-	{
-		FrameLoop.Reset();
-		FirstScene.Build();
-		FrameLoop.Run(3.5f);
-		Click("MenuManager/MainMenu/PlayButton");
-		FrameLoop.Run(2f);
-	}
-
-	static void Click(string path)
-	{
-		UnityEngine.EventSystems.EventSystem.current.GetComponent<PointerInputModule>().Click(GameObject.Find(path));
-		FrameLoop.Run(1f);
-	}
-
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
-	}
 
 	static ItemSettings Item(string id)
 	{
@@ -78,7 +40,7 @@ public class PlayerTests : IDisposable
 	static AnimalRecord Guest()
 	{
 		Assert.Equal("Lily brings Hammy, a Hamster, for 2 Days.", Text("MenuManager/MissionStartDialog/BriefingTextLabel"));
-		Click("MenuManager/MissionStartDialog/AcceptButton");
+		Click("MenuManager/MissionStartDialog/AcceptButton", 1f);
 		return Pen.GetAnimal(0);
 	}
 
@@ -106,7 +68,7 @@ public class PlayerTests : IDisposable
 		Player.AddItem(new ItemRecord(Item("RodentTreat")));
 		Guest();
 		Player.Shutdown();
-		StartGame();
+		Play(3f);
 
 		Assert.Equal(record.Guid, Player.Record.Guid);
 		Assert.Equal(40, Player.Record.Credits);
@@ -194,14 +156,14 @@ public class PlayerTests : IDisposable
 		var result = MissionAcceptResult.Failed;
 		Assert.True(MissionManager.Instance.StartRandomMission(Player, pen, (m, r) => { mission = m; result = r; }));
 		FrameLoop.Run(1f);
-		Click("MenuManager/MissionStartDialog/SkipButton");
+		Click("MenuManager/MissionStartDialog/SkipButton", 1f);
 		Assert.Equal(MissionAcceptResult.Denied, result);
 		Assert.True(pen.IsEmpty);
 
 		Assert.True(MissionManager.Instance.StartRandomMission(Player, pen, (m, r) => { mission = m; result = r; }));
 		FrameLoop.Run(1f);
 		string briefing = Text("MenuManager/MissionStartDialog/BriefingTextLabel");
-		Click("MenuManager/MissionStartDialog/AcceptButton");
+		Click("MenuManager/MissionStartDialog/AcceptButton", 1f);
 		Assert.Equal(MissionAcceptResult.Accepted, result);
 		Assert.Equal(mission.GetLocalizedBriefing(), briefing);
 		// The one mission for cats; its guest is picked up by another owner.
@@ -242,15 +204,17 @@ public class PlayerTests : IDisposable
 		Assert.False(EndDay());
 		Assert.True(UIMissionFinishDialog.Instance.IsActive);
 		Assert.Equal("Lily picks up Hammy after 2 Days. It was all right.", Text("MenuManager/MissionFinishDialog/DebriefingTextLabel"));
-		Click("MenuManager/MissionFinishDialog/BonusButton");
+		// 2 days at 10 + 50 for satisfaction 2, times 2 for the watched video.
+		Assert.Equal("70", Text("MenuManager/MissionFinishDialog/RewardCreditsText"));
+		Click("MenuManager/MissionFinishDialog/BonusButton", 1f);
 		FrameLoop.Run(8f);
-		IronSource.RewardedVideoAvailable = false;
 
-		// (2 days at 10 + 50 for satisfaction 2) times 2 for the watched video.
 		Assert.Equal(140, Player.Record.Credits);
 		Assert.Equal(3, Player.Record.Days);
 		Assert.False(Player.Record.Missions.Contains(mission));
 		Assert.Null(UnityEngine.Object.FindObjectOfType<HamsterAgent>());
+		// The new day's guest asks for the empty pen.
+		Assert.True(UIMissionStartDialog.Instance.IsActive);
 	}
 
 	[Fact]

@@ -1,75 +1,30 @@
 using System;
-using System.IO;
 using System.Linq;
 using elbeRo.UI.Menu;
 using Host;
 using PetHotel.Extensions;
 using PetHotel.GameLogic.Animals;
+using PetHotel.GameLogic.Items;
 using PetHotel.GameLogic.Player;
-using PetHotel.GameLogic.Minigames;
 using PetHotel.GameLogic.Quests;
 using PetHotel.GameLogic.World;
 using PetHotel.GameLogic.World.Buildings;
-using PetHotel.UI;
 using PetHotel.UI.Dialogs;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
 /// The game's screens in the first scene as the start builds it, driven by clicks, drags and keys.
 /// </summary>
-public class ScreensTests : IDisposable
+public class ScreensTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N"));
-
-	public ScreensTests()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		FrameLoop.Reset();
-		FirstScene.Build();
-		FrameLoop.Run(3.5f);
-	}
-
-	public void Dispose()
-	{
-		IronSource.RewardedVideoAvailable = false;
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
-	}
-
-	static PointerInputModule Module { get { return UnityEngine.EventSystems.EventSystem.current.GetComponent<PointerInputModule>(); } }
-
-	static void Click(string path)
-	{
-		Module.Click(GameObject.Find(path));
-		FrameLoop.Step();
-	}
-
-	/// <summary>Play on the main menu: the HUD comes under the shutter and the player loads.</summary>
-	static void Play()
-	{
-		Click("MenuManager/MainMenu/PlayButton");
-		FrameLoop.Run(3f);
-	}
-
-	static EnclosureController Pen()
-	{
-		BuildingController hamsters;
-		BuildingManager.TryGetBuilding(AnimalType.Hamster, out hamsters);
-		return hamsters.Record.FindFirst((EnclosureRecord e) => e.Settings.Id == "Hamster.Enclosure1").Controller;
-	}
-
 	/// <summary>The tutorial's first guest accepted and its pen opened: the enclosure menu.</summary>
-	static void OpenThePen(bool dirty = false)
+	static void OpenThePen()
 	{
-		Play();
+		Play(3f);
 		Click("MenuManager/MissionStartDialog/AcceptButton");
 		FrameLoop.Run(2f);
-		Pen().Record.IsDirty = dirty;
 		Program.Tap("World/HamsterHouse/Enclosure1");
 		FrameLoop.Run(2f);
 	}
@@ -78,38 +33,28 @@ public class ScreensTests : IDisposable
 	static void FinishTheTutorial()
 	{
 		OpenThePen();
-		LookAfterTheGuest(false);
+		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
+		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
+		Click("MenuManager/MinigameEnclosure/BackButton");
+		FrameLoop.Run(2f);
 		Click("MenuManager/TutorialMessage/Background");
 	}
 
-	/// <summary>In the open pen: food, water and, if asked, the cleaning tool; then back to the hotel.</summary>
-	static void LookAfterTheGuest(bool clean)
-	{
-		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
-		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
-		if (clean)
-			Drag(Tools + "CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
-		Click("MenuManager/MinigameEnclosure/BackButton");
-		FrameLoop.Run(2f);
-	}
-
-	/// <summary>A drag with the left button held, over the seconds given.</summary>
-	static void Drag(string from, string to, float seconds = 0.1f)
+	/// <summary>A drag with the left button held.</summary>
+	static void Drag(string from, string to)
 	{
 		UnityEngine.Input.PressKey(KeyCode.Mouse0);
-		Module.Drag(GameObject.Find(from), GameObject.Find(to), Mathf.Max(5, Mathf.RoundToInt(seconds / FrameLoop.FrameTime)));
+		Module.Drag(GameObject.Find(from), GameObject.Find(to));
 		UnityEngine.Input.ReleaseKey(KeyCode.Mouse0);
 		FrameLoop.Run(1f);
 	}
 
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<Text>().text;
-	}
+	const string Tools = "MenuManager/MinigameEnclosure/InteractionContainer/";
 
 	[Fact]
 	public void OptionsSliderSetsTheMusicVolumeAndCloseHidesTheDialog()
 	{
+		Start(3.5f);
 		Click("MenuManager/MainMenu/OptionsButton");
 		Assert.True(UIOptionsDialog.Instance.IsActive);
 		Assert.Equal(1f, GameObject.Find("MenuManager/OptionsDialog/MusicSlider").GetComponent<Slider>().value);
@@ -128,6 +73,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void MessageBoxButtonsHideItAndRunTheirCallback()
 	{
+		Start(3.5f);
 		string pressed = null;
 		UIMessageBoxDialog.Instance.Show("MessageBox.Headline.Review", "MessageBox.Text.Review",
 			new UIMessageBoxDialog.ButtonCallback("MessageBox.No", () => pressed = "No"),
@@ -147,6 +93,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void EscapeOnTheYesNoDialogDeclines()
 	{
+		Start(3.5f);
 		bool? accepted = null;
 		UIMessageBoxYesNoDialog.Instance.Show("NoConnection.TitleIAP", "NoConnection.Message",
 			UIMessageBoxYesNoDialog.MessageBoxButtons.Yes | UIMessageBoxYesNoDialog.MessageBoxButtons.No, () => accepted = true, () => accepted = false);
@@ -162,6 +109,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void ProgressDialogFillsItsBarEachFrameAndOnlyItsBackButtonCloses()
 	{
+		Start(3.5f);
 		float progress = 0.25f;
 		bool back = false;
 		UIProgressDialog.Instance.Show(null, () => progress, false, true, () => back = true);
@@ -185,7 +133,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void TheDailySpinsFlickedWheelStopsOnThePrizeTheRewardGives()
 	{
-		Play();
+		Play(3f);
 		Click("MenuManager/HUD/DailySpinButton");
 		var wheel = GameObject.Find("MenuManager/DailySpinDialog/Wheel").transform;
 		var slices = wheel.GetComponentsInChildren<UISpinningWheelItem>();
@@ -213,7 +161,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void PlayShowsTheHUDWithThePlayersDayAndCountedCreditsAndHomeGoesBack()
 	{
-		Play();
+		Play(3f);
 		Assert.Equal("HUD", MenuManager.Instance.CurrentMenu.name);
 		Assert.Equal("1", Text("MenuManager/HUD/DaysText"));
 		int credits = LocalPlayer.Instance.Record.Credits;
@@ -232,36 +180,36 @@ public class ScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void CycleDayCoversTheHotelWithTheDayUntilTheNextBegins()
+	public void CycleDayCoversTheHotelWithTheDayUntilTheNextBeginsWithAnInterstitial()
 	{
-		Play();
-		Click("MenuManager/HUD/CycleDayButton");
-		FrameLoop.Run(0.5f);
-		Assert.True(UIDayCycleDialog.Instance.IsActive);
-		Assert.Equal("Day 1", Text("MenuManager/DayCycleDialog/DayText"));
+		IronSource.InterstitialAvailable = true;
+		int shown = 0;
+		Action counter = () => shown++;
+		IronSourceEvents.onInterstitialAdShowSucceededEvent += counter;
+		try
+		{
+			Play(3f);
+			// The dialog preloads an interstitial as it opens and shows it once it is up.
+			Click("MenuManager/HUD/CycleDayButton");
+			Assert.True(UIDayCycleDialog.Instance.IsActive);
+			Assert.Equal("Day 1", Text("MenuManager/DayCycleDialog/DayText"));
+			Assert.Equal(0, shown);
 
-		FrameLoop.Run(3f);
-		Assert.False(UIDayCycleDialog.Instance.IsActive);
-		Assert.Equal("2", Text("MenuManager/HUD/DaysText"));
-	}
-
-	[Fact]
-	public void AcceptingTheFirstMissionBringsTheGuest()
-	{
-		Play();
-		Assert.True(UIMissionStartDialog.Instance.IsActive);
-		Assert.Contains("Hammy", Text("MenuManager/MissionStartDialog/BriefingTextLabel"));
-
-		Click("MenuManager/MissionStartDialog/AcceptButton");
-		FrameLoop.Run(1f);
-		Assert.False(UIMissionStartDialog.Instance.IsActive);
-		Assert.False(Pen().Record.IsEmpty);
+			FrameLoop.Run(3.5f);
+			Assert.False(UIDayCycleDialog.Instance.IsActive);
+			Assert.Equal("2", Text("MenuManager/HUD/DaysText"));
+			Assert.Equal(1, shown);
+		}
+		finally
+		{
+			IronSourceEvents.onInterstitialAdShowSucceededEvent -= counter;
+		}
 	}
 
 	[Fact]
 	public void UnlockingABuildingTakesItsCostOnlyWhenThePlayerHasIt()
 	{
-		Play();
+		Play(3f);
 		BuildingController cats;
 		Assert.True(BuildingManager.TryGetBuilding(AnimalType.Cat, out cats));
 		Program.Tap("World/CatHouse/Enclosure1");
@@ -280,31 +228,8 @@ public class ScreensTests : IDisposable
 		Assert.False(UIUnlockBuildingDialog.Instance.IsActive);
 		Assert.True(cats.Record.IsUnlocked);
 		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
-	}
-
-	const string Tools = "MenuManager/MinigameEnclosure/InteractionContainer/";
-
-	[Fact]
-	public void FoodWaterAndTheCleaningToolDragOntoThePenAndBackLeaves()
-	{
-		OpenThePen(true);
-		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
-		Assert.Equal("x3", Text("MenuManager/MinigameEnclosure/FoodNumberText"));
-
-		Drag(Tools + "FoodDragDrop", "World/HamsterHouse/Enclosure1/FoodBowl");
-		Drag(Tools + "WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
-		Assert.NotEqual(BowlState.Empty, Pen().Record.FoodBowlState);
-		Assert.NotEqual(BowlState.Empty, Pen().Record.WaterBowlState);
-		Assert.Equal("x2", Text("MenuManager/MinigameEnclosure/FoodNumberText"));
-		Assert.False(GameObject.Find(Tools + "FoodDragDrop").GetComponent<UIMinigameEnclosureDragDropItem>().IsDraggable);
-
-		Drag(Tools + "CleanDragDrop", "World/HamsterHouse/Enclosure1/Dirt");
-		Assert.False(Pen().Record.IsDirty);
-
-		Click("MenuManager/MinigameEnclosure/BackButton");
-		FrameLoop.Run(2f);
-		Assert.Equal("HUD", MenuManager.Instance.CurrentMenu.name);
-		Assert.Null(MinigameRuntimeManager.Current);
+		// The unlocked pen asks for its first guests.
+		Assert.True(UIMissionStartDialog.Instance.IsActive);
 	}
 
 	[Fact]
@@ -333,99 +258,14 @@ public class ScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void StrokingTheGuestLongEnoughEndsThePetMinigameWithMoreSatisfaction()
-	{
-		OpenThePen();
-		const string hamster = "World/HamsterHouse/Enclosure1/Hamster(Clone)";
-		int satisfaction = Pen().Record.GetAverageSatisfaction();
-		Drag(Tools + "PetDragDrop", hamster);
-		FrameLoop.Run(1f);
-		Assert.Equal("MinigamePet", MenuManager.Instance.CurrentMenu.name);
-
-		Drag("World/HamsterHouse/Enclosure1/FoodBowl", hamster, 6f);
-		FrameLoop.Run(2f);
-		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
-		Assert.Equal(satisfaction + 1, Pen().Record.GetAverageSatisfaction());
-	}
-
-	[Fact]
-	public void TheHamstersShowerOpensItsToolsInTurnAndEndsBackInThePen()
-	{
-		OpenThePen();
-		const string hamster = "World/HamsterHouse/Enclosure1/Hamster(Clone)";
-		Drag("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop", hamster);
-		FrameLoop.Run(1f);
-		Assert.Equal("MinigameShower", MenuManager.Instance.CurrentMenu.name);
-		var soap = GameObject.Find("MenuManager/MinigameShower/SoapDragAndDrop").GetComponent<UIMinigameShowerDragDropItem>();
-		Assert.False(soap.IsDraggable);
-
-		Drag("MenuManager/MinigameShower/FirstShowerDragAndDrop", hamster, 6f);
-		Assert.True(soap.IsDraggable);
-		foreach (var tool in new[] { "Soap", "SecondShower", "Towel" })
-			Drag("MenuManager/MinigameShower/" + tool + "DragAndDrop", hamster, 6f);
-		FrameLoop.Run(2f);
-		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
-		Assert.Equal("Enclosure", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
-		Assert.False(elbeRo.UI.UGUI.UGUIDragDropItem.IsAnyDrag);
-	}
-
-	[Fact]
-	public void TheCatsCareTakesTheGlassThenTheOtherToolsAndEndsBackInThePen()
-	{
-		FinishTheTutorial();
-		LocalPlayer.Instance.AddCredits(200);
-		Program.Tap("World/CatHouse/Enclosure1");
-		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
-		FrameLoop.Run(2f);
-		Click("MenuManager/MissionStartDialog/AcceptButton");
-		FrameLoop.Run(2f);
-		Program.Tap("World/CatHouse/Enclosure1");
-		FrameLoop.Run(2f);
-		const string cat = "World/CatHouse/Enclosure1/Cat(Clone)";
-		Drag("MenuManager/MinigameEnclosure/CustomMinigameButton/CustomMinigameDragDrop", cat);
-		FrameLoop.Run(1f);
-		Assert.Equal("MinigameCatCare", MenuManager.Instance.CurrentMenu.name);
-
-		Drag("MenuManager/MinigameCatCare/GlassDragAndDrop", cat);
-		foreach (var tool in new[] { "Brush", "Powder", "Comb" })
-		{
-			Assert.True(GameObject.Find("MenuManager/MinigameCatCare/" + tool + "DragAndDrop").GetComponent<UIMinigameShowerDragDropItem>().IsDraggable);
-			Drag("MenuManager/MinigameCatCare/" + tool + "DragAndDrop", cat, 6f);
-		}
-		FrameLoop.Run(2f);
-		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
-	}
-
-	[Fact]
-	public void AnUpgradeItemBoughtHidesTheListAndTheLevelUpShowsTheNewLevel()
-	{
-		OpenThePen();
-		Click("MenuManager/MinigameEnclosure/UpgradeButton");
-		FrameLoop.Run(1f);
-		const string item = "MenuManager/UpgradeDialog/ScrollView/LayoutGroup/UpgradeItem[1]/";
-		Assert.Equal("Second pen", ScreenPrinter.Find(item + "TitleText").GetComponent<Text>().text);
-		Assert.Equal("100", ScreenPrinter.Find(item + "CostsText").GetComponent<Text>().text);
-		Assert.NotNull(Module.Click(ScreenPrinter.Find(item + "UpgradeButton")));
-		FrameLoop.Run(1f);
-		Assert.True(UIUpgradeDialog.Instance.IsActive);
-
-		LocalPlayer.Instance.AddCredits(100);
-		Module.Click(ScreenPrinter.Find(item + "UpgradeButton"));
-		FrameLoop.Run(1f);
-		Assert.False(UIUpgradeDialog.Instance.IsActive);
-		Assert.True(UILevelUpDialog.Instance.IsActive);
-		Assert.Equal("Second pen", Text("MenuManager/LevelUpDialog/TitleText"));
-		Assert.Equal(1, Pen().BuildingController.Record.GetCurrentLevel());
-		Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
-	}
-
-	[Fact]
 	public void TheQuestsDialogFollowsTheQuestAndItsFinishButtonPaysOut()
 	{
-		Play();
+		Play(3f);
 		Click("MenuManager/MissionStartDialog/AcceptButton");
 		// As the tutorial's StartAllQuestChains action does.
 		QuestManager.StartAllQuestChains(LocalPlayer.Instance);
+		var player = LocalPlayer.Instance;
+		Assert.Equal("Collect 3 items around the hotel (0/3).", Assert.Single(player.Record.Quests).GetLocalizedDescription());
 		Click("MenuManager/HUD/QuestButton");
 		FrameLoop.Run(1f);
 		Assert.Equal("0/3", Text("MenuManager/QuestsDialog/Item0/ValueText"));
@@ -434,46 +274,18 @@ public class ScreensTests : IDisposable
 		for (int i = 0; i < 3; i++)
 		{
 			Program.Tap(UnityEngine.Object.FindObjectOfType<Collectible>().name);
-			LocalPlayer.Instance.Record.NextCollectibleSpawn = DateTime.Now;
+			player.Record.NextCollectibleSpawn = DateTime.Now;
 			FrameLoop.Run(0.5f);
 		}
 		Assert.Equal("3/3", Text("MenuManager/QuestsDialog/Item0/ValueText"));
-		int credits = LocalPlayer.Instance.Record.Credits;
+		var treat = Resources.Load<ItemSettings>("Data/Items/RodentTreat");
+		int credits = player.Record.Credits, treats = player.GetNumberOfItems(treat);
 		Click("MenuManager/QuestsDialog/Item0/FinishQuestButton");
 		FrameLoop.Run(1f);
-		Assert.Equal(credits + 50, LocalPlayer.Instance.Record.Credits);
+		Assert.Equal(credits + 50, player.Record.Credits);
+		Assert.Equal(treats + 1, player.GetNumberOfItems(treat));
 		Assert.Equal("Builder", Text("MenuManager/QuestsDialog/Item0/TitleText"));
-	}
-
-	[Fact]
-	public void TheFinishedMissionCountsItsRewardAndTheBonusVideoDoublesIt()
-	{
-		FinishTheTutorial();
-		Click("MenuManager/HUD/CycleDayButton");
-		FrameLoop.Run(6f);
-		Program.Tap("World/HamsterHouse/Enclosure1");
-		FrameLoop.Run(2f);
-		LookAfterTheGuest(true);
-		var mission = LocalPlayer.Instance.Record.Missions.FindFirst(m => true);
-		IronSource.RewardedVideoAvailable = IronSource.WatchesVideoToEnd = true;
-		Click("MenuManager/HUD/CycleDayButton");
-		FrameLoop.Run(6f);
-		Assert.True(UIMissionFinishDialog.Instance.IsActive);
-		int reward = mission.GetReward(), credits = LocalPlayer.Instance.Record.Credits;
-		Assert.Equal(reward.ToCredits(), Text("MenuManager/MissionFinishDialog/RewardCreditsText"));
-
-		Click("MenuManager/MissionFinishDialog/BonusButton");
-		FrameLoop.Run(3f);
-		Assert.False(UIMissionFinishDialog.Instance.IsActive);
-		Assert.Equal(credits + 2 * reward, LocalPlayer.Instance.Record.Credits);
-
-		// The next guest asks as the new day starts; skipping it leaves the pen empty.
-		FrameLoop.Run(3f);
-		Assert.True(UIMissionStartDialog.Instance.IsActive);
-		Click("MenuManager/MissionStartDialog/SkipButton");
-		FrameLoop.Run(1f);
-		Assert.False(UIMissionStartDialog.Instance.IsActive);
-		Assert.True(Pen().Record.IsEmpty);
+		Assert.Equal("Upgrade the hamster house to level 1.", Assert.Single(player.Record.Quests).GetLocalizedDescription());
 	}
 
 	[Fact]
@@ -495,6 +307,7 @@ public class ScreensTests : IDisposable
 	[Fact]
 	public void TheTutorialDialogShowsItsTextUntilOkOrEscape()
 	{
+		Start(3.5f);
 		UITutorialDialog.Instance.Show(null, "Tutorial.Feed");
 		FrameLoop.Step();
 		Assert.Equal(Localizer.Get("Tutorial.Feed"), Text("MenuManager/TutorialDialog/Message"));

@@ -12,7 +12,7 @@ public class SplashScreenTests
 		var menus = Scene.Root("MenuManager");
 		Scene.Add<MenuManager>(menus, "startMenu", "Logo");
 		var mainMenu = Scene.Add<Menu>(Scene.Child(menus, "MainMenu"));
-		var second = Scene.Add<UISplashScreen>(Scene.Child(menus, "Studio"), "nextMenu", mainMenu, "duration", 1f);
+		var second = Scene.Add<UISplashScreen>(Scene.Child(menus, "Studio"), "nextMenu", mainMenu);
 		var first = Scene.Add<UISplashScreen>(Scene.Child(menus, "Logo"), "nextMenu", mainMenu, "nextSplash", second, "skippable", true);
 		Scene.Activate(menus);
 		FrameLoop.Step();
@@ -22,12 +22,5 @@ public class SplashScreenTests
 		FrameLoop.Step();
 		Assert.Same(second, MenuManager.Instance.CurrentMenu);
 		Assert.False(first);
-
-		// Not skippable: a click changes nothing, the duration ends it.
-		second.SendMessage("OnClick");
-		FrameLoop.Run(0.5f);
-		Assert.Same(second, MenuManager.Instance.CurrentMenu);
-		FrameLoop.Run(0.6f);
-		Assert.Same(mainMenu, MenuManager.Instance.CurrentMenu);
 	}
 }

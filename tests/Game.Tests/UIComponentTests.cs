@@ -156,9 +156,7 @@ public class UIComponentTests
 	[Fact]
 	public void UISoundPlaysOnceAPress()
 	{
-		var click = ScriptableObject.CreateInstance<AudioObject>();
-		click.name = "Click";
-		Scene.Set(click, "clips", new[] { new AudioObjectClip { clip = AudioClip.Create("click", 22050, 1, 44100, false) } });
+		var click = Resources.Load<AudioObject>("Audio/Sfx/ButtonClick");
 		var button = Scene.Root("Button");
 		Scene.Add<UISound>(button, "audioObject", click, "trigger", UISound.Trigger.OnPress);
 		Scene.Activate(button);

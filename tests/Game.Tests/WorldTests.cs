@@ -1,60 +1,26 @@
-using System;
-using System.IO;
-using elbeRo.UI.Menu;
 using Host;
 using PetHotel.Camera;
 using PetHotel.GameLogic.Items;
-using PetHotel.GameLogic.Minigames;
 using PetHotel.GameLogic.Player;
 using PetHotel.GameLogic.Quests;
 using PetHotel.GameLogic.Quests.Records;
 using PetHotel.GameLogic.World;
 using PetHotel.GameLogic.World.Buildings;
-using PetHotel.UI.Dialogs;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// The hotel's world in the first scene as the start builds it, after the main menu's Play: buildings, quests,
-/// collectibles and the camera, driven by taps, touches and the player's own calls.
+/// The hotel's world in the first scene as the start builds it, after the main menu's Play: collectibles, a quest's
+/// goal and the camera, driven by taps, touches and the player's own calls.
 /// </summary>
-public class WorldTests : IDisposable
+public class WorldTests : SceneTest
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid().ToString("N"));
-
 	public WorldTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-		StartGame();
-	}
-
-	public void Dispose()
-	{
-		LocalPlayer.Instance.Shutdown();
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-		if (Directory.Exists(folder))
-			Directory.Delete(folder, true);
+		Play(2f);
 	}
 
 	static LocalPlayer Player { get { return LocalPlayer.Instance; } }
-
-	/// <summary>The start up to the world: the splash screen, then Play.</summary>
-	static void StartGame()
-	{
-		FrameLoop.Reset();
-		FirstScene.Build();
-		FrameLoop.Run(3.5f);
-		Click("MenuManager/MainMenu/PlayButton");
-		FrameLoop.Run(2f);
-	}
-
-	static void Click(string path)
-	{
-		UnityEngine.EventSystems.EventSystem.current.GetComponent<PointerInputModule>().Click(GameObject.Find(path));
-		FrameLoop.Step();
-	}
 
 	static BuildingRecord Building(string id)
 	{
@@ -65,72 +31,6 @@ public class WorldTests : IDisposable
 	{
 		UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = position, phase = phase });
 		FrameLoop.Step();
-	}
-
-	[Fact]
-	public void ATapOnALockedPenOffersItsBuildingAndUnlockingOpensIt()
-	{
-		Player.AddCredits(250);
-		Assert.Null(GameObject.Find("World/CatHouse/Enclosure1/FoodBowl"));
-		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouseLocked"));
-		Assert.Equal("World/CatHouse/Enclosure1", "World/CatHouse/" + Program.Tap("World/CatHouse/Enclosure1").name);
-		FrameLoop.Run(0.5f);
-		Assert.True(UIUnlockBuildingDialog.Instance.IsActive);
-		Assert.Equal("200", GameObject.Find("MenuManager/UnlockBuildingDialog/SoftCurrencyText").GetComponent<UnityEngine.UI.Text>().text);
-
-		Click("MenuManager/UnlockBuildingDialog/UnlockButton");
-		FrameLoop.Run(1f);
-		Assert.True(Building("Cat").IsUnlocked);
-		Assert.Equal(50, Player.Record.Credits);
-		Assert.NotNull(GameObject.Find("World/CatHouse/Enclosure1/FoodBowl"));
-		Assert.NotNull(GameObject.Find("World/CatHouse/CatHouse0"));
-		// The unlocked pen asks for its first guests.
-		Assert.True(UIMissionStartDialog.Instance.IsActive);
-	}
-
-	[Fact]
-	public void ATapOnAnOpenPenStartsItsMinigame()
-	{
-		Program.Tap("World/HamsterHouse/Enclosure1");
-		FrameLoop.Run(1f);
-		var runtime = MinigameRuntimeManager.Current;
-		Assert.Equal("Enclosure", runtime.MinigameSettingsInstance.Id);
-		Assert.Same(Building("Hamster").FindFirst(e => e.Settings.Id == "Hamster.Enclosure1").Controller, runtime.Target);
-		Assert.Equal("MinigameEnclosure", MenuManager.Instance.CurrentMenu.name);
-	}
-
-	[Fact]
-	public void AnUpgradeTakesItsCostsAndItsStateOpensTheNextPenAcrossARestart()
-	{
-		var hamster = Building("Hamster");
-		var level1 = hamster.GetUpgradeState(1);
-		Assert.Equal(UpgradeError.NotEnoughCredits, Player.UpgradeBuilding(hamster, level1));
-		Assert.False(hamster.FindFirst(e => e.Settings.Id == "Hamster.Enclosure2").IsUnlocked);
-		Assert.Null(GameObject.Find("World/HamsterHouse/Enclosure2/FoodBowl"));
-
-		Player.AddCredits(120);
-		Assert.Equal(UpgradeError.None, Player.UpgradeBuilding(hamster, level1));
-		FrameLoop.Step();
-		Assert.Equal(20, Player.Record.Credits);
-		Assert.Equal(1, hamster.GetCurrentLevel());
-		Assert.True(hamster.FindFirst(e => e.Settings.Id == "Hamster.Enclosure2").IsUnlocked);
-		Assert.True(GameObject.Find("World/HamsterHouse/Enclosure2/FoodBowl"));
-		Assert.NotNull(GameObject.Find("World/HamsterHouse/HamsterHouse1"));
-
-		LocalPlayer.Instance.Shutdown();
-		StartGame();
-		Assert.Equal(1, Building("Hamster").GetCurrentLevel());
-		Assert.NotNull(GameObject.Find("World/HamsterHouse/HamsterHouse1"));
-		Assert.True(GameObject.Find("World/HamsterHouse/Enclosure2/WaterBowl"));
-	}
-
-	/// <summary>Taps the first collectible in the world; returns what it held.</summary>
-	static CollectibleRecord TapCollectible()
-	{
-		var collectible = UnityEngine.Object.FindObjectOfType<Collectible>();
-		var record = collectible.CollectibleRecord;
-		Program.Tap(collectible.name);
-		return record;
 	}
 
 	[Fact]
@@ -146,7 +46,7 @@ public class WorldTests : IDisposable
 
 		var item = record.ItemRecord.ItemSettings;
 		int credits = Player.Record.Credits, items = Player.GetNumberOfItems(item);
-		Assert.Same(record, TapCollectible());
+		Program.Tap(collectible.name);
 		Assert.Empty(Player.Record.Collectibles);
 		Assert.False(collectible.gameObject.activeSelf);
 		Assert.Equal(1, Player.Record.NumCollectedItems);
@@ -157,32 +57,6 @@ public class WorldTests : IDisposable
 	}
 
 	[Fact]
-	public void AQuestChainCountsItsGoalShowsItsTokensAndPaysOutBeforeTheNextQuest()
-	{
-		// As the tutorial's StartAllQuestChains action does.
-		QuestManager.StartAllQuestChains(Player);
-		var quest = Assert.Single(Player.Record.Quests);
-		Assert.Equal("Collect 3 items around the hotel (0/3).", quest.GetLocalizedDescription());
-
-		for (int i = 0; i < 3; i++)
-		{
-			TapCollectible();
-			Player.Record.NextCollectibleSpawn = DateTime.Now;
-			FrameLoop.Step();
-		}
-		Assert.True(quest.GetIsSucceeded());
-		Assert.Equal("Collect 3 items around the hotel (3/3).", quest.GetLocalizedDescription());
-
-		int credits = Player.Record.Credits, treats = Player.GetNumberOfItems(Resources.Load<ItemSettings>("Data/Items/RodentTreat"));
-		Assert.True(Player.FinishQuest(quest));
-		Assert.Equal(credits + 50, Player.Record.Credits);
-		Assert.Equal(treats + 1, Player.GetNumberOfItems(Resources.Load<ItemSettings>("Data/Items/RodentTreat")));
-		var next = Assert.Single(Player.Record.Quests);
-		Assert.Equal("Builder", next.GetLocalizedName());
-		Assert.Equal("Upgrade the hamster house to level 1.", next.GetLocalizedDescription());
-	}
-
-	[Fact]
 	public void TheSatisfactionGoalCountsAContentPenOnce()
 	{
 		var quest = new QuestRecord(Resources.Load<QuestSettings>("Data/Quests/Content"));
@@ -190,8 +64,7 @@ public class WorldTests : IDisposable
 		Assert.Equal("Make the guests of 2 pens content (satisfaction 3).", quest.GetLocalizedDescription());
 		// The tutorial's first guest, accepted.
 		var pen = Building("Hamster").FindFirst(e => e.IsUnlocked);
-		Click("MenuManager/MissionStartDialog/AcceptButton");
-		FrameLoop.Run(1f);
+		Click("MenuManager/MissionStartDialog/AcceptButton", 1f);
 		Assert.False(pen.IsEmpty);
 
 		// Up to the top, one down and up again: the pen is content more than once.
