@@ -22,15 +22,6 @@ public class StatemachineTests
 		FrameLoop.Reset();
 	}
 
-	static void Gate(GameObjectController asset, string transition, string trigger)
-	{
-		var condition = ScriptableObject.CreateInstance<TriggerSet>();
-		var parameter = new TriggerParameter();
-		Scene.Set(parameter, "parameter", asset.GetParameter(trigger));
-		Scene.Set(condition, "trigger", parameter);
-		Scene.Set(asset.GameObjectStateMachine.FindTransition(transition), "conditions", new List<SerializedCondition> { condition });
-	}
-
 	/// <summary>An object with an Animator of the Animated controller, run by a GameObjectRuntime of the asset.</summary>
 	static GameObjectRuntime Spawn(string name, GameObjectController asset)
 	{
@@ -47,7 +38,6 @@ public class StatemachineTests
 	public void RuntimeEntersTheDefaultStateAndTakesATransitionOnceItsTriggerIsSet()
 	{
 		var asset = Resources.Load<GameObjectController>(Asset);
-		Gate(asset, "Idle -> Wave", "Greet");
 		var host = Spawn("Animated", asset);
 		var runtime = host.Runtime;
 		var controller = runtime.Controller;
@@ -91,7 +81,8 @@ public class StatemachineTests
 		Assert.Same(animator.avatar, controller.GetObject("Avatar"));
 		Assert.Equal(Animator.StringToHash("Base Layer.Idle"), controller.GetInt("PlayingState"));
 
-		// The asset's own transition has no condition: Wave follows at the first update.
+		// Greet takes the runtime to Wave at the next update.
+		controller.SetTrigger("Greet");
 		animator.SetTrigger("Wave");
 		animator.SetBool("Grounded", false);
 		animator.SetInteger("Jumps", 7);

@@ -8,11 +8,20 @@ using UnityEngine;
 public class IronSourceEvents : MonoBehaviour
 {
 	static readonly Queue<Action> messages = new Queue<Action>();
+	static IronSourceEvents instance;
 
+	/// <summary>Messages while no component is there to receive them are lost.</summary>
 	internal static void Post(params Action[] actions)
 	{
+		if (instance == null)
+			return;
 		foreach (var action in actions)
 			messages.Enqueue(action);
+	}
+
+	void Awake()
+	{
+		instance = this;
 	}
 
 	void Update()
