@@ -131,8 +131,9 @@ public class ScreensTests : SceneTest
 	}
 
 	[Fact]
-	public void TheDailySpinsFlickedWheelStopsOnThePrizeTheRewardGives()
+	public void TheDailySpinsFlickedWheelStopsOnThePrizeTheRewardGivesTwiceForAWatchedVideo()
 	{
+		IronSource.RewardedVideoAvailable = true;
 		Play(3f);
 		Click("MenuManager/HUD/DailySpinButton");
 		var wheel = GameObject.Find("MenuManager/DailySpinDialog/Wheel").transform;
@@ -151,10 +152,10 @@ public class ScreensTests : SceneTest
 		Assert.Equal(Localizer.Get(prize.Name), Text("MenuManager/RewardDialog/NameText"));
 
 		int count = LocalPlayer.Instance.GetNumberOfItems(prize), credits = LocalPlayer.Instance.Record.Credits;
-		Click("MenuManager/RewardDialog/AcceptButton");
-		FrameLoop.Run(3f);
+		Click("MenuManager/RewardDialog/RewardButton");
+		FrameLoop.Run(4f);
 		Assert.False(UIRewardDialog.Instance.IsActive);
-		Assert.Equal(count + prize.Count + credits, LocalPlayer.Instance.GetNumberOfItems(prize) + LocalPlayer.Instance.Record.Credits);
+		Assert.Equal(count + 2 * prize.Count + credits, LocalPlayer.Instance.GetNumberOfItems(prize) + LocalPlayer.Instance.Record.Credits);
 		Assert.True(LocalPlayer.Instance.Record.NextSpinTime > DateTime.Now.AddMinutes(1));
 	}
 
