@@ -15,10 +15,6 @@ namespace Host
 			var localizer = Scene.Root("Localizer");
 			Scene.Add<Localizer>(localizer, "localizationAsset", Resources.Load<LocalizationAsset>("Localization"));
 
-			// Reachability is pinged on this machine, never on the address the component names.
-			var network = Scene.Root("DetectNetworkReachability");
-			Scene.Add<DetectNetworkReachability>(network, "pingAddress", "127.0.0.1");
-
 			var input = Scene.Root("EventSystem");
 			Scene.Add<UnityEngine.EventSystems.EventSystem>(input);
 			Scene.Add<PetHotel.Input.CustomInputModule>(input);
@@ -44,8 +40,11 @@ namespace Host
 			Scene.Add<UISplashScreen>(Scene.Child(menus, "Splash"), "nextMenu", mainMenu, "music", Resources.Load<AudioObject>("Audio/Music/Splash"));
 
 			var canvas = UIScene.Build(menus);
+			// Reachability, on the HUD, whose handler connects the store: its first reading comes as play begins.
+			// It is pinged on this machine, never on the address the component names.
+			Scene.Add<DetectNetworkReachability>(Scene.Child(menus.transform.Find("HUD").gameObject, "DetectNetworkReachability"), "pingAddress", "127.0.0.1");
 
-			Scene.Activate(localizer, network, input, uiRoot);
+			Scene.Activate(localizer, input, uiRoot);
 			WorldScene.Build();
 			WorldScene.BuildHotel();
 			TutorialScene.Build(menus);

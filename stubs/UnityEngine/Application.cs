@@ -1,6 +1,9 @@
 // Stands in for the Unity engine: Application, whose platform, language and reachability the host or a test may set.
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
 
 namespace UnityEngine
 {
@@ -65,9 +68,28 @@ namespace UnityEngine
 			get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
 		}
 
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		/// <summary>The device's language: this machine's UI culture (LANG), Unknown for one SystemLanguage does not name.</summary>
+		public static SystemLanguage systemLanguage { get; set; } = LanguageOf(CultureInfo.CurrentUICulture);
 
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
+		static SystemLanguage LanguageOf(CultureInfo culture)
+		{
+			SystemLanguage language;
+			string name = new CultureInfo(culture.TwoLetterISOLanguageName).EnglishName.Split(' ')[0];
+			return Enum.TryParse(name, out language) ? language : SystemLanguage.Unknown;
+		}
+
+		static NetworkReachability? reachability;
+
+		/// <summary>As a desktop player reports it: the local network while an interface other than loopback is up; a test may set it.</summary>
+		public static NetworkReachability internetReachability
+		{
+			get
+			{
+				return reachability ?? (NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+					? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable);
+			}
+			set { reachability = value; }
+		}
 
 		public static string productName { get; } = "Game";
 		public static string companyName { get; } = "elbeRo";

@@ -17,6 +17,9 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest()
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
+		// Offline and in English, whatever this machine's network and language.
+		Application.systemLanguage = SystemLanguage.English;
+		Application.internetReachability = NetworkReachability.NotReachable;
 		FrameLoop.Reset();
 	}
 
@@ -31,8 +34,6 @@ public abstract class SceneTest : IDisposable
 		IronSource.WatchesVideoToEnd = true;
 		PlayGamesPlatform.SignInSucceeds = false;
 		Application.platform = RuntimePlatform.LinuxPlayer;
-		Application.systemLanguage = SystemLanguage.English;
-		Application.internetReachability = NetworkReachability.NotReachable;
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
 		if (Directory.Exists(folder))
 			Directory.Delete(folder, true);

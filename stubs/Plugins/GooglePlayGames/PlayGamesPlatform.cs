@@ -14,8 +14,8 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : ISocialPlatform
 	{
-		/// <summary>The stand-in's setting: whether the player's sign-in goes through.</summary>
-		public static bool SignInSucceeds;
+		/// <summary>The stand-in's setting: whether the player's sign-in goes through; PLAY_GAMES_SIGN_IN=1 at the start.</summary>
+		public static bool SignInSucceeds = Environment.GetEnvironmentVariable("PLAY_GAMES_SIGN_IN") == "1";
 
 		static PlayGamesPlatform instance;
 
@@ -64,6 +64,7 @@ namespace GooglePlayGames
 				if (!achievements.TryGetValue(achievementID, out achievement))
 					achievements[achievementID] = achievement = new Achievement { id = achievementID };
 				achievement.percentCompleted = Math.Max(achievement.percentCompleted, progress);
+				Debug.Log("Play Games stand-in: achievement " + achievementID + " at " + achievement.percentCompleted.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "%");
 			}
 			if (callback != null)
 				callback(user.authenticated);

@@ -21,16 +21,17 @@ public class IronSource
 		}
 	}
 
-	/// <summary>Whether loading an interstitial succeeds.</summary>
-	public static bool InterstitialAvailable;
+	/// <summary>Whether loading an interstitial succeeds; IRONSOURCE_INTERSTITIAL=1 at the start.</summary>
+	public static bool InterstitialAvailable = Environment.GetEnvironmentVariable("IRONSOURCE_INTERSTITIAL") == "1";
 
-	/// <summary>Whether the offerwall is available.</summary>
-	public static bool OfferwallAvailable;
+	/// <summary>Whether the offerwall is available; IRONSOURCE_OFFERWALL=1 at the start.</summary>
+	public static bool OfferwallAvailable = Environment.GetEnvironmentVariable("IRONSOURCE_OFFERWALL") == "1";
 
-	/// <summary>Whether the player watches a rewarded video to its end; false: they close it early.</summary>
-	public static bool WatchesVideoToEnd = true;
+	/// <summary>Whether the player watches a rewarded video to its end; false (IRONSOURCE_WATCH_TO_END=0): they close it early.</summary>
+	public static bool WatchesVideoToEnd = Environment.GetEnvironmentVariable("IRONSOURCE_WATCH_TO_END") != "0";
 
-	static bool rewardedVideoAvailable;
+	/// <summary>Whether a rewarded video is loaded; IRONSOURCE_REWARDED_VIDEO=1 at the start.</summary>
+	static bool rewardedVideoAvailable = Environment.GetEnvironmentVariable("IRONSOURCE_REWARDED_VIDEO") == "1";
 
 	#endregion
 
