@@ -115,6 +115,13 @@ public class GameStatemachineTests : SceneTest
 		Drag("MenuManager/MinigameEnclosure/InteractionContainer/WaterDragDrop", "World/HamsterHouse/Enclosure1/WaterBowl");
 		Assert.Equal(50, LocalPlayer.Instance.Record.Credits);
 		Assert.Equal(Tutorial.Statemachine.FindStateByName("Done").GuidHash, Tutorial.Record.CurrentStateUniqueHash);
+
+		// Its reward opens the tutorial dialog over the pen: the back key closes it, not the pen.
+		Assert.Equal("Look after your guests every day. When a stay ends, the owner pays you.", Text("MenuManager/TutorialDialog/Message"));
+		UnityEngine.Input.TapKey(KeyCode.Escape);
+		FrameLoop.Run(0.5f);
+		Assert.False(UITutorialDialog.Instance.IsActive);
+		Assert.NotNull(MinigameRuntimeManager.Current);
 		Click("MenuManager/MinigameEnclosure/BackButton");
 		FrameLoop.Run(0.5f);
 		Assert.Null(MinigameRuntimeManager.Current);
