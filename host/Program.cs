@@ -13,7 +13,7 @@ namespace Host
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 			FirstScene.Build();
 			FrameLoop.Step();
-			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH [SECONDS], tap NAME, key KEYCODE, screen, quit");
+			Console.WriteLine("started; commands: wait SECONDS, click PATH, drag PATH PATH [SECONDS], scroll AMOUNT, tap NAME, key KEYCODE, screen, quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 				if (!Run(line))
@@ -130,6 +130,20 @@ namespace Host
 					Input.ReleaseKey(KeyCode.Mouse0);
 					FrameLoop.Step();
 					Console.WriteLine("dragged " + ends[0] + " onto " + ends[1]);
+					return true;
+				case "scroll":
+					// The mouse wheel turned for one frame, then a second for the view to settle.
+					float amount;
+					if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out amount))
+					{
+						Console.WriteLine("scroll needs an amount");
+						return true;
+					}
+					Input.mouseScrollDelta = new Vector2(0f, amount);
+					FrameLoop.Step();
+					Input.mouseScrollDelta = Vector2.zero;
+					FrameLoop.Run(1f);
+					Console.WriteLine("scrolled " + argument);
 					return true;
 				case "tap":
 					var tapped = Tap(argument);

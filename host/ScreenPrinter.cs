@@ -1,7 +1,7 @@
-// Prints what the screen shows: the active menus and dialogs, the texts the active objects show (NGUI labels,
-// uGUI texts), images' sprites, sliders and filled bars, the sounds playing, the objects that take a click and those that can be
-// dragged and, while one can, the world's drop targets, each with the path a `click` or `drag` command takes; then
-// what OnGUI drew in the last frame: its labels, buttons (GUI/<text>) and text fields.
+// Prints what the screen shows: where the main camera looks, the active menus and dialogs, the texts the active
+// objects show (NGUI labels, uGUI texts), images' sprites, sliders and filled bars, the sounds playing, the objects that
+// take a click and those that can be dragged and, while one can, the world's drop targets, each with the path a `click`
+// or `drag` command takes; then what OnGUI drew in the last frame: its labels, buttons (GUI/<text>) and text fields.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -18,6 +18,18 @@ namespace Host
 		public static void Print(TextWriter output)
 		{
 			output.WriteLine("screen at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s");
+			// Where the main camera looks: the floor point at the screen's centre, and its distance.
+			var camera = Camera.main;
+			if (camera != null)
+			{
+				var ray = camera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0f));
+				float distance;
+				if (new Plane(Vector3.up, 0f).Raycast(ray, out distance))
+				{
+					var point = ray.GetPoint(distance);
+					output.WriteLine("  camera " + camera.name + " looks at " + Format(point) + " from " + Format(Vector3.Distance(camera.transform.position, point)));
+				}
+			}
 			var lines = new List<string>();
 			var seen = new Dictionary<string, int>();
 			foreach (var root in FrameLoop.RootObjects())
@@ -30,6 +42,17 @@ namespace Host
 			foreach (var line in lines)
 				if (dragging || !line.StartsWith("target "))
 					output.WriteLine("  " + line);
+		}
+
+		static string Format(Vector3 point)
+		{
+			return "(" + Format(point.x) + ", " + Format(point.y) + ", " + Format(point.z) + ")";
+		}
+
+		/// <summary>Two decimals, a rounded -0 shown as 0.</summary>
+		static string Format(float value)
+		{
+			return ((float)System.Math.Round(value, 2) + 0f).ToString("0.00", CultureInfo.InvariantCulture);
 		}
 
 		static void Collect(Transform t, string path, List<string> lines)

@@ -278,7 +278,8 @@ namespace UnityEngine.EventSystems
 
 		/// <summary>
 		/// Presses on one object, moves over the other in the given number of steps (one frame each, the frame loop
-		/// running between them) and releases there, with the default pointer.
+		/// running between them) and releases there, with the default pointer. The mouse's pointer dragged from one
+		/// world object to another moves the mouse (Input.mousePosition) with it, as the engine's mouse is the pointer.
 		/// </summary>
 		public void Drag(GameObject from, GameObject to, int steps = 5)
 		{
@@ -288,15 +289,21 @@ namespace UnityEngine.EventSystems
 		public void Drag(GameObject from, GameObject to, int steps, int pointerId)
 		{
 			var data = PressPointer(from, pointerId);
+			bool mouse = pointerId == kMouseLeftId && data.pressCamera != null;
+			if (mouse)
+				Input.mousePosition = data.position;
 			FrameLoop.Step();
 			var start = data.position;
 			var hit = CanBeHit(to) ? to : null;
-			Camera camera;
+			Camera camera = null;
 			var end = hit != null ? ScreenPoint(hit, out camera) : start;
+			mouse &= camera != null;
 			steps = Mathf.Max(1, steps);
 			for (int i = 1; i <= steps; i++)
 			{
 				MovePointer(data, hit, start + (end - start) * ((float)i / steps));
+				if (mouse)
+					Input.mousePosition = data.position;
 				FrameLoop.Step();
 			}
 			ReleasePointer(to, pointerId);
