@@ -62,13 +62,12 @@ public class IAPTests : SceneTest
 		}
 	}
 
-	/// <summary>The game installed in that folder, started and played, then online: the HUD connects the store.</summary>
+	/// <summary>The game installed in that folder, started online and played: the HUD connects the store.</summary>
 	static void Install(string install)
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", install);
-		Application.internetReachability = NetworkReachability.NotReachable;
-		Play(3.1f);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Play(3.1f);
 		FrameLoop.RunFrames(5);
 	}
 

@@ -45,7 +45,8 @@ public class PlayTests : SceneTest
 		var directory = new DirectoryInfo(AppContext.BaseDirectory);
 		while (!File.Exists(Path.Combine(directory.FullName, "README.md")))
 			directory = directory.Parent;
-		var play = File.ReadAllLines(Path.Combine(directory.FullName, "README.md")).SkipWhile(l => l != "## A whole play").ToList();
+		var play = File.ReadAllLines(Path.Combine(directory.FullName, "README.md")).SkipWhile(l => l != "## A whole play")
+			.TakeWhile((l, i) => i == 0 || !l.StartsWith("## ")).ToList();
 		var starts = new List<List<string>>();
 		List<string> typed = null;
 		foreach (var line in play)
