@@ -306,18 +306,14 @@ public class ScreensTests : SceneTest
 	}
 
 	[Fact]
-	public void TheTutorialDialogShowsItsTextUntilOkOrEscape()
+	public void TheTutorialDialogShowsItsTextUntilOk()
 	{
+		// Escape, the other way out, is taken in play by the tutorial's test.
 		Start(3.5f);
 		UITutorialDialog.Instance.Show(null, "Tutorial.Feed");
 		FrameLoop.Step();
 		Assert.Equal(Localizer.Get("Tutorial.Feed"), Text("MenuManager/TutorialDialog/Message"));
 		Click("MenuManager/TutorialDialog/OkButton");
-		FrameLoop.Run(0.5f);
-		Assert.False(UITutorialDialog.Instance.IsActive);
-
-		UITutorialDialog.Instance.Show(null, "Tutorial.Water");
-		UnityEngine.Input.TapKey(KeyCode.Escape);
 		FrameLoop.Run(0.5f);
 		Assert.False(UITutorialDialog.Instance.IsActive);
 	}
