@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: Application, whose platform, language and reachability the host or a test may set.
+// Stands in for the Unity engine: Application, whose language and reachability follow this machine, and whose platform, language and reachability the host or a test may set.
 using System;
 using System.Globalization;
 using System.IO;
