@@ -24,6 +24,7 @@ public class CombineMeshes : CachedMonoBehaviour
       meshFilter = gameObject.AddComponent<MeshFilter>();
     }
 
+    childMeshFilters = System.Array.FindAll(childMeshFilters, f => f != meshFilter);
     var combineInstances = new CombineInstance[childMeshFilters.Length];
 
     for (int i = childMeshFilters.Length, j = 0; j < i; j++)
