@@ -544,6 +544,7 @@ public class ExtendedTrailRenderer : CachedMonoBehaviour
 			ObjectPoolManager.ReturnObject(trails[i]);
 		}
 		trails.Clear();
+		activeTrail = null;
 		bufferedMeshes[0].Clear();
 		bufferedMeshes[1].Clear();
 	}
