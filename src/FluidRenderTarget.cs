@@ -47,9 +47,9 @@ public class FluidRenderTarget : MonoBehaviour
 		}
 		else
 		{
-			// Nothing is copied to dest here, so the screen gets no picture from this effect while
+			// Source is copied straight to dest, so the screen keeps its picture while
 			// the render target is off.
-			RenderTexture.active = dest;
+			Graphics.Blit(source, dest);
 		}
 	}
 
