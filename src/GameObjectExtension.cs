@@ -199,9 +199,9 @@ public static class GameObjectExtension
 
 		if (!source)
 		{
-			// The ?? operator skips Unity's null override, so a destroyed AudioSource would still
-			// be chosen.
-			audioSource = gameObject.GetComponent<AudioSource>() ?? gameObject.AddComponent<AudioSource>();
+			// Unity's null override is respected here, so a missing AudioSource is added.
+			audioSource = gameObject.GetComponent<AudioSource>();
+			if (!audioSource) audioSource = gameObject.AddComponent<AudioSource>();
 		}
 
 		if (audioSource)
