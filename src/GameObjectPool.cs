@@ -227,7 +227,7 @@ public class GameObjectPool : AutoCreatedMonoBehaviourSingleton<GameObjectPool> 
 			objectPool[poolObject.prefab.name] = poolObject;
 			Stack<GameObject> stack = new Stack<GameObject>();
 			for (int i = 0; i < poolObject.preAllocationCount; ++i) {
-				GameObject freeObject = Instantiate(poolObject.prefab);
+				GameObject freeObject = GameObject.Instantiate(poolObject.prefab) as GameObject;
 				freeObject.transform.parent = cachedTransform;
 				ELBEROTools.SetActive(freeObject, false);
 				freeObject.name = poolObject.prefab.name;
