@@ -67,6 +67,20 @@ public class GenerateReflectionCubemap : CachedMonoBehaviour
         }
     }
 
+    void OnEnable()
+    {
+        if (renderTexture)
+        {
+            for (int i = 0, n = renderers.Length; i < n; i++)
+            {
+                if (renderers[i])
+                {
+                    renderers[i].material.SetTexture("_Cube", renderTexture);
+                }
+            }
+        }
+    }
+
     void OnDisable()
     {
         for (int i = 0, n = renderers.Length; i < n; i++)
