@@ -15,7 +15,8 @@ public class ItemArray : IItemArray
     /// of stacks.
     /// </summary>
     [SerializeField]
-    private List<ItemPair> items;
+    [DataMember]
+    private List<ItemPair> items = new List<ItemPair>();
 
     #endregion
 
