@@ -63,9 +63,9 @@ namespace PetHotel.Database
 					
 					if(item.Count == 0)
 					{
-						// The passed record, not the stored stack, is handed to the base removal
+						// The stored stack is handed to the base removal
 						// once the stack hits 0.
-						return base.Remove(record);
+						return base.Remove(item);
 					}
 					
 					return true;
