@@ -1,5 +1,5 @@
-// The developer console's part of the first scene: its object with the DeveloperConsole, as a scene holds it. As
-// written, the console switches its own object off when it is enabled, so a player of this build never sees it.
+// The developer console's part of the first scene: its object with the DeveloperConsole, as a scene holds it. The
+// backslash key opens and closes it.
 using PetHotel.Debugging;
 
 namespace Host

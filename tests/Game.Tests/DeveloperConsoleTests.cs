@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using PetHotel.Debugging;
 using PetHotel.Extensions;
 using PetHotel.GameLogic.Items;
@@ -9,9 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The developer console of the first scene. As written it switches its own object off, so the tests show it as
-/// it shows itself: it listens to the log as its OnEnable sets up, Show opens it, and each frame runs its OnGUI
-/// on the keys typed and the buttons clicked.
+/// The developer console of the first scene: the backslash key opens it (its log, of the start's lines, is cleared),
+/// and each frame runs its OnGUI on the keys typed and the buttons clicked.
 /// </summary>
 public class DeveloperConsoleTests : SceneTest
 {
@@ -21,20 +19,15 @@ public class DeveloperConsoleTests : SceneTest
 	{
 		Start(3.5f);
 		console = DeveloperConsole.Instance;
-		Call("OnEnable");
-		Call("Show", true);
+		Input.TapKey(KeyCode.Backslash);
 		Frame();
-	}
-
-	void Call(string name, params object[] args)
-	{
-		typeof(DeveloperConsole).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(console, args);
+		Frame();
+		Click("Clear Log");
 	}
 
 	void Frame()
 	{
 		FrameLoop.Step();
-		Call("OnGUI");
 	}
 
 	void Click(string button)

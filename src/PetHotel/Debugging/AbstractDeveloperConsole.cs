@@ -105,8 +105,8 @@ namespace PetHotel.Debugging
 		protected override void OnEnable ()
 		{
 			base.OnEnable ();
-			// The console object starts inactive each time it is enabled.
-			ELBEROTools.SetActive(this.gameObject, false);
+			// The console object stays active so its OnGUI keeps running.
+			ELBEROTools.SetActive(this.gameObject, true);
 		}
 
 
