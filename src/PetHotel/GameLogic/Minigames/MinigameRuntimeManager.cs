@@ -123,13 +123,14 @@ namespace PetHotel.GameLogic.Minigames
                     MinigameRuntimeBehaviour runtimeBehaviour = behaviourContainer.AddComponent<MinigameRuntimeBehaviour>();
 
                     // Read before the new behaviour is added, so it can never be the new one.
-                    MinigameRuntimeBehaviour currentBehaviour = Instance.minigameRuntimes.FirstOrDefault();
+                    MinigameRuntimeBehaviour currentBehaviour = Instance.minigameRuntimes.LastOrDefault();
 
 
                     Instance.minigameRuntimes.Add(runtimeBehaviour);
                     // Initialize runs after the Add, so a started handler sees the new runtime in
                     // the list.
                     runtimeBehaviour.Initialize(minigame, target);
+                    result = runtimeBehaviour.Runtime;
 
 
                     if (OnMinigameStarted != null)
@@ -217,8 +218,8 @@ namespace PetHotel.GameLogic.Minigames
             }
 
 
-            // The first remaining entry, not the last, is the one re-enabled.
-            MinigameRuntimeBehaviour next = Instance.minigameRuntimes.FirstOrDefault();
+            // The last remaining entry, the new current one, is the one re-enabled.
+            MinigameRuntimeBehaviour next = Instance.minigameRuntimes.LastOrDefault();
 
             if (next)
             {
