@@ -31,10 +31,14 @@ using GameLogic.Animals;
     }
 
     /// <summary>
-    /// Assumes a controller exists; an unset or non-animal parameter throws here.
+    /// Does nothing when the parameter holds no animal or no live controller.
     /// </summary>
     private void GetClosestCollider() {
-      var agent = this.AnimalController.Agent as AbstractAnimalAgent;
+      var controller = this.AnimalController;
+      if (controller == null) {
+        return;
+      }
+      var agent = controller.Agent as AbstractAnimalAgent;
       var camera = UnityEngine.Camera.main;
       // The pointer is projected to the depth of the animal, so the world point lies roughly in
       // its plane.
