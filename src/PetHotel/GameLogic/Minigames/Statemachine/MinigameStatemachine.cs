@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using elbeRo.Graphs;
 using elbeRo.Statemachine;
@@ -11,7 +12,7 @@ namespace PetHotel.GameLogic.Minigames.Statemachine
 		/// <summary>
 		/// The cast throws if any node in the graph is not a MinigameState.
 		/// </summary>
-		public MinigameState[] States { get { return (MinigameState[])nodes.ToArray(); } }
+		public MinigameState[] States { get { return nodes.Cast<MinigameState>().ToArray(); } }
 
 		/// <summary>
 		/// These look the state up on every call, returning the first match or null; a graph with
