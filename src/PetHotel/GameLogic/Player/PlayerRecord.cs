@@ -104,6 +104,8 @@ namespace PetHotel.GameLogic.Player
 		{
 			days = 1;
 
+			this.name = name;
+			this.gender = gender;
 			this.credits = initialCredits;
 			this.timeStamp = DateTime.Now;
 			this.creationTime = DateTime.Now;
