@@ -17,7 +17,7 @@ namespace PetHotel.GameLogic.Quests.Goals
         private AnimalType type;
 
         /// <summary>
-        /// At 0, any upgrade counts in the controller, but GetIsValid then always returns false.
+        /// At 0, any upgrade counts in the controller, and GetIsValid needs only a building below its max level.
         /// </summary>
         [SerializeField, Tooltip("0 means not target level, just upgrade")]
         private int targetLevel;
@@ -53,8 +53,8 @@ namespace PetHotel.GameLogic.Quests.Goals
                     var level = buildings[i].GetCurrentLevel();
                     var maxLevel = buildings[i].GetMaxLevel();
                     // Valid only while some matching building can still be upgraded and sits below
-                    // the target.
-                    if (level < maxLevel && level < TargetLevel)
+                    // the target, if one is set.
+                    if (level < maxLevel && (TargetLevel == 0 || level < TargetLevel))
                     {
                         return true;
                     }
