@@ -15,8 +15,8 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Conditions.Animals
         private InstanceParameter animal;
 
         /// <summary>
-        /// Set by the click handler and never reset here, so a click from an earlier activation
-        /// keeps the condition passing.
+        /// Set by the click handler and reset on state entry, so only a click during the current
+        /// activation makes the condition pass.
         /// </summary>
         private bool isValid;
 
@@ -28,6 +28,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Conditions.Animals
         public override void OnStateEntered ()
         {
             base.OnStateEntered ();
+            isValid = false;
 
             // Subscribes only when the parameter holds an animal record that has a live
             // controller; otherwise the condition can never pass.
