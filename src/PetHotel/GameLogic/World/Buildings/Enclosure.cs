@@ -221,7 +221,10 @@ namespace PetHotel.GameLogic.World.Buildings
 
 			for (int i = 0; i < InteractableObjects.Length; i++)
 			{
-				InteractableObjects[i].Controller.UpdateUnlocked(immediately);
+				if (InteractableObjects[i].Controller != null)
+				{
+					InteractableObjects[i].Controller.UpdateUnlocked(immediately);
+				}
 			}
 		}
 
