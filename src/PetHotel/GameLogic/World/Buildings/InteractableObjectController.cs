@@ -103,7 +103,10 @@ namespace PetHotel.GameLogic.World.Buildings
       {
          // The click handler is unsubscribed first so a late tap cannot reach a disposed
          // controller.
-         UGUIEventListener.Get(InteractableObject.cachedGameObject).onPointerClick -= HandlePointerClickEvent;
+         if (InteractableObject)
+         {
+            UGUIEventListener.Get(InteractableObject.cachedGameObject).onPointerClick -= HandlePointerClickEvent;
+         }
          if (Record)
          {
             Record.Controller = null;
