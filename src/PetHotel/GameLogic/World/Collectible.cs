@@ -34,10 +34,12 @@ namespace PetHotel.GameLogic.World
                 // Fixed three-second delay; Collect runs from OnJobComplete, not from inside the
                 // routine.
                 collectCoroutine = Coroutine.Create(WaitAndCollect(3.0f));
-                // The callback ignores wasKilled, so it may also fire when the pooled object's
-                // routine is killed.
+                // The callback skips Collect when the pooled object's routine is killed.
                 collectCoroutine.OnJobComplete += (wasKilled) => {
-                    Collect();
+                    if (!wasKilled)
+                    {
+                        Collect();
+                    }
                 };
             }
         }
