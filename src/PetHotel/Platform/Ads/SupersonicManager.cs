@@ -259,6 +259,12 @@ namespace PetHotel.Platform.Ads
 
 			}
 
+			if (InterstitialAvailable)
+			{
+				ShowInterstitial(placement, onComplete);
+				yield break;
+			}
+
 			if (onComplete != null)
 				onComplete(false);
 
