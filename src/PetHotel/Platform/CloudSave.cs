@@ -74,9 +74,8 @@ namespace PetHotel.Platform
 					{
 						if (readStatus == SavedGameRequestStatus.Success)
 						{
-							// Stored under the fixed key "PlayerRecord", whatever key was passed
-							// in.
-							cachedPlayerPrefs["PlayerRecord"] = PlayerRecord.FromByteArray(data);
+							// Stored under the key that was passed in.
+							cachedPlayerPrefs[key] = PlayerRecord.FromByteArray(data);
 							Debug.Log("GPGS: Cloud Load: Success: " + openGame.Filename);
 						}
 						else 
@@ -131,6 +130,8 @@ namespace PetHotel.Platform
 			// compareFunc receives (new, cached) and is called only when a cached record exists.
 			if (compareFunc != null && loaded != null)
 				value = compareFunc(value, loaded);
+
+			SavePlayerRecord(key, value);
 		}
 	}
 }
