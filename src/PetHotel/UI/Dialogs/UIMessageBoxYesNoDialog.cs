@@ -97,23 +97,25 @@ namespace PetHotel.UI.Dialogs
 
         private void HandleAcceptButtonClickEvent(GameObject go)
         {
-            // Unlike the multi-button dialog, the callback runs before Hide.
-            if (this.currentAccept != null)
-            {
-                this.currentAccept();
-            }
-
+            // The callback runs after Hide, so it may show this dialog again.
+            Action accept = this.currentAccept;
             this.Hide();
+
+            if (accept != null)
+            {
+                accept();
+            }
         }
 
         private void HandleDeclineButtonClickEvent(GameObject go)
         {
-            if (this.currentDecline != null)
-            {
-                this.currentDecline();
-            }
-
+            Action decline = this.currentDecline;
             this.Hide();
+
+            if (decline != null)
+            {
+                decline();
+            }
         }
 
         #region Nested type: MessageBoxButtons
