@@ -152,7 +152,7 @@ namespace PetHotel.UI.Dialogs
         {
             // Set again on each refresh; the availability event keeps it current while the dialog
             // is open.
-            this.bonusButton.SetActive(SupersonicManager.Instance.RewardedVideoAvailable);
+            this.bonusButton.SetActive(SupersonicManager.Instance && SupersonicManager.Instance.RewardedVideoAvailable);
 
             this.debriefingTextLabel.text = this.currentMission.GetLocalizedDebriefing();
 
