@@ -108,6 +108,8 @@ namespace PetHotel.UI.Dialogs
 
                 // Any earlier timed hide is cancelled so that it cannot close this newer showing
                 // early.
+                CancelSwipeAnimation();
+
                 if (hideCoroutine != null)
                 {
                     hideCoroutine.KillCoroutine();
@@ -180,7 +182,7 @@ namespace PetHotel.UI.Dialogs
 
             while (iterations == -1 || currentIteration >= 0)
             {
-                if (iterations > 0)
+                if (iterations >= 0)
                 {
                     currentIteration--;
                 }
