@@ -115,9 +115,9 @@ namespace PetHotel.UI.Dialogs
                 if (updateQueueCoroutine != null)
                 {
                     updateQueueCoroutine.KillCoroutine();
-
-                    Hide();
                 }
+
+                Hide();
 
                 messageQueue.Clear();
             }
@@ -182,11 +182,14 @@ namespace PetHotel.UI.Dialogs
 
         private IEnumerator WaitAndHide(float time)
         {
-            // Non-positive times skip the wait and hide at once.
-            if (time > 0)
+            // Non-positive times keep the message up until it is tapped or hidden.
+            if (time <= 0)
             {
-                yield return new WaitForSeconds(time);
+                waitCoroutine = null;
+                yield break;
             }
+
+            yield return new WaitForSeconds(time);
 
             waitCoroutine = null;
             Hide();
