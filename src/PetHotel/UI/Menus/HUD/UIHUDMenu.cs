@@ -89,6 +89,9 @@ namespace PetHotel.UI.Menus.HUD
 
         void Update()
         {
+			if(LocalPlayer.Instance.Record == null)
+				return;
+
 			// Uses local time, so changing the device clock changes the countdown.
 			TimeSpan timeToNextSpin = LocalPlayer.Instance.Record.NextSpinTime - DateTime.Now;
 
