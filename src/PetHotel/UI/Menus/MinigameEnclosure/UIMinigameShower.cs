@@ -282,10 +282,10 @@ namespace PetHotel.UI.Menus.MinigameEnclosure
         /// <param name="dragDropItem">Target drag drop item.</param>
         /// <param name="data">Event data.</param>
         private void HandleTowelBeginDraggingEvent(UGUIDragDropItem dragDropItem, UnityEngine.EventSystems.PointerEventData data) {
-            // Both towel effects start with emission off; dragging then turns the dry effect on
-            // only near a collider.
+            // The towel effect starts emitting and the dry effect starts off; dragging then turns
+            // the dry effect on only near a collider.
             this.UpdateScreenEffectPosition(this.towelEffect, data);
-            this.towelEffect.EnableEmission(false);
+            this.towelEffect.EnableEmission(true);
             this.towelDryEffect.EnableEmission(false);
         }
 
