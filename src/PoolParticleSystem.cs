@@ -108,7 +108,7 @@ public class PoolParticleSystem : CachedMonoBehaviour
         // second time.
         if (!isInPool)
         {
-            GameObjectPool.ReturnToPool(gameObject);
+            GameObjectPool.ReturnToPool(poolRoot);
         }
     }
 
