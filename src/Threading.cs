@@ -26,6 +26,11 @@ public class Threading : CachedMonoBehaviour
     private static Threading instance;
 
     /// <summary>
+    /// Engine time as last read on the main thread, so other threads can compute due times.
+    /// </summary>
+    private static volatile float mainThreadTime;
+
+    /// <summary>
     /// Instance of the component that can be used for regisering actions (like asset loading) that have to be executed on the Unity thread.
     /// </summary>
     /// <value>The instance.</value>
@@ -50,6 +55,7 @@ public class Threading : CachedMonoBehaviour
         if (instance == null)
         {
             instance = this;
+            mainThreadTime = Time.time;
             isInitialized = true;
         }
         else if (instance != this)
@@ -90,6 +96,7 @@ public class Threading : CachedMonoBehaviour
     /// </summary>
     void Update()
     {
+        mainThreadTime = Time.time;
         if (!Application.isPlaying)
         {
             actions.Clear();
@@ -193,11 +200,11 @@ public class Threading : CachedMonoBehaviour
 
                 if (found != null)
                 {
-                    found.time = Time.time + time;
+                    found.time = mainThreadTime + time;
                 }
                 else
                 {
-                    Instance.delayed.Add(new DelayedQueueItem { name = name, time = Time.time + time, action = action });
+                    Instance.delayed.Add(new DelayedQueueItem { name = name, time = mainThreadTime + time, action = action });
                 }
 
             }
