@@ -339,8 +339,9 @@ public class TouchManager : IPausable, IReset
 
     public void DoReset()
     {
-        // Clears the flag without resuming the coroutine, so after a reset during a pause,
-        // Continue does nothing and polling stays stopped.
+        // Resumes the coroutine if it was paused, then clears the flag so polling runs again.
+        if (IsPaused)
+            updateCoroutine.Continue();
         IsPaused = false;
 
         touches.Clear();
