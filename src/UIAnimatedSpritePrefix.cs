@@ -23,6 +23,7 @@ public sealed class UIAnimatedSpritePrefix : UIAbstractAnimatedSprite
 
 	protected override void UpdateSprite()
 	{
+		if(spriteNames.Count == 0) return;
 		spriteName = spriteNames[currentFrame];
 		MakePixelPerfect();
 	}
