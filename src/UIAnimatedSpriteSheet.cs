@@ -49,7 +49,7 @@ public sealed class UIAnimatedSpriteSheet : UIAbstractAnimatedSprite
 
 	protected override void Awake()
 	{
-		UISpriteData sprite = atlas.GetSprite(spriteName);
+		UISpriteData sprite = atlas ? atlas.GetSprite(spriteName) : null;
 		if(sprite != null)
 		{
 			originalUV = new Rect(sprite.x, sprite.y, sprite.width, sprite.height);
@@ -73,7 +73,10 @@ public sealed class UIAnimatedSpriteSheet : UIAbstractAnimatedSprite
 	{
 		base.OnDisable();
 		// Puts back the full sprite's UVs so the atlas sprite is not left cut down to one frame.
-		OuterUV = NGUIMath.ConvertToTexCoords(originalUV, atlas.texture.width, atlas.texture.height);
+		if(atlas && atlas.texture)
+		{
+			OuterUV = NGUIMath.ConvertToTexCoords(originalUV, atlas.texture.width, atlas.texture.height);
+		}
 		MarkAsChanged();
 	}
 
