@@ -66,6 +66,7 @@ public static class UIExtension
 	/// </summary>
 	public static void AttachToMenu(this UIWidget uiElement, string menuName)
 	{
+		if(!MonoBehaviourSingleton<MenuManager>.Instance) return;
 		Menu menu = MonoBehaviourSingleton<MenuManager>.Instance.GetMenu(menuName);
 		
 		if(menu)
@@ -82,6 +83,7 @@ public static class UIExtension
 			uiElement.transform.localScale = Vector3.one;
 			
 			Camera camera = NGUITools.FindCameraForLayer(uiElement.gameObject.layer);
+			if(!camera) return;
 			
 			Camera modalCamera = (camera as Component).GetComponent<Camera>() as Camera;
 
