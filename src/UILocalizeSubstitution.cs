@@ -16,6 +16,7 @@ public class UILocalizeSubstitution : MonoBehaviour
 	private Dictionary<string, string> dictionary = new Dictionary<string, string>();
 	private UILabel label;
 	private string lastText;
+	private string templateText;
 	
 	public LocalizationSubstitution[] substitutions;
 
@@ -48,7 +49,11 @@ public class UILocalizeSubstitution : MonoBehaviour
 	
 	private void UpdateSubstitution()
 	{
-		var txt = label.text;
+		if (this.lastText != label.text)
+		{
+			this.templateText = label.text;
+		}
+		var txt = this.templateText;
 		
 		foreach(var keyValuePair in dictionary)
 		{
