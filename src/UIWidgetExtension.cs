@@ -25,9 +25,9 @@ public static class UIWidgetExtension
 	/// <param name="anchorPoint">Anchor point.</param>
 	public static void AnchorToWidget(this UIWidget widget, UIWidget target, UIWidget.Pivot anchorPoint)
 	{
-		// Anchors the widget's edges, with zero offset, to the point on the target named by
-		// anchorPoint. The position along the target runs from 0 on the left to 1 on the right;
-		// centre columns use 0.5.
+		// Anchors the widget's edges to the point on the target named by anchorPoint (zero offset,
+		// or half the widget's size each way for centred pivots). The position along the target runs
+		// from 0 on the left to 1 on the right; centre columns use 0.5.
 		float relativePivot = 0f;
 		if( IsLeft(anchorPoint) )
 		{
@@ -63,10 +63,10 @@ public static class UIWidgetExtension
 		{
 			widget.leftAnchor.target = target.cachedTransform;
 			widget.leftAnchor.relative = relativePivot;
-			widget.leftAnchor.absolute = 0;
+			widget.leftAnchor.absolute = -widget.width / 2;
 			widget.rightAnchor.target = target.cachedTransform;
 			widget.rightAnchor.relative = relativePivot;
-			widget.rightAnchor.absolute = 0;
+			widget.rightAnchor.absolute = widget.width - widget.width / 2;
 		}
 
 		// NGUI's relative value is 0 at the bottom and 1 at the top, so top pivots map to 1.
@@ -102,10 +102,10 @@ public static class UIWidgetExtension
 		{
 			widget.topAnchor.target = target.cachedTransform;
 			widget.topAnchor.relative = relativePivot;
-			widget.topAnchor.absolute = 0;
+			widget.topAnchor.absolute = widget.height - widget.height / 2;
 			widget.bottomAnchor.target = target.cachedTransform;
 			widget.bottomAnchor.relative = relativePivot;
-			widget.bottomAnchor.absolute = 0;
+			widget.bottomAnchor.absolute = -widget.height / 2;
 		}
 	}
 	
