@@ -79,6 +79,11 @@ namespace elbeRo
 				{
 					transform.rotation = target.rotation;
 				}
+				
+				if((linkType & AnchorType.Scale) == AnchorType.Scale)
+				{
+					transform.localScale = target.localScale;
+				}
 			}
 		}
 	}
