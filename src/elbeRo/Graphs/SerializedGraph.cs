@@ -136,6 +136,8 @@ namespace elbeRo.Graphs {
 				}
 				// Also collects transitions with no source node, which act as entry transitions.
 				GetTransitionsFromNode(result, null);
+				for(int i = 0, c = GraphCount; i < c; ++i)
+					result.AddRange((GetGraph(i) as SerializedGraph).TransitionsRecursive);
 				return result;
 			}
 		}
@@ -259,12 +261,12 @@ namespace elbeRo.Graphs {
 		}
 
 		/// <summary>
-		/// Gathers transitions that lead into the given node, not out of it, and returns the first
+		/// Gathers transitions that lead out of the given node and returns the first
 		/// valid destination.
 		/// </summary>
 		public INode GetNextNode(INode node) {
 			cachedValidatingTransitions.Clear();
-			GetTransitionsToNodes(cachedValidatingTransitions, node);
+			GetTransitionsFromNode(cachedValidatingTransitions, node);
 			return ValidateTransitions(cachedValidatingTransitions);
 		}
 
@@ -317,7 +319,11 @@ namespace elbeRo.Graphs {
 			var transitions = TransitionsRecursive;
 			var srcNodes = NodesRecursive;
 			var targetNodes = target.NodesRecursive;
+			var srcGraphs = GraphsRecursive;
+			var targetGraphs = target.GraphsRecursive;
 			target.transitions.Clear();
+			for(int g = 0, gc = targetGraphs.Count; g < gc; ++g)
+				(targetGraphs[g] as SerializedGraph).transitions.Clear();
 			
 			for(var i = 0; i < transitions.Count; i++) {
 				var transition = transitions[i] as SerializedTransition;
@@ -327,8 +333,12 @@ namespace elbeRo.Graphs {
 					// Transitions whose destination is not in this graph are dropped; an unknown
 					// source becomes a null, entry source.
 					if(destIndex >= 0) {
-						var instance = (SerializedTransition)transition.Instantiate(target, srcIndex < 0 ? null : targetNodes[srcIndex], targetNodes[destIndex]);
-						target.transitions.Add(instance);
+						var owner = target;
+						for(int g = 0, gc = srcGraphs.Count; g < gc; ++g)
+							if((srcGraphs[g] as SerializedGraph).transitions.Contains(transition))
+								owner = targetGraphs[g] as SerializedGraph;
+						var instance = (SerializedTransition)transition.Instantiate(owner, srcIndex < 0 ? null : targetNodes[srcIndex], targetNodes[destIndex]);
+						owner.transitions.Add(instance);
 					}
 				}
 			}
