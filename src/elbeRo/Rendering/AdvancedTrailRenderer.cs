@@ -215,7 +215,7 @@ namespace elbeRo.Rendering
       meshRenderer.receiveShadows      = receivesShadows;
 
       meshRenderer.lightProbeUsage     = LightProbeUsage.BlendProbes;
-      meshRenderer.shadowCastingMode   = ShadowCastingMode.On;
+      meshRenderer.shadowCastingMode   = castShadows ? ShadowCastingMode.On : ShadowCastingMode.Off;
       meshRenderer.probeAnchor         = lightProbeAnchor;
 
       if (useTextureSheet)
