@@ -88,9 +88,11 @@ namespace elbeRo.Statemachine
 			for (int i = 0, count = childGraphs.Count; i < count; ++i)
 			{
 				var serializedStatemachine = childGraphs[i] as SerializedStatemachine;
-				// Child graphs are cast without a null check, so every child graph must be a
-				// SerializedStatemachine.
-				serializedStatemachine.CollectObjectsUsingParameter(name, list);
+				// Child graphs that are not a SerializedStatemachine are skipped.
+				if (serializedStatemachine != null)
+				{
+					serializedStatemachine.CollectObjectsUsingParameter(name, list);
+				}
 			}
 		}
 	}
