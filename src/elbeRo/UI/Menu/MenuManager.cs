@@ -155,8 +155,17 @@ namespace elbeRo.UI.Menu
                                                     }
                                                     else
                                                     {
+                                                        CurrentMenu = null;
+                                                        IsPendingTransition = false;
+
                                                         if (onCompleted != null)
                                                             onCompleted();
+
+                                                        if (activationQueue.Count > 0)
+                                                        {
+                                                            var activationDelegate = activationQueue.Dequeue();
+                                                            ActivateMenu(activationDelegate.Menu, activationDelegate.OnCompleted, activationDelegate.DeactivateCurrent);
+                                                        }
                                                     }
                                                 });
                 }
@@ -175,6 +184,8 @@ namespace elbeRo.UI.Menu
                     }
                     else
                     {
+                        IsPendingTransition = false;
+
                         if (onCompleted != null)
                             onCompleted();
                     }
@@ -188,6 +199,8 @@ namespace elbeRo.UI.Menu
                 }
                 else
                 {
+                    IsPendingTransition = false;
+
                     if (onCompleted != null)
                         onCompleted();
                 }
