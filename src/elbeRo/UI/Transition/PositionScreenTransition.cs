@@ -28,7 +28,8 @@ namespace elbeRo.UI.Transition
 
 			GoTween tween		= new GoTween(transform, timeTemp, CreateConfig());
 			// Always relative in world space, ignoring islocal and isRelativ.
-			tween.addTweenProperty(new PositionTweenProperty(offset, true, false));
+			Transform rootTransform = GetComponentInParent<UIRoot>().transform;
+			tween.addTweenProperty(new PositionTweenProperty(rootTransform.TransformPoint(offset) - rootTransform.position, true, false));
 
 			return tween;
 		}
