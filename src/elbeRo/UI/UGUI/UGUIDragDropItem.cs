@@ -78,6 +78,7 @@ namespace elbeRo.UI.UGUI
 					GameObject clone = (GameObject) Instantiate(cachedGameObject, cachedTransform.position, cachedTransform.rotation);
 					clone.transform.SetParent(cachedTransform.parent);
 					UGUIDragDropItem clonedItem = clone.GetComponent<UGUIDragDropItem>();
+					eventData.pointerDrag = clone;
 					clonedItem.OnDragStartInternal(eventData);
 				}
 				else
