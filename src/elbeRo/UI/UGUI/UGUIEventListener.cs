@@ -71,6 +71,7 @@ namespace elbeRo.UI.UGUI
 			while(t != null)
 			{
 				t.GetComponents(m_CanvasGroupCache);
+				bool stopSearch = false;
 				for(int i = 0; i < m_CanvasGroupCache.Count; i++)
 				{
 					if(!m_CanvasGroupCache[i].interactable)
@@ -81,11 +82,12 @@ namespace elbeRo.UI.UGUI
 
 					if(m_CanvasGroupCache[i].ignoreParentGroups)
 					{
+						stopSearch = true;
 						break;
 					}
 				}
 
-				t = t.parent;
+				t = stopSearch ? null : t.parent;
 			}
 
 			if(shouldBeEnabled != groupsAllowInteraction)
@@ -260,6 +262,7 @@ namespace elbeRo.UI.UGUI
 			onPointerUp = null;
 			onPointerEnter = null;
 			onPointerExit = null;
+			onPointerPress = null;
 		}
 	}
 }
