@@ -25,6 +25,11 @@ namespace elbeRo
                 return;
             }
 
+            if (circleCollider2D == null)
+            {
+                circleCollider2D = GetComponent<CircleCollider2D>();
+            }
+
             float radius = circleCollider2D.radius;
             Vector2 offset = circleCollider2D.offset;
 
