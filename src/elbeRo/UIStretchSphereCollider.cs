@@ -30,6 +30,11 @@ namespace elbeRo
 				return;
 			}
 			
+			if (sphereCollider == null)
+			{
+				sphereCollider	= GetComponent<SphereCollider>();
+			}
+			
 			float radius		= sphereCollider.radius;
 			Vector3 center		= sphereCollider.center;
 			float width		    = rect.width;
