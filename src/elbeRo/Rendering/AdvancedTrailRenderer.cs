@@ -608,6 +608,7 @@ namespace elbeRo.Rendering
       }
 
       trails.Clear();
+      activeTrail = null;
 
       bufferedMeshes[0].Clear();
       bufferedMeshes[1].Clear();
