@@ -25,37 +25,37 @@ public class GameObjectParticleRenderer : CachedMonoBehaviour
 	{
 		// Instances are only added, never destroyed; those beyond the live particle count are
 		// deactivated and reused later.
-		int num = cachedParticleSystem.GetParticles(particles);
+		int particleCount = cachedParticleSystem.GetParticles(particles);
 		// The buffer holds 256, so at most 256 particles are read and shown.
 		int count = particleInstances.Count;
-		if (count < num)
+		if (count < particleCount)
 		{
-			int num2 = num - count;
-			for (int i = 0; i < num2; i++)
+			int missingCount = particleCount - count;
+			for (int i = 0; i < missingCount; i++)
 			{
-				GameObject gameObject = GameObjectPool.Instantiate(prefab, cachedTransform, null, null, null);
-				particleInstances.Add(gameObject.transform);
+				GameObject instance = GameObjectPool.Instantiate(prefab, cachedTransform, null, null, null);
+				particleInstances.Add(instance.transform);
 				count++;
 			}
 		}
 		for (int j = 0; j < count; j++)
 		{
-			Transform transform = particleInstances[j];
-			if (j < num)
+			Transform instanceTransform = particleInstances[j];
+			if (j < particleCount)
 			{
-				if (!transform.gameObject.IsActive())
+				if (!instanceTransform.gameObject.IsActive())
 				{
-					transform.gameObject.SetActive(true);
+					instanceTransform.gameObject.SetActive(true);
 				}
 				ParticleSystem.Particle particle = particles[j];
-				transform.position = particle.position;
+				instanceTransform.position = particle.position;
 				// Particle rotation is in degrees around the chosen axis only.
-				transform.rotation = Quaternion.AngleAxis(particle.rotation, rotationAxis);
-				transform.localScale = Vector3.one * particles[j].size;
+				instanceTransform.rotation = Quaternion.AngleAxis(particle.rotation, rotationAxis);
+				instanceTransform.localScale = Vector3.one * particles[j].size;
 			}
-			else if (transform.gameObject.IsActive())
+			else if (instanceTransform.gameObject.IsActive())
 			{
-				transform.gameObject.SetActive(false);
+				instanceTransform.gameObject.SetActive(false);
 			}
 		}
 	}

@@ -64,13 +64,13 @@ namespace PetHotel.GameLogic.Quests.Records
 					// repeating quests. For example, 10 with Multiplier 1.5 and 2 cycles gives 10
 					// * 1.5 * 1.5 = 22.5, which rounds to 22 (Mathf.RoundToInt rounds halves to
 					// even).
-					float num = source.Value;
-					int num2 = Quest.Cycles;
-					while (Quest.Settings.Repeat && num2-- > 0)
+					float target = source.Value;
+					int cycles = Quest.Cycles;
+					while (Quest.Settings.Repeat && cycles-- > 0)
 					{
-						num *= Quest.Settings.Multiplier;
+						target *= Quest.Settings.Multiplier;
 					}
-					return Mathf.RoundToInt(num);
+					return Mathf.RoundToInt(target);
 				}
 				return 0;
 			}
