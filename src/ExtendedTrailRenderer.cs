@@ -340,14 +340,14 @@ public class ExtendedTrailRenderer : CachedMonoBehaviour
 			}
 		}
 		Vector3 position = cachedTransform.position;
-		float time = Time.time;
+		float now = Time.time;
 		// Walks backwards so RemoveAt does not skip the next trail.
-		for (int num = trails.Count - 1; num >= 0; num--)
+		for (int index = trails.Count - 1; index >= 0; index--)
 		{
-			Trail trail = trails[num];
+			Trail trail = trails[index];
 			// Sections expire oldest first; their distance is taken off the length so uv mapping
 			// stays normalised.
-			while (trail.sections.Count > 0 && time >= trail.sections[0].time + this.time)
+			while (trail.sections.Count > 0 && now >= trail.sections[0].time + this.time)
 			{
 				trail.length -= trail.sections[0].distance;
 				ObjectPoolManager.ReturnObject(trail.sections[0]);
@@ -357,182 +357,180 @@ public class ExtendedTrailRenderer : CachedMonoBehaviour
 			if (trail.sections.Count < 2 && !trail.active)
 			{
 				ObjectPoolManager.ReturnObject(trail);
-				trails.RemoveAt(num);
+				trails.RemoveAt(index);
 			}
 		}
 		Matrix4x4 worldToLocalMatrix = cachedTransform.worldToLocalMatrix;
-		int num2 = 0;
 		int i = 0;
 		for (int count = trails.Count; i < count; i++)
 		{
-			Trail trail2 = trails[i];
-			trail2.time += Time.deltaTime;
-			int count2 = trail2.sections.Count;
+			Trail trail = trails[i];
+			trail.time += Time.deltaTime;
+			int sectionsCount = trail.sections.Count;
 			// Only the current trail emits, and a non looping trail stops emitting after time
 			// seconds.
-			if (trail2.active && trail2 == activeTrail && (loop || trail2.time <= this.time) && emit)
+			if (trail.active && trail == activeTrail && (loop || trail.time <= this.time) && emit)
 			{
-				float num3 = ((count2 <= 0) ? 0f : (trail2.sections[count2 - 1].point - position).sqrMagnitude);
+				float sqrDistance = ((sectionsCount <= 0) ? 0f : (trail.sections[sectionsCount - 1].point - position).sqrMagnitude);
 				// Compares squared distances to avoid a square root per update; the first section
 				// is always added.
-				if (count2 == 0 || num3 > minVertexDistance * minVertexDistance)
+				if (sectionsCount == 0 || sqrDistance > minVertexDistance * minVertexDistance)
 				{
-					TrailSection trailSection = ObjectPoolManager.CreateObject<TrailSection>();
-					trailSection.point = position;
-					trailSection.time = time;
-					if (count2 >= 1)
+					TrailSection newSection = ObjectPoolManager.CreateObject<TrailSection>();
+					newSection.point = position;
+					newSection.time = now;
+					if (sectionsCount >= 1)
 					{
-						float num4 = Mathf.Sqrt(num3);
-						trail2.length += num4;
-						trailSection.distance = num4;
+						float distance = Mathf.Sqrt(sqrDistance);
+						trail.length += distance;
+						newSection.distance = distance;
 					}
-					trail2.sections.Add(trailSection);
+					trail.sections.Add(newSection);
 				}
 			}
-			num2++;
-			trail2.numVertices = 0;
-			trail2.numTriangles = 0;
-			// count2 is taken before the new section is added, so a trail reaching two sections
+			trail.numVertices = 0;
+			trail.numTriangles = 0;
+			// sectionsCount is taken before the new section is added, so a trail reaching two
 			// this update draws from the next one.
-			if (count2 < 2)
+			if (sectionsCount < 2)
 			{
 				continue;
 			}
-			trail2.numVertices = trail2.sections.Count * 2;
-			if (trail2.vertices.Length < trail2.numVertices)
+			trail.numVertices = trail.sections.Count * 2;
+			if (trail.vertices.Length < trail.numVertices)
 			{
-				trail2.vertices = new Vector3[trail2.sections.Count * 2];
-				trail2.colors = new Color[trail2.sections.Count * 2];
-				trail2.uv = new Vector2[trail2.sections.Count * 2];
+				trail.vertices = new Vector3[trail.sections.Count * 2];
+				trail.colors = new Color[trail.sections.Count * 2];
+				trail.uv = new Vector2[trail.sections.Count * 2];
 			}
-			int count3 = trail2.sections.Count;
-			float num5 = 0f;
-			int num6 = count3;
-			// Walks from newest to oldest so num5 accumulates distance from the head of the trail.
-			while (--num6 >= 0)
+			int updatedSectionsCount = trail.sections.Count;
+			float distanceSoFar = 0f;
+			int index = updatedSectionsCount;
+			// Walks from newest to oldest so distanceSoFar accumulates distance from the head of the
+			// trail.
+			while (--index >= 0)
 			{
-				TrailSection trailSection2 = trail2.sections[num6];
-				if (trailSection2.update)
+				TrailSection section = trail.sections[index];
+				if (section.update)
 				{
 					// End sections use themselves as a neighbour, so their direction comes from
 					// one side only.
-					TrailSection trailSection3 = trail2.sections[((num6 != 0) ? (num6 - 1) : num6)];
-					TrailSection trailSection4 = trail2.sections[((num6 != count3 - 1) ? (num6 + 1) : num6)];
-					Vector3 direction = trailSection3.point - trailSection4.point;
-					trailSection2.direction = direction;
+					TrailSection previousSection = trail.sections[((index != 0) ? (index - 1) : index)];
+					TrailSection nextSection = trail.sections[((index != updatedSectionsCount - 1) ? (index + 1) : index)];
+					Vector3 direction = previousSection.point - nextSection.point;
+					section.direction = direction;
 				}
 				// Camera facing recomputes every update; fixed facing is computed once per section
 				// while update is true.
 				if (!alwaysFaces && targetCamera != null)
 				{
-					trailSection2.perpendicular = Vector3.Cross(trailSection2.direction, targetCamera.transform.forward);
-					trailSection2.perpendicular.Normalize();
+					section.perpendicular = Vector3.Cross(section.direction, targetCamera.transform.forward);
+					section.perpendicular.Normalize();
 				}
-				else if (trailSection2.update)
+				else if (section.update)
 				{
-					trailSection2.perpendicular = Vector3.Cross(trailSection2.direction, faces);
-					trailSection2.perpendicular.Normalize();
+					section.perpendicular = Vector3.Cross(section.direction, faces);
+					section.perpendicular.Normalize();
 				}
-				trailSection2.update = false;
+				section.update = false;
 				// Age as a fraction of lifetime: a section 1 second old with time 2 gives 0.5 for
 				// width, colour and animated uvs.
-				float num7 = Mathf.Clamp01((Time.time - trailSection2.time) / this.time);
-				float num8 = Mathf.Lerp(trail2.startWidth, trail2.endWidth, num7) * 0.5f;
-				if (trail2.useCurve)
+				float age = Mathf.Clamp01((Time.time - section.time) / this.time);
+				float halfWidth = Mathf.Lerp(trail.startWidth, trail.endWidth, age) * 0.5f;
+				if (trail.useCurve)
 				{
-					num8 *= trail2.width.Evaluate(num7);
+					halfWidth *= trail.width.Evaluate(age);
 				}
 				// keepWidth freezes each section at the first width it was given.
-				if (trail2.keepWidth && trailSection2.width >= 0f)
+				if (trail.keepWidth && section.width >= 0f)
 				{
-					num8 = trailSection2.width;
+					halfWidth = section.width;
 				}
 				else
 				{
-					trailSection2.width = num8;
+					section.width = halfWidth;
 				}
-				trail2.vertices[num6 * 2] = worldToLocalMatrix.MultiplyPoint(trailSection2.point + trailSection2.perpendicular * num8 * widthScale);
-				trail2.vertices[num6 * 2 + 1] = worldToLocalMatrix.MultiplyPoint(trailSection2.point - trailSection2.perpendicular * num8 * widthScale);
-				num5 += trailSection2.distance;
-				float num9 = 0f;
-				num9 = ((!animatedUVs) ? ((!(trail2.length > 0f)) ? 0f : (num5 / trail2.length * uvLengthScale)) : (num7 * uvLengthScale));
-				float x = (useTextureSheet ? frame.x : 0f) + (1f - num9) / (float)((!useTextureSheet) ? 1 : tileX);
+				trail.vertices[index * 2] = worldToLocalMatrix.MultiplyPoint(section.point + section.perpendicular * halfWidth * widthScale);
+				trail.vertices[index * 2 + 1] = worldToLocalMatrix.MultiplyPoint(section.point - section.perpendicular * halfWidth * widthScale);
+				distanceSoFar += section.distance;
+				float v = ((!animatedUVs) ? ((!(trail.length > 0f)) ? 0f : (distanceSoFar / trail.length * uvLengthScale)) : (age * uvLengthScale));
+				float x = (useTextureSheet ? frame.x : 0f) + (1f - v) / (float)((!useTextureSheet) ? 1 : tileX);
 				float y = (useTextureSheet ? (1f - frame.y) : 0f);
 				float y2 = ((!useTextureSheet) ? 1f : (1f - (frame.y + frameSize.y)));
-				trail2.uv[num6 * 2] = new Vector2(x, y);
-				trail2.uv[num6 * 2 + 1] = new Vector2(x, y2);
-				Color color = gradient.Evaluate(num7);
-				trail2.colors[num6 * 2] = color;
-				trail2.colors[num6 * 2 + 1] = color;
+				trail.uv[index * 2] = new Vector2(x, y);
+				trail.uv[index * 2 + 1] = new Vector2(x, y2);
+				Color color = gradient.Evaluate(age);
+				trail.colors[index * 2] = color;
+				trail.colors[index * 2 + 1] = color;
 			}
 			// Two triangles per pair of adjacent sections, e.g. 5 sections give 8 triangles and 24
 			// indices.
-			trail2.triangles = new int[(trail2.sections.Count - 1) * 2 * 3];
-			int numTriangles = (trail2.numTriangles = trail2.triangles.Length / 6);
+			trail.triangles = new int[(trail.sections.Count - 1) * 2 * 3];
+			int numTriangles = (trail.numTriangles = trail.triangles.Length / 6);
 			for (int j = 0; j < numTriangles; j++)
 			{
-				trail2.triangles[j * 6] = j * 2;
-				trail2.triangles[j * 6 + 1] = j * 2 + 1;
-				trail2.triangles[j * 6 + 2] = j * 2 + 2;
-				trail2.triangles[j * 6 + 3] = j * 2 + 2;
-				trail2.triangles[j * 6 + 4] = j * 2 + 1;
-				trail2.triangles[j * 6 + 5] = j * 2 + 3;
+				trail.triangles[j * 6] = j * 2;
+				trail.triangles[j * 6 + 1] = j * 2 + 1;
+				trail.triangles[j * 6 + 2] = j * 2 + 2;
+				trail.triangles[j * 6 + 3] = j * 2 + 2;
+				trail.triangles[j * 6 + 4] = j * 2 + 1;
+				trail.triangles[j * 6 + 5] = j * 2 + 3;
 			}
 		}
-		int num10 = 0;
-		int num11 = 0;
+		int vertCount = 0;
+		int triCount = 0;
 		int k = 0;
 		for (int count4 = trails.Count; k < count4; k++)
 		{
-			Trail trail3 = trails[k];
-			if (trail3.numTriangles > 0)
+			Trail trail = trails[k];
+			if (trail.numTriangles > 0)
 			{
-				int num12 = trail3.triangles.Length;
-				for (int l = 0; l < num12; l++)
+				int trailTriangleCount = trail.triangles.Length;
+				for (int l = 0; l < trailTriangleCount; l++)
 				{
-					trail3.triangles[l] += num10;
+					trail.triangles[l] += vertCount;
 				}
-				num11 += num12;
-				num10 += trail3.numVertices;
+				triCount += trailTriangleCount;
+				vertCount += trail.numVertices;
 			}
 		}
-		// The shared buffers only grow; entries beyond num10 keep old data but no index refers to
+		// The shared buffers only grow; entries beyond vertCount keep old data but no index refers to
 		// them.
-		if (vertices.Length < num10)
+		if (vertices.Length < vertCount)
 		{
-			vertices = new Vector3[num10];
-			vertexColors = new Color[num10];
-			uv = new Vector2[num10];
+			vertices = new Vector3[vertCount];
+			vertexColors = new Color[vertCount];
+			uv = new Vector2[vertCount];
 		}
-		int[] array = new int[num11];
-		num10 = 0;
-		num11 = 0;
+		int[] triangles = new int[triCount];
+		vertCount = 0;
+		triCount = 0;
 		int m = 0;
 		for (int count5 = trails.Count; m < count5; m++)
 		{
-			Trail trail4 = trails[m];
-			if (trail4.numTriangles > 0)
+			Trail trail = trails[m];
+			if (trail.numTriangles > 0)
 			{
-				int num13 = trail4.triangles.Length;
-				for (int n = 0; n < num13; n++)
+				int itemCount = trail.triangles.Length;
+				for (int n = 0; n < itemCount; n++)
 				{
-					array[n + num11] = trail4.triangles[n];
+					triangles[n + triCount] = trail.triangles[n];
 				}
-				num11 += num13;
-				num13 = trail4.numVertices;
-				for (int num14 = 0; num14 < num13; num14++)
+				triCount += itemCount;
+				itemCount = trail.numVertices;
+				for (int j = 0; j < itemCount; j++)
 				{
-					vertices[num14 + num10] = trail4.vertices[num14];
-					vertexColors[num14 + num10] = trail4.colors[num14];
-					uv[num14 + num10] = trail4.uv[num14];
+					vertices[j + vertCount] = trail.vertices[j];
+					vertexColors[j + vertCount] = trail.colors[j];
+					uv[j + vertCount] = trail.uv[j];
 				}
-				num10 += num13;
+				vertCount += itemCount;
 			}
 		}
 		bufferedMesh.vertices = vertices;
 		bufferedMesh.colors = vertexColors;
 		bufferedMesh.uv = uv;
-		bufferedMesh.triangles = array;
+		bufferedMesh.triangles = triangles;
 		currentMeshFilter.sharedMesh = bufferedMesh;
 	}
 
@@ -558,10 +556,10 @@ public class ExtendedTrailRenderer : CachedMonoBehaviour
 	private void UpdateFrame()
 	{
 		// Frames are counted across rows first: with tileX 4, frame 6 is column 2, row 1.
-		int num = currentFrame;
-		int num2 = num % tileX;
-		int num3 = (num - num2) / tileX;
-		frame.x = (float)num2 / (float)tileX;
-		frame.y = (float)num3 / (float)tileY;
+		int frameIndex = currentFrame;
+		int column = frameIndex % tileX;
+		int row = (frameIndex - column) / tileX;
+		frame.x = (float)column / (float)tileX;
+		frame.y = (float)row / (float)tileY;
 	}
 }
