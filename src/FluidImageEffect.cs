@@ -84,12 +84,12 @@ public class FluidImageEffect : MonoBehaviour
 	{
 		// Last frame's temporary textures are released here, after they were used by
 		// OnRenderImage.
-		if ((bool)fluidColorRenderTexture)
+		if (fluidColorRenderTexture)
 		{
 			RenderTexture.ReleaseTemporary(fluidColorRenderTexture);
 			fluidColorRenderTexture = null;
 		}
-		if ((bool)fluidRefractionRenderTexture)
+		if (fluidRefractionRenderTexture)
 		{
 			RenderTexture.ReleaseTemporary(fluidRefractionRenderTexture);
 			fluidRefractionRenderTexture = null;

@@ -185,7 +185,7 @@ namespace PetHotel.GameLogic.Animals
 		}
 		public void GiveTreat(ItemRecord treatItem)
 		{
-			if ((bool)AnimalController)
+			if (AnimalController)
 			{
 				AnimalController.GiveTreat(treatItem);
 			}
@@ -208,7 +208,7 @@ namespace PetHotel.GameLogic.Animals
 				});
 				result = true;
 			}
-			if ((bool)AnimalController)
+			if (AnimalController)
 			{
 				AnimalController.OnAddRemoveSatisfaction(points, result);
 			}

@@ -101,7 +101,7 @@ namespace PetHotel.GameLogic.Animals
 			for (int count = behaviours.Count; i < count; i++)
 			{
 				Behaviour.AbstractAnimalBehaviour abstractAnimalBehaviour = behaviours[i];
-				if ((bool)abstractAnimalBehaviour && typeof(T).IsAssignableFrom(abstractAnimalBehaviour.GetType()))
+				if (abstractAnimalBehaviour && typeof(T).IsAssignableFrom(abstractAnimalBehaviour.GetType()))
 				{
 					return abstractAnimalBehaviour as T;
 				}
@@ -114,7 +114,7 @@ namespace PetHotel.GameLogic.Animals
 			for (int count = behaviours.Count; i < count; i++)
 			{
 				Behaviour.AbstractAnimalBehaviour abstractAnimalBehaviour = behaviours[i];
-				if ((bool)abstractAnimalBehaviour && type.IsAssignableFrom(abstractAnimalBehaviour.GetType()))
+				if (abstractAnimalBehaviour && type.IsAssignableFrom(abstractAnimalBehaviour.GetType()))
 				{
 					return abstractAnimalBehaviour;
 				}
@@ -130,7 +130,7 @@ namespace PetHotel.GameLogic.Animals
 			for (int count = behaviours.Count; i < count; i++)
 			{
 				Behaviour.AbstractAnimalBehaviour abstractAnimalBehaviour = behaviours[i];
-				if ((bool)abstractAnimalBehaviour && abstractAnimalBehaviour is T)
+				if (abstractAnimalBehaviour && abstractAnimalBehaviour is T)
 				{
 					results.Add(abstractAnimalBehaviour as T);
 				}
@@ -142,7 +142,7 @@ namespace PetHotel.GameLogic.Animals
 			for (int count = behaviours.Count; i < count; i++)
 			{
 				Behaviour.AbstractAnimalBehaviour abstractAnimalBehaviour = behaviours[i];
-				if ((bool)abstractAnimalBehaviour && type.IsAssignableFrom(abstractAnimalBehaviour.GetType()))
+				if (abstractAnimalBehaviour && type.IsAssignableFrom(abstractAnimalBehaviour.GetType()))
 				{
 					results.Add(abstractAnimalBehaviour);
 				}

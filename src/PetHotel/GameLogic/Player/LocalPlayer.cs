@@ -177,14 +177,14 @@ namespace PetHotel.GameLogic.Player
             MissionAcceptResult result = base.AcceptMission(missionRecord);
             if (result == MissionAcceptResult.Accepted)
             {
-                if ((bool)missionRecord.Enclosure && (bool)missionRecord.Enclosure.Controller)
+                if (missionRecord.Enclosure && missionRecord.Enclosure.Controller)
                 {
                     missionRecord.ForEachAnimal(delegate(AnimalRecord animalRecord)
                     {
                         // Animals that find no free spawnpoint are not spawned and keep their
                         // previous Spawnpoint. The save below still runs.
                         Spawnpoint randomFreeSpawnpoint = missionRecord.Enclosure.Controller.GetRandomFreeSpawnpoint();
-                        if ((bool)randomFreeSpawnpoint)
+                        if (randomFreeSpawnpoint)
                         {
                             animalRecord.Spawnpoint = randomFreeSpawnpoint;
                             AnimalController animalController = AnimalManager.SpawnAnimal(missionRecord.Enclosure.Controller, animalRecord, randomFreeSpawnpoint);
@@ -344,7 +344,7 @@ namespace PetHotel.GameLogic.Player
                 {
                     // The rodent achievement is checked against Record, and only when a record is
                     // loaded. It fires whenever all three rodent bits are set there.
-                    if ((animalType2 == AnimalType.Chinchilla || animalType2 == AnimalType.Hamster || animalType2 == AnimalType.Rat) && (bool)Record)
+                    if ((animalType2 == AnimalType.Chinchilla || animalType2 == AnimalType.Hamster || animalType2 == AnimalType.Rat) && Record)
                     {
                         AnimalType unlockedAnimalTypes = Record.UnlockedAnimalTypes;
                         if ((unlockedAnimalTypes & AnimalType.Chinchilla) != 0 && (unlockedAnimalTypes & AnimalType.Hamster) != 0 && (unlockedAnimalTypes & AnimalType.Rat) != 0)
@@ -400,7 +400,7 @@ namespace PetHotel.GameLogic.Player
                 if ((cycleDayError & CycleDayError.EnclosureIsDirty) == CycleDayError.EnclosureIsDirty)
                 {
                     BuildingRecord firstBuilding = Record.Buildings.FindFirst((BuildingRecord b) => b.IsDirty);
-                    if ((bool)firstBuilding)
+                    if (firstBuilding)
                     {
                         string message = Localizer.Get("TutorialMessage.DayCycle.EnclosureDirty").Substitute("BUILDING", firstBuilding.Settings.GetLocalizedName());
                         MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message, false, 3f, true, true, delegate
@@ -408,9 +408,9 @@ namespace PetHotel.GameLogic.Player
                             // This runs when the message is acted on, so the building is searched
                             // again for an enclosure that is still dirty.
                             EnclosureRecord enclosure = firstBuilding.FindFirst((EnclosureRecord e) => e.IsDirty);
-                            if ((bool)enclosure)
+                            if (enclosure)
                             {
-                                if ((bool)enclosure && (bool)enclosure.Controller)
+                                if (enclosure && enclosure.Controller)
                                 {
                                     enclosure.Controller.TryInteraction();
                                 }
@@ -431,12 +431,12 @@ namespace PetHotel.GameLogic.Player
                     // The filter skips empty enclosures, so GetAnimal(0) below is only read on an
                     // enclosure that is not IsEmpty.
                     EnclosureRecord enclosure = Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => !e.IsEmpty && e.FoodBowlState == BowlState.Empty);
-                    if ((bool)enclosure)
+                    if (enclosure)
                     {
                         string message2 = Localizer.Get("TutorialMessage.DayCycle.AnimalHungry").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
                         MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message2, false, 3f, true, true, delegate
                         {
-                            if ((bool)enclosure && (bool)enclosure.Controller)
+                            if (enclosure && enclosure.Controller)
                             {
                                 enclosure.Controller.TryInteraction();
                             }
@@ -450,12 +450,12 @@ namespace PetHotel.GameLogic.Player
                 else if ((cycleDayError & CycleDayError.AnimalNeedsWater) == CycleDayError.AnimalNeedsWater)
                 {
                     EnclosureRecord enclosure = Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => !e.IsEmpty && e.WaterBowlState == BowlState.Empty);
-                    if ((bool)enclosure)
+                    if (enclosure)
                     {
                         string message3 = Localizer.Get("TutorialMessage.DayCycle.AnimalThirsty").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
                         MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message3, false, 3f, true, true, delegate
                         {
-                            if ((bool)enclosure && (bool)enclosure.Controller)
+                            if (enclosure && enclosure.Controller)
                             {
                                 enclosure.Controller.TryInteraction();
                             }

@@ -21,7 +21,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions
 		{
 			base.OnStateEnter();
 			// Nothing happens when the parameter holds no object or a destroyed one.
-			if ((bool)this.button.Value)
+			if (this.button.Value)
 			{
 				UGUIEventListener.Get(this.button.Value).Interactable = this.interactable;
 			}

@@ -22,10 +22,10 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions
 			base.OnStateEnter();
 			// The action does nothing, without any warning, when there is no object or the object
 			// lacks the drag-and-drop component.
-			if ((bool)this.dragDropItem.Value)
+			if (this.dragDropItem.Value)
 			{
 				UGUIDragDropItem component = this.dragDropItem.Value.GetComponent<UGUIDragDropItem>();
-				if ((bool)component)
+				if (component)
 				{
 					component.IsDraggable = this.interactable;
 				}

@@ -21,7 +21,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions
 			base.OnStateEnter();
 			Menu menu = MonoBehaviourSingleton<MenuManager>.Instance.GetMenu(this.menuName);
 			// If no menu has that name, the action does nothing.
-			if ((bool)menu)
+			if (menu)
 			{
 				IWindowExtension.SetInteractable(menu, this.interactable);
 			}

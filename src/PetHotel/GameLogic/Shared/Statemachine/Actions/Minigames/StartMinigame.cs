@@ -31,7 +31,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.Minigames
 			if (targetRecord.Value is AnimalRecord)
 			{
 				AnimalRecord animalRecord = targetRecord.Value as AnimalRecord;
-				if ((bool)animalRecord)
+				if (animalRecord)
 				{
 					iMinigameTarget = animalRecord.Controller;
 				}
@@ -39,7 +39,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.Minigames
 			else if (targetRecord.Value is EnclosureRecord)
 			{
 				EnclosureRecord enclosureRecord = targetRecord.Value as EnclosureRecord;
-				if ((bool)enclosureRecord)
+				if (enclosureRecord)
 				{
 					iMinigameTarget = enclosureRecord.Controller;
 				}

@@ -26,7 +26,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.Missions
 			// mission's type, and it is empty and unlocked. For example, a Cat enclosure matches a
 			// Cat|Dog mission, but a Cat|Dog enclosure does not match a Cat-only mission.
 			EnclosureRecord enclosureRecord = instance.Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => (e.AnimalType & mission.AnimalType) == e.AnimalType && e.IsEmpty && e.IsUnlocked);
-			if ((bool)enclosureRecord)
+			if (enclosureRecord)
 			{
 				Singleton<MissionManager>.Instance.StartMission(instance, enclosureRecord, mission, null);
 			}

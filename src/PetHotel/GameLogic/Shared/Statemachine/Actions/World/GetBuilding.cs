@@ -26,7 +26,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 			BuildingRecord buildingRecord = LocalPlayer.Instance.Record.Buildings.FindFirst((BuildingRecord b) => b.Settings == this.building);
 			// Both the record and its controller must exist. Otherwise the result keeps its
 			// previous value.
-			if ((bool)buildingRecord && (bool)buildingRecord.Controller)
+			if (buildingRecord && buildingRecord.Controller)
 			{
 				this.result.Value = buildingRecord.Controller.Building.cachedGameObject;
 			}

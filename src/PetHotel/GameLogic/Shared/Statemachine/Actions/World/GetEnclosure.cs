@@ -29,7 +29,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 			EnclosureRecord enclosureRecord = LocalPlayer.Instance.Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => e.Settings == this.enclosure);
 			// When there is no match or no controller, the result is left unchanged instead of
 			// being cleared.
-			if ((bool)enclosureRecord && (bool)enclosureRecord.Controller)
+			if (enclosureRecord && enclosureRecord.Controller)
 			{
 				this.result.Value = enclosureRecord.Controller.Enclosure.cachedGameObject;
 			}

@@ -25,7 +25,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 			EnclosureRecord enclosureRecord = LocalPlayer.Instance.Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => e.Settings == this.enclosure);
 			// A record without a controller is skipped. The value stored is the controller's
 			// Record, not the found record.
-			if ((bool)enclosureRecord && (bool)enclosureRecord.Controller)
+			if (enclosureRecord && enclosureRecord.Controller)
 			{
 				this.result.Value = enclosureRecord.Controller.Record;
 			}

@@ -29,7 +29,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 			InteractableObjectRecord interactableObjectRecord;
 			// Both the enclosure and the object must be found. Otherwise the result keeps its
 			// previous value.
-			if ((bool)enclosureRecord && enclosureRecord.TryGetInteractableObject(this.interactable, out interactableObjectRecord))
+			if (enclosureRecord && enclosureRecord.TryGetInteractableObject(this.interactable, out interactableObjectRecord))
 			{
 				this.result.Value = interactableObjectRecord.Controller.InteractableObject.cachedGameObject;
 			}

@@ -16,7 +16,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 		{
 			base.OnStateEnter();
 			// With no valid enclosure, the result is left unchanged.
-			if ((bool)base.EnclosureRecord)
+			if (base.EnclosureRecord)
 			{
 				this.result.Value = base.EnclosureRecord.IsDirty;
 			}

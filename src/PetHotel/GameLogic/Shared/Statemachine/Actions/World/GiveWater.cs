@@ -15,7 +15,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 		{
 			base.OnStateEnter();
 			// The call is skipped when the parameter does not hold a live enclosure record.
-			if ((bool)base.EnclosureRecord)
+			if (base.EnclosureRecord)
 			{
 				LocalPlayer.Instance.GiveWater(base.EnclosureRecord);
 			}

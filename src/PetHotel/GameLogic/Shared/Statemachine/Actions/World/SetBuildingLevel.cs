@@ -23,7 +23,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 			base.OnStateEnter();
 			BuildingRecord buildingRecord = LocalPlayer.Instance.Record.Buildings.FindFirst((BuildingRecord b) => b.Settings == this.building);
 			// When no building matches, nothing is changed.
-			if ((bool)buildingRecord)
+			if (buildingRecord)
 			{
 				// The level is passed as it stands, with no range check here, and the second
 				// argument is true.

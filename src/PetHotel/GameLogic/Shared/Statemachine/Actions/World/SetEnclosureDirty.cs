@@ -24,7 +24,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 			base.OnStateEnter();
 			EnclosureRecord enclosureRecord = LocalPlayer.Instance.Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => e.Settings == this.enclosure);
 			// When no enclosure matches, nothing is changed.
-			if ((bool)enclosureRecord)
+			if (enclosureRecord)
 			{
 				enclosureRecord.IsDirty = this.dirty;
 			}

@@ -18,7 +18,7 @@ namespace PetHotel.GameLogic.Shared.Statemachine.Actions.World
 		{
 			base.OnStateEnter();
 			// A missing or invalid enclosure is skipped without any warning.
-			if ((bool)base.EnclosureRecord)
+			if (base.EnclosureRecord)
 			{
 				base.EnclosureRecord.WaterBowlState = this.state;
 			}
