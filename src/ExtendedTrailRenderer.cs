@@ -480,7 +480,7 @@ public class ExtendedTrailRenderer : CachedMonoBehaviour
 		int vertCount = 0;
 		int triCount = 0;
 		int k = 0;
-		for (int count4 = trails.Count; k < count4; k++)
+		for (int count = trails.Count; k < count; k++)
 		{
 			Trail trail = trails[k];
 			if (trail.numTriangles > 0)
@@ -506,7 +506,7 @@ public class ExtendedTrailRenderer : CachedMonoBehaviour
 		vertCount = 0;
 		triCount = 0;
 		int m = 0;
-		for (int count5 = trails.Count; m < count5; m++)
+		for (int count = trails.Count; m < count; m++)
 		{
 			Trail trail = trails[m];
 			if (trail.numTriangles > 0)

@@ -185,8 +185,8 @@ public class GameObjectPool : AutoCreatedMonoBehaviourSingleton<GameObjectPool> 
 
 	public static void RegisterOnReturned(GameObject go, PoolEventDelegate del) {
 		if (delegates.ContainsKey(go)) {
-			Delegate del2 = delegates[go];
-			delegates[go] = Delegate.Combine(del2, del);
+			Delegate listeners = delegates[go];
+			delegates[go] = Delegate.Combine(listeners, del);
 		} else {
 			delegates[go] = del;
 		}
@@ -194,13 +194,13 @@ public class GameObjectPool : AutoCreatedMonoBehaviourSingleton<GameObjectPool> 
 
 	public static void RemoveOnReturned(GameObject go, PoolEventDelegate del) {
 		if (delegates.ContainsKey(go)) {
-			Delegate del2 = Delegate.Remove(delegates[go], del);
+			Delegate remaining = Delegate.Remove(delegates[go], del);
 			// Delegate.Remove returns null once the last listener is gone, and the key is then
 			// dropped.
-			if (del2 == null) {
+			if (remaining == null) {
 				delegates.Remove(go);
 			} else {
-				delegates[go] = del2;
+				delegates[go] = remaining;
 			}
 		}
 	}

@@ -66,15 +66,15 @@ public class ScreenshotCreator : CachedMonoBehaviour {
 		// Picks the first unused number from 1 upward, zero-padded to three digits, e.g.
 		// Screenshot_001.png, then Screenshot_002.png; past 999 the number just grows wider.
 		var i = 1;
-		var path2 = String.Format("{0}{1}_{2}.png", path, prefix, i.ToString("D3"));
-		while (File.Exists(path2))
+		var filePath = String.Format("{0}{1}_{2}.png", path, prefix, i.ToString("D3"));
+		while (File.Exists(filePath))
 		{
 			i++;
-			path2 = String.Format("{0}{1}_{2}.png", path, prefix, i.ToString("D3"));
+			filePath = String.Format("{0}{1}_{2}.png", path, prefix, i.ToString("D3"));
 		}
-		Debug.Log("Created screenshot at: " + path2);
+		Debug.Log("Created screenshot at: " + filePath);
 		// superSize multiplies the captured resolution; with 2, a 1280x720 screen gives a
 		// 2560x1440 file.
-		Application.CaptureScreenshot(path2, superSize);
+		Application.CaptureScreenshot(filePath, superSize);
 	}
 }

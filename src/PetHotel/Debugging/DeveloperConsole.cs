@@ -259,11 +259,11 @@ namespace PetHotel.Debugging
 
 			if (selectedLog.HasValue)
 			{
-				Color col2 = GUI.contentColor;
+				Color previousColor = GUI.contentColor;
 				GUI.contentColor = logTypeColors[selectedLog.Value.type];
 				GUILayout.Label(selectedLog.Value.message + "\n\n" + selectedLog.Value.stackTrace,
 								GUILayout.ExpandWidth(true));
-				GUI.contentColor = col2;
+				GUI.contentColor = previousColor;
 			}
 			else
 			{

@@ -339,12 +339,12 @@ namespace PetHotel.GameLogic.Player
             int i = 0;
             while (i < values.Length)
             {
-                AnimalType animalType2 = (AnimalType)values.GetValue(i);
-                if ((animalType & animalType2) != 0)
+                AnimalType typeBit = (AnimalType)values.GetValue(i);
+                if ((animalType & typeBit) != 0)
                 {
                     // The rodent achievement is checked against Record, and only when a record is
                     // loaded. It fires whenever all three rodent bits are set there.
-                    if ((animalType2 == AnimalType.Chinchilla || animalType2 == AnimalType.Hamster || animalType2 == AnimalType.Rat) && Record)
+                    if ((typeBit == AnimalType.Chinchilla || typeBit == AnimalType.Hamster || typeBit == AnimalType.Rat) && Record)
                     {
                         AnimalType unlockedAnimalTypes = Record.UnlockedAnimalTypes;
                         if ((unlockedAnimalTypes & AnimalType.Chinchilla) != 0 && (unlockedAnimalTypes & AnimalType.Hamster) != 0 && (unlockedAnimalTypes & AnimalType.Rat) != 0)
@@ -352,7 +352,7 @@ namespace PetHotel.GameLogic.Player
                             AchievementsManager.TrackAchievement("UnlockAllRodents", 1f);
                         }
                     }
-                    AchievementsManager.TrackAchievement("Unlock" + animalType2, 1f);
+                    AchievementsManager.TrackAchievement("Unlock" + typeBit, 1f);
                 }
                 i++;
             }
@@ -433,8 +433,8 @@ namespace PetHotel.GameLogic.Player
                     EnclosureRecord enclosure = Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => !e.IsEmpty && e.FoodBowlState == BowlState.Empty);
                     if (enclosure)
                     {
-                        string message2 = Localizer.Get("TutorialMessage.DayCycle.AnimalHungry").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
-                        MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message2, false, 3f, true, true, delegate
+                        string message = Localizer.Get("TutorialMessage.DayCycle.AnimalHungry").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
+                        MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message, false, 3f, true, true, delegate
                         {
                             if (enclosure && enclosure.Controller)
                             {
@@ -452,8 +452,8 @@ namespace PetHotel.GameLogic.Player
                     EnclosureRecord enclosure = Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => !e.IsEmpty && e.WaterBowlState == BowlState.Empty);
                     if (enclosure)
                     {
-                        string message3 = Localizer.Get("TutorialMessage.DayCycle.AnimalThirsty").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
-                        MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message3, false, 3f, true, true, delegate
+                        string message = Localizer.Get("TutorialMessage.DayCycle.AnimalThirsty").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
+                        MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message, false, 3f, true, true, delegate
                         {
                             if (enclosure && enclosure.Controller)
                             {
