@@ -22,7 +22,7 @@ public class FluidRenderTarget : MonoBehaviour
 		renderTexture.isPowerOfTwo = true;
 		renderTexture.filterMode = FilterMode.Bilinear;
 		renderTexture.Create();
-		UpdateRenderTaretUsage();
+		UpdateRenderTargetUsage();
 	}
 
 	private void OnDestroy()
@@ -35,7 +35,7 @@ public class FluidRenderTarget : MonoBehaviour
 		if (lastUseRenderTarget != useRenderTarget)
 		{
 			lastUseRenderTarget = useRenderTarget;
-			UpdateRenderTaretUsage();
+			UpdateRenderTargetUsage();
 		}
 	}
 
@@ -53,7 +53,7 @@ public class FluidRenderTarget : MonoBehaviour
 		}
 	}
 
-	private void UpdateRenderTaretUsage()
+	private void UpdateRenderTargetUsage()
 	{
 		Camera component = GetComponent<Camera>();
 		if (useRenderTarget)

@@ -87,7 +87,7 @@ namespace PetHotel.UI.Dialogs
                     return a.Level.CompareTo(b.Level);
                 });
 
-                Transform scorllTo = null;
+                Transform scrollTo = null;
 
                 for (int i = 0; i < upgradeStates.Count; i++)
                 {
@@ -100,19 +100,19 @@ namespace PetHotel.UI.Dialogs
                     upgradeItem.UpdateData(currentBuilding, upgradeState);
 
                     // Later matches overwrite earlier ones, so the highest qualifying level wins.
-                    scorllTo = currentBuilding.IsUpgradeUnlocked(upgradeState) || currentBuilding.CanBeUpgraded(upgradeState) ? itemGO.transform : scorllTo;
+                    scrollTo = currentBuilding.IsUpgradeUnlocked(upgradeState) || currentBuilding.CanBeUpgraded(upgradeState) ? itemGO.transform : scrollTo;
                 }
 
                 // The scroll waits until the end of the frame so the layout has placed the new
                 // items first.
                 Coroutine.WaitForEndOfFrame(() =>
                 {
-                    if (scorllTo)
+                    if (scrollTo)
                     {
                         var scrollRect = layoutGroup.GetComponentInParent<ScrollRect>();
                         // Sibling index divided by the child count. For item 3 of 5 this gives 3 /
                         // 5 = 0.6, so the last item maps below 1.0.
-                        float percentage = (float)scorllTo.GetSiblingIndex() / layoutGroup.transform.childCount;
+                        float percentage = (float)scrollTo.GetSiblingIndex() / layoutGroup.transform.childCount;
                         scrollRect.horizontalNormalizedPosition = percentage;
                     }
                 });
