@@ -225,21 +225,21 @@ namespace PetHotel.GameLogic.Player
 
         public override bool RemoveCredits(int credits)
         {
-            bool flag = base.RemoveCredits(credits);
-            if (flag)
+            bool success = base.RemoveCredits(credits);
+            if (success)
             {
                 // Progress is reported with the positive amount removed, and only when the removal
                 // succeeded.
                 QuestManager.ReportQuestProgress(QuestProgress.Create<PlayerGoal>(credits).AddParameter("player", Instance).AddParameter("trigger", PlayerGoal.TriggerType.RemoveCredits));
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool AddItem(ItemRecord itemRecord)
         {
-            bool flag = base.AddItem(itemRecord);
-            if (flag)
+            bool success = base.AddItem(itemRecord);
+            if (success)
             {
                 // The event is raised only on success, before the save.
                 if (OnItemAdded != null)
@@ -248,13 +248,13 @@ namespace PetHotel.GameLogic.Player
                 }
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool RemoveItem(ItemRecord itemRecord)
         {
-            bool flag = base.RemoveItem(itemRecord);
-            if (flag)
+            bool success = base.RemoveItem(itemRecord);
+            if (success)
             {
                 if (OnItemRemoved != null)
                 {
@@ -262,33 +262,33 @@ namespace PetHotel.GameLogic.Player
                 }
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool AddCollectible(CollectibleRecord collectibleRecord)
         {
-            bool flag = base.AddCollectible(collectibleRecord);
-            if (flag)
+            bool success = base.AddCollectible(collectibleRecord);
+            if (success)
             {
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool RemoveCollectible(CollectibleRecord collectibleRecord)
         {
-            bool flag = base.RemoveCollectible(collectibleRecord);
-            if (flag)
+            bool success = base.RemoveCollectible(collectibleRecord);
+            if (success)
             {
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool Collect(CollectibleRecord collectibleRecord)
         {
-            bool flag = base.Collect(collectibleRecord);
-            if (flag)
+            bool success = base.Collect(collectibleRecord);
+            if (success)
             {
                 AchievementsManager.TrackAchievement("Collect", 1f);
                 // Quest progress is reported before the collectible is removed from
@@ -297,7 +297,7 @@ namespace PetHotel.GameLogic.Player
                 MonoBehaviourSingleton<CollectiblesManager>.Instance.RemoveCollectible(collectibleRecord);
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public void FocusAnimal(AbstractAnimalAgent animal)
@@ -544,8 +544,8 @@ namespace PetHotel.GameLogic.Player
 
         public override bool GiveTreat(AnimalRecord animalRecord)
         {
-            bool flag = base.GiveTreat(animalRecord);
-            if (flag)
+            bool success = base.GiveTreat(animalRecord);
+            if (success)
             {
                 // The treat is marked on the animal's enclosure, so the animal must belong to an
                 // enclosure.
@@ -558,13 +558,13 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool GiveFood(EnclosureRecord enclosure)
         {
-            bool flag = base.GiveFood(enclosure);
-            if (flag)
+            bool success = base.GiveFood(enclosure);
+            if (success)
             {
                 AchievementsManager.TrackAchievement("Food", 1f);
                 Singleton<EventSystem>.Instance.SendEvent<PlayerGiveFoodEvent>(delegate(PlayerGiveFoodEvent @event)
@@ -574,13 +574,13 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool GiveWater(EnclosureRecord enclosure)
         {
-            bool flag = base.GiveWater(enclosure);
-            if (flag)
+            bool success = base.GiveWater(enclosure);
+            if (success)
             {
                 AchievementsManager.TrackAchievement("Water", 1f);
                 Singleton<EventSystem>.Instance.SendEvent<PlayerGiveWaterEvent>(delegate(PlayerGiveWaterEvent @event)
@@ -590,13 +590,13 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool CleanEnclosure(EnclosureRecord enclosure)
         {
-            bool flag = base.CleanEnclosure(enclosure);
-            if (flag)
+            bool success = base.CleanEnclosure(enclosure);
+            if (success)
             {
                 AchievementsManager.TrackAchievement("Clean", 1f);
                 Singleton<EventSystem>.Instance.SendEvent<PlayerCleanEnclosureEvent>(delegate(PlayerCleanEnclosureEvent @event)
@@ -606,13 +606,13 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool AcceptQuest(QuestRecord questRecord)
         {
-            bool flag = base.AcceptQuest(questRecord);
-            if (flag)
+            bool success = base.AcceptQuest(questRecord);
+            if (success)
             {
                 // The quest is added to QuestManager before QuestStarted is sent.
                 QuestManager.AddQuest(questRecord);
@@ -622,7 +622,7 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override void AddQuestReward(QuestRecord record)
@@ -644,8 +644,8 @@ namespace PetHotel.GameLogic.Player
 
         public override bool FinishQuest(QuestRecord questRecord)
         {
-            bool flag = base.FinishQuest(questRecord);
-            if (flag)
+            bool success = base.FinishQuest(questRecord);
+            if (success)
             {
                 // The quest's controller is removed from QuestManager before QuestFinished is
                 // sent.
@@ -656,7 +656,7 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public void OnDailySpin()
