@@ -22,7 +22,7 @@ public class FluidRenderTarget : MonoBehaviour
 		renderTexture.isPowerOfTwo = true;
 		renderTexture.filterMode = FilterMode.Bilinear;
 		renderTexture.Create();
-		UpdateRenderTaretUsage();
+		UpdateRenderTargetUsage();
 	}
 
 	private void OnDestroy()
@@ -35,7 +35,7 @@ public class FluidRenderTarget : MonoBehaviour
 		if (lastUseRenderTarget != useRenderTarget)
 		{
 			lastUseRenderTarget = useRenderTarget;
-			UpdateRenderTaretUsage();
+			UpdateRenderTargetUsage();
 		}
 	}
 
@@ -47,13 +47,13 @@ public class FluidRenderTarget : MonoBehaviour
 		}
 		else
 		{
-			// Nothing is copied to dest here, so the screen gets no picture from this effect while
+			// Source is copied straight to dest, so the screen keeps its picture while
 			// the render target is off.
-			RenderTexture.active = dest;
+			Graphics.Blit(source, dest);
 		}
 	}
 
-	private void UpdateRenderTaretUsage()
+	private void UpdateRenderTargetUsage()
 	{
 		Camera component = GetComponent<Camera>();
 		if (useRenderTarget)

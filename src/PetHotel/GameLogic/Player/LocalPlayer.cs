@@ -177,14 +177,14 @@ namespace PetHotel.GameLogic.Player
             MissionAcceptResult result = base.AcceptMission(missionRecord);
             if (result == MissionAcceptResult.Accepted)
             {
-                if ((bool)missionRecord.Enclosure && (bool)missionRecord.Enclosure.Controller)
+                if (missionRecord.Enclosure && missionRecord.Enclosure.Controller)
                 {
                     missionRecord.ForEachAnimal(delegate(AnimalRecord animalRecord)
                     {
                         // Animals that find no free spawnpoint are not spawned and keep their
                         // previous Spawnpoint. The save below still runs.
                         Spawnpoint randomFreeSpawnpoint = missionRecord.Enclosure.Controller.GetRandomFreeSpawnpoint();
-                        if ((bool)randomFreeSpawnpoint)
+                        if (randomFreeSpawnpoint)
                         {
                             animalRecord.Spawnpoint = randomFreeSpawnpoint;
                             AnimalController animalController = AnimalManager.SpawnAnimal(missionRecord.Enclosure.Controller, animalRecord, randomFreeSpawnpoint);
@@ -225,21 +225,21 @@ namespace PetHotel.GameLogic.Player
 
         public override bool RemoveCredits(int credits)
         {
-            bool flag = base.RemoveCredits(credits);
-            if (flag)
+            bool success = base.RemoveCredits(credits);
+            if (success)
             {
                 // Progress is reported with the positive amount removed, and only when the removal
                 // succeeded.
                 QuestManager.ReportQuestProgress(QuestProgress.Create<PlayerGoal>(credits).AddParameter("player", Instance).AddParameter("trigger", PlayerGoal.TriggerType.RemoveCredits));
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool AddItem(ItemRecord itemRecord)
         {
-            bool flag = base.AddItem(itemRecord);
-            if (flag)
+            bool success = base.AddItem(itemRecord);
+            if (success)
             {
                 // The event is raised only on success, before the save.
                 if (OnItemAdded != null)
@@ -248,13 +248,13 @@ namespace PetHotel.GameLogic.Player
                 }
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool RemoveItem(ItemRecord itemRecord)
         {
-            bool flag = base.RemoveItem(itemRecord);
-            if (flag)
+            bool success = base.RemoveItem(itemRecord);
+            if (success)
             {
                 if (OnItemRemoved != null)
                 {
@@ -262,33 +262,33 @@ namespace PetHotel.GameLogic.Player
                 }
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool AddCollectible(CollectibleRecord collectibleRecord)
         {
-            bool flag = base.AddCollectible(collectibleRecord);
-            if (flag)
+            bool success = base.AddCollectible(collectibleRecord);
+            if (success)
             {
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool RemoveCollectible(CollectibleRecord collectibleRecord)
         {
-            bool flag = base.RemoveCollectible(collectibleRecord);
-            if (flag)
+            bool success = base.RemoveCollectible(collectibleRecord);
+            if (success)
             {
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool Collect(CollectibleRecord collectibleRecord)
         {
-            bool flag = base.Collect(collectibleRecord);
-            if (flag)
+            bool success = base.Collect(collectibleRecord);
+            if (success)
             {
                 AchievementsManager.TrackAchievement("Collect", 1f);
                 // Quest progress is reported before the collectible is removed from
@@ -297,7 +297,7 @@ namespace PetHotel.GameLogic.Player
                 MonoBehaviourSingleton<CollectiblesManager>.Instance.RemoveCollectible(collectibleRecord);
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public void FocusAnimal(AbstractAnimalAgent animal)
@@ -339,12 +339,12 @@ namespace PetHotel.GameLogic.Player
             int i = 0;
             while (i < values.Length)
             {
-                AnimalType animalType2 = (AnimalType)values.GetValue(i);
-                if ((animalType & animalType2) != 0)
+                AnimalType typeBit = (AnimalType)values.GetValue(i);
+                if ((animalType & typeBit) != 0)
                 {
                     // The rodent achievement is checked against Record, and only when a record is
                     // loaded. It fires whenever all three rodent bits are set there.
-                    if ((animalType2 == AnimalType.Chinchilla || animalType2 == AnimalType.Hamster || animalType2 == AnimalType.Rat) && (bool)Record)
+                    if ((typeBit == AnimalType.Chinchilla || typeBit == AnimalType.Hamster || typeBit == AnimalType.Rat) && Record)
                     {
                         AnimalType unlockedAnimalTypes = Record.UnlockedAnimalTypes;
                         if ((unlockedAnimalTypes & AnimalType.Chinchilla) != 0 && (unlockedAnimalTypes & AnimalType.Hamster) != 0 && (unlockedAnimalTypes & AnimalType.Rat) != 0)
@@ -352,7 +352,7 @@ namespace PetHotel.GameLogic.Player
                             AchievementsManager.TrackAchievement("UnlockAllRodents", 1f);
                         }
                     }
-                    AchievementsManager.TrackAchievement("Unlock" + animalType2, 1f);
+                    AchievementsManager.TrackAchievement("Unlock" + typeBit, 1f);
                 }
                 i++;
             }
@@ -400,7 +400,7 @@ namespace PetHotel.GameLogic.Player
                 if ((cycleDayError & CycleDayError.EnclosureIsDirty) == CycleDayError.EnclosureIsDirty)
                 {
                     BuildingRecord firstBuilding = Record.Buildings.FindFirst((BuildingRecord b) => b.IsDirty);
-                    if ((bool)firstBuilding)
+                    if (firstBuilding)
                     {
                         string message = Localizer.Get("TutorialMessage.DayCycle.EnclosureDirty").Substitute("BUILDING", firstBuilding.Settings.GetLocalizedName());
                         MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message, false, 3f, true, true, delegate
@@ -408,9 +408,9 @@ namespace PetHotel.GameLogic.Player
                             // This runs when the message is acted on, so the building is searched
                             // again for an enclosure that is still dirty.
                             EnclosureRecord enclosure = firstBuilding.FindFirst((EnclosureRecord e) => e.IsDirty);
-                            if ((bool)enclosure)
+                            if (enclosure)
                             {
-                                if ((bool)enclosure && (bool)enclosure.Controller)
+                                if (enclosure && enclosure.Controller)
                                 {
                                     enclosure.Controller.TryInteraction();
                                 }
@@ -431,12 +431,12 @@ namespace PetHotel.GameLogic.Player
                     // The filter skips empty enclosures, so GetAnimal(0) below is only read on an
                     // enclosure that is not IsEmpty.
                     EnclosureRecord enclosure = Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => !e.IsEmpty && e.FoodBowlState == BowlState.Empty);
-                    if ((bool)enclosure)
+                    if (enclosure)
                     {
-                        string message2 = Localizer.Get("TutorialMessage.DayCycle.AnimalHungry").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
-                        MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message2, false, 3f, true, true, delegate
+                        string message = Localizer.Get("TutorialMessage.DayCycle.AnimalHungry").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
+                        MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message, false, 3f, true, true, delegate
                         {
-                            if ((bool)enclosure && (bool)enclosure.Controller)
+                            if (enclosure && enclosure.Controller)
                             {
                                 enclosure.Controller.TryInteraction();
                             }
@@ -450,12 +450,12 @@ namespace PetHotel.GameLogic.Player
                 else if ((cycleDayError & CycleDayError.AnimalNeedsWater) == CycleDayError.AnimalNeedsWater)
                 {
                     EnclosureRecord enclosure = Record.Buildings.FindFirstEnclosure((EnclosureRecord e) => !e.IsEmpty && e.WaterBowlState == BowlState.Empty);
-                    if ((bool)enclosure)
+                    if (enclosure)
                     {
-                        string message3 = Localizer.Get("TutorialMessage.DayCycle.AnimalThirsty").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
-                        MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message3, false, 3f, true, true, delegate
+                        string message = Localizer.Get("TutorialMessage.DayCycle.AnimalThirsty").Substitute("PETTYPE", Localizer.Get(AnimalSettings.GetAnimalTypeLocaId(enclosure.GetAnimal(0).Settings.Type)));
+                        MonoBehaviourSingleton<UITutorialMessage>.Instance.Show(message, false, 3f, true, true, delegate
                         {
-                            if ((bool)enclosure && (bool)enclosure.Controller)
+                            if (enclosure && enclosure.Controller)
                             {
                                 enclosure.Controller.TryInteraction();
                             }
@@ -544,8 +544,8 @@ namespace PetHotel.GameLogic.Player
 
         public override bool GiveTreat(AnimalRecord animalRecord)
         {
-            bool flag = base.GiveTreat(animalRecord);
-            if (flag)
+            bool success = base.GiveTreat(animalRecord);
+            if (success)
             {
                 // The treat is marked on the animal's enclosure, so the animal must belong to an
                 // enclosure.
@@ -558,13 +558,13 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool GiveFood(EnclosureRecord enclosure)
         {
-            bool flag = base.GiveFood(enclosure);
-            if (flag)
+            bool success = base.GiveFood(enclosure);
+            if (success)
             {
                 AchievementsManager.TrackAchievement("Food", 1f);
                 Singleton<EventSystem>.Instance.SendEvent<PlayerGiveFoodEvent>(delegate(PlayerGiveFoodEvent @event)
@@ -574,13 +574,13 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool GiveWater(EnclosureRecord enclosure)
         {
-            bool flag = base.GiveWater(enclosure);
-            if (flag)
+            bool success = base.GiveWater(enclosure);
+            if (success)
             {
                 AchievementsManager.TrackAchievement("Water", 1f);
                 Singleton<EventSystem>.Instance.SendEvent<PlayerGiveWaterEvent>(delegate(PlayerGiveWaterEvent @event)
@@ -590,13 +590,13 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool CleanEnclosure(EnclosureRecord enclosure)
         {
-            bool flag = base.CleanEnclosure(enclosure);
-            if (flag)
+            bool success = base.CleanEnclosure(enclosure);
+            if (success)
             {
                 AchievementsManager.TrackAchievement("Clean", 1f);
                 Singleton<EventSystem>.Instance.SendEvent<PlayerCleanEnclosureEvent>(delegate(PlayerCleanEnclosureEvent @event)
@@ -606,13 +606,13 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override bool AcceptQuest(QuestRecord questRecord)
         {
-            bool flag = base.AcceptQuest(questRecord);
-            if (flag)
+            bool success = base.AcceptQuest(questRecord);
+            if (success)
             {
                 // The quest is added to QuestManager before QuestStarted is sent.
                 QuestManager.AddQuest(questRecord);
@@ -622,7 +622,7 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public override void AddQuestReward(QuestRecord record)
@@ -644,8 +644,8 @@ namespace PetHotel.GameLogic.Player
 
         public override bool FinishQuest(QuestRecord questRecord)
         {
-            bool flag = base.FinishQuest(questRecord);
-            if (flag)
+            bool success = base.FinishQuest(questRecord);
+            if (success)
             {
                 // The quest's controller is removed from QuestManager before QuestFinished is
                 // sent.
@@ -656,7 +656,7 @@ namespace PetHotel.GameLogic.Player
                 });
                 Save();
             }
-            return flag;
+            return success;
         }
 
         public void OnDailySpin()
