@@ -567,7 +567,7 @@ namespace PetHotel.GameLogic.Player
             var formatter = new BinaryFormatter();
             formatter.Binder = new CustomSerializationBinder();
 
-            var stream = new MemoryStream(serializedData); ;
+            var stream = new MemoryStream(serializedData);
 
             try
             {

@@ -145,7 +145,7 @@ namespace PetHotel.UI.Dialogs
                 waitCoroutine = null;
             }
 
-            return base.Hide(onComplete); ;
+            return base.Hide(onComplete);
         }
 
         public void CancelAllMessages()
