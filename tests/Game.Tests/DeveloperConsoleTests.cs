@@ -13,12 +13,9 @@ using Xunit;
 /// </summary>
 public class DeveloperConsoleTests : SceneTest
 {
-	readonly DeveloperConsole console;
-
 	public DeveloperConsoleTests()
 	{
 		Start(3.5f);
-		console = DeveloperConsole.Instance;
 		Input.TapKey(KeyCode.Backslash);
 		Frame();
 		Frame();
