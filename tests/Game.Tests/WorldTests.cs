@@ -128,4 +128,55 @@ public class WorldTests : SceneTest
 		Assert.Equal(0.3f, view.y, 1);
 		Assert.Equal(21.2f, Vector3.Distance(camera.transform.position, Floor(camera.ViewportPointToRay(centre))), 1);
 	}
+
+	[Fact]
+	public void AFingerLeftDownAfterAPinchDoesNotPanTheView()
+	{
+		var camera = CameraController.Instance.Camera;
+		var centre = new Vector3(0.5f, 0.5f, 0f);
+		var first = new Vector2(960f, 540f);
+		var second = new Vector2(1200f, 540f);
+		Touch(first, TouchPhase.Began);
+		UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = first, phase = TouchPhase.Stationary }, new Touch { fingerId = 1, position = second, phase = TouchPhase.Began });
+		FrameLoop.Step();
+		for (int i = 1; i <= 10; i++)
+		{
+			UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = first - new Vector2(40f * i, 0f), phase = TouchPhase.Moved }, new Touch { fingerId = 1, position = second, phase = TouchPhase.Stationary });
+			FrameLoop.Step();
+		}
+		first -= new Vector2(400f, 0f);
+		UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = first, phase = TouchPhase.Stationary }, new Touch { fingerId = 1, position = second, phase = TouchPhase.Ended });
+		FrameLoop.Step();
+		Touch(first, TouchPhase.Stationary);
+		FrameLoop.Run(2f);
+		float x = Floor(camera.ViewportPointToRay(centre)).x;
+
+		// The finger still down moves a little: the pinch ended its drag, so the view stays.
+		Touch(first - new Vector2(10f, 0f), TouchPhase.Moved);
+		Touch(first - new Vector2(10f, 0f), TouchPhase.Ended);
+		UnityEngine.Input.SetTouches();
+		FrameLoop.Run(2f);
+		Assert.Equal(x, Floor(camera.ViewportPointToRay(centre)).x, 1);
+	}
+
+	[Fact]
+	public void ATimedMoveCutShortByAMoveOrAFocusGivesTheCameraBackToInput()
+	{
+		var controller = CameraController.Instance;
+		var flags = controller.Flag;
+		var pose = controller.InitialState;
+		controller.Move(pose.position + new Vector3(5f, 0f, 0f), pose.rotation, 1f);
+		FrameLoop.Run(0.5f);
+		controller.Move(pose.position, pose.rotation, 1f);
+		FrameLoop.Run(2f);
+		Assert.Equal(flags, controller.Flag);
+
+		controller.Move(pose.position + new Vector3(5f, 0f, 0f), pose.rotation, 1f);
+		FrameLoop.Run(0.5f);
+		bool focused = false;
+		controller.FocusObject(GameObject.Find("World/CatHouse/Enclosure1").transform, completed: () => focused = true);
+		FrameLoop.Run(3f);
+		Assert.True(focused);
+		Assert.Equal(flags, controller.Flag);
+	}
 }

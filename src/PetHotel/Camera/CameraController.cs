@@ -104,6 +104,7 @@ namespace PetHotel.Camera
 		PinchState pinchState ;
 
 		GoTween currentMoveTween = null ;
+		CameraStateFlag flagBeforeMove ;
 		Coroutine focusCoroutine = null ;
 
 		UnityEngine.Camera cachedCamera ;
@@ -182,9 +183,10 @@ namespace PetHotel.Camera
 
 		void HandleDragInput()
 		{
-			// A drag and a pinch never run at the same time, so a pinch start freezes panning.
+			// A drag and a pinch never run at the same time, so a pinch ends any drag.
 			if (pinchState == PinchState.Pinching)
 			{ // when pinching, we treat it as if we are still not dragging
+				dragState = DragState.Idle ;
 				return ;
 			}
 
@@ -582,6 +584,7 @@ namespace PetHotel.Camera
 			{
 				currentMoveTween.destroy() ;
 				currentMoveTween = null ;
+				Flag = flagBeforeMove ;
 			}
 
 			CameraStateFlag lastFlag = Flag ;
@@ -632,18 +635,19 @@ namespace PetHotel.Camera
 			{
 				currentMoveTween.destroy() ;
 				currentMoveTween = null ;
+				Flag = flagBeforeMove ;
 			}
 
 			Go.killAllTweensWithTarget(cachedCamera.transform) ;
 
 			if (time > 0f)
 			{
-				CameraStateFlag lastFlag = Flag ;
+				flagBeforeMove = Flag ;
 				Flag = CameraStateFlag.ExternallyControlled ;
 
 				currentMoveTween = Go.to(cachedCamera.transform, time, new GoTweenConfig().position(worldPosition, false).rotation(worldRotation, false).setEaseType(easeType).setUpdateType(updateType).onComplete((t) =>
 				{
-					Flag = lastFlag ;
+					Flag = flagBeforeMove ;
 
 					currentMoveTween = null ;
 
