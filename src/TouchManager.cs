@@ -23,7 +23,7 @@ public class TouchManager : IPausable, IReset
     /// Instantiates a new instance of the <see cref="TouchManager"/> class.
     /// </summary>
     /// <param name="layerMask">Layer mask.</param>
-    public TouchManager(LayerMask layerMask = new LayerMask())
+    public TouchManager(int layerMask = Physics.DefaultRaycastLayers)
     {
         LayerMask = layerMask;
         // The loop starts running as soon as the manager is built; Pause and Continue stop and

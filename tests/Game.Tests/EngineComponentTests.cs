@@ -174,7 +174,7 @@ public class EngineComponentTests
 		var recorder = Scene.Add<TouchRecorder>(ball);
 		Scene.Activate(camera.gameObject, ball);
 
-		var touches = new TouchManager(~0);
+		var touches = new TouchManager();
 		Swipe swipe = null;
 		touches.OnTouchBegin += t =>
 		{
