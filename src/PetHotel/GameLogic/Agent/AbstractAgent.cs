@@ -41,16 +41,15 @@ namespace PetHotel.GameLogic.Agent
         }
 
         /// <summary>
-        /// Record is read before Controller is cleared here? No: Controller is cleared first, so
-        /// Record is then null and the record's back link is left as is.
+        /// Record is read through Controller, so the record's back link is cleared before Controller.
         /// </summary>
         protected virtual void OnDestroy()
         {
-            Controller = null;
             if(Record != null)
             {
                 Record.Controller = null;
             }
+            Controller = null;
         }
 
         public virtual void MovePosition(Vector3 position)

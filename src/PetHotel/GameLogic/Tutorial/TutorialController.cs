@@ -48,14 +48,14 @@ namespace PetHotel.GameLogic.Tutorial
 
         public void Dispose ()
         {
-            if (Record) {
-                Record.Controller = null;
-            }
-
             if (Tutorial) {
                 // Stops the runtime before the link is cleared.
                 Tutorial.ShutdownStatemachine ();
                 Tutorial.Controller = null;
+            }
+
+            if (Record) {
+                Record.Controller = null;
             }
         }
     }

@@ -84,16 +84,16 @@ namespace PetHotel.GameLogic.World.Buildings
                 enclosures[i].Dispose();
                 enclosures.RemoveAt(i);
             }
-            if (Record)
-            {
-                Record.Controller = null;
-            }
             if (Building)
             {
                 // Shuts the runtime down before unlinking, while Building.Record can still reach
                 // this controller.
                 Building.ShutdownStatemachine();
                 Building.Controller = null;
+            }
+            if (Record)
+            {
+                Record.Controller = null;
             }
         }
 
