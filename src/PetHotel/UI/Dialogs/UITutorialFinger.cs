@@ -130,7 +130,7 @@ namespace PetHotel.UI.Dialogs
         /// one, because the loop test is inclusive. useTargetCenter chooses between the target's
         /// visual center and its transform pivot.
         /// </summary>
-        public void ShowSwipe(GameObject start, GameObject target, float angle = 34.0f, float time = -1, int iterations = -1, bool useTargetCenter = true)
+        public void ShowSwipe(GameObject start, GameObject target, float angle = 34.0f, float time = 1, int iterations = -1, bool useTargetCenter = true)
         {
             currentTarget = target;
             finger.transform.rotation = Quaternion.Euler(0, 0, angle);
