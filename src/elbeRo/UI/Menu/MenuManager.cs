@@ -423,8 +423,9 @@ namespace elbeRo.UI.Menu
         {
             navigationHistory.Clear();
 
-            // Leaves the current menu as the only entry; if there is none, a null entry is added.
-            navigationHistory.AddFirst(CurrentMenu);
+            // Leaves the current menu as the only entry; with none, the history stays empty.
+            if (CurrentMenu)
+                navigationHistory.AddFirst(CurrentMenu);
         }
 
         public void RemoveMenuFromNavigation(Menu menu)
